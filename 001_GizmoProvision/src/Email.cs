@@ -99,7 +99,8 @@ namespace GizmoProvision
             message.Body = body;
             // The Attachment is built from the file before the try below, which covers only the
             // Send call.
-            message.Attachments.Add(new Attachment(configPath));
+            if (configPath != null)
+                message.Attachments.Add(new Attachment(configPath));
 
             try
             {
@@ -159,6 +160,37 @@ namespace GizmoProvision
             // the console.
             SendEmail(Email.URL, Email.USERNAME, Email.PASSWORD, from, to, cc, subject, Email.HEADING + body, attachPath);
             Close();
+        }
+
+        /// <summary>
+        /// Mails an alarm of a sensor and its tank to the To and Cc addresses entered in this dialog.
+        /// </summary>
+        public void SendAlarm(string sensorName, string tankName)
+        {
+            send_notice("Gizmo Alarm", "Sensor " + sensorName + " on tank " + tankName + " reported an alarm.");
+        }
+
+        /// <summary>
+        /// Mails a low-battery warning of a sensor and its tank to the To and Cc addresses entered in this dialog.
+        /// </summary>
+        public void SendWarning(string sensorName, string tankName)
+        {
+            send_notice("Gizmo Low Battery Warning", "Sensor " + sensorName + " on tank " + tankName + " reported a low battery.");
+        }
+
+        private void send_notice(string subject, string body)
+        {
+            List<MailAddress> to = new List<MailAddress>();
+            foreach (TextBox t in new TextBox[] { to1, to2, to3 })
+                if (t.Text.Trim() != string.Empty)
+                    to.Add(new MailAddress(t.Text));
+            if (to.Count == 0)
+                return;
+            List<MailAddress> cc = new List<MailAddress>();
+            foreach (TextBox t in new TextBox[] { cc1, cc2, cc3 })
+                if (t.Text.Trim() != string.Empty)
+                    cc.Add(new MailAddress(t.Text));
+            SendEmail(Email.URL, Email.USERNAME, Email.PASSWORD, new MailAddress(USERNAME), to, cc, subject, body, null);
         }
 
         private void cancelBut_Click(object sender, EventArgs e)

@@ -662,16 +662,16 @@ namespace GizmoProvision
             else
                 commLog("Arg = 0", "");
 
-            if ((CLArgs.Length == 2) && CLArgs[1].Contains("10.10.0"))
+            if ((CLArgs.Length == 2) && CLArgs[1].Contains(Settings.Default.GizmoAPNetwork))
                 strRcv = CLArgs[1];
-            else if ((CLArgs.Length > 2) && (CLArgs[2].Contains("10.10.0")))
+            else if ((CLArgs.Length > 2) && (CLArgs[2].Contains(Settings.Default.GizmoAPNetwork)))
                 strRcv = CLArgs[1] + CLArgs[2];
             else
             {
                 for (int i = 0; i < CLArgs.Length; i++)     // we dont know where it is so we search
                 {
                     commLog("Arg " + i, CLArgs[i]);
-                    if (CLArgs[i].Contains("10.10.0"))
+                    if (CLArgs[i].Contains(Settings.Default.GizmoAPNetwork) || (CLArgs[i].Split(',').Length == 4 && CLArgs[i].Split(',')[1] == "2"))
                     {
                         strRcv = CLArgs[i];
                         break;
@@ -751,7 +751,7 @@ namespace GizmoProvision
                 
                 if (ConnSSID == null)
                     ConnSSID = "Empty   ";
-                if ((ConnState != "connected") || (HostIPAddr == null) || (!HostIPAddr.ToString().Contains("10.10.0")))
+                if ((ConnState != "connected") || (HostIPAddr == null) || (!HostIPAddr.ToString().Contains(Settings.Default.GizmoAPNetwork)))
                 {
                     txtStatus.Text = "Gizmo Provision AP NOT FOUND";
                     txtGizmoIP.Text = "NOT FOUND";
@@ -800,6 +800,8 @@ namespace GizmoProvision
             }
             else        // using cell with IMEI number
             {        
+                if (!ScreenBuilt)           // the IMEI goes into the panel's Device ID field
+                    build_provison_panel();
                 if(GPServerConnected)      // only after we get an input
                 {
                     GPServInput = GPTcpServer.check_for_input();
@@ -2122,7 +2124,7 @@ namespace GizmoProvision
             string locData = string.Empty;
             outData = "";
             if (filename == string.Empty)
-                return false;
+                return true;            // no certificate chosen: nothing to send
             try
             {
                 var sr = new StreamReader(filename);
@@ -2317,10 +2319,10 @@ namespace GizmoProvision
             {
                 try
                 {
-                    int nindex = dlgReadProv.FileName.IndexOf(".prv");
-                    certfileNames = System.IO.File.ReadAllText(dlgReadProv.FileName.Substring(0, nindex) + ".ctf").Split( new Char[] { '{', '}', ',' });
+                    int nindex = fileName.IndexOf(".prv");
+                    certfileNames = System.IO.File.ReadAllText(fileName.Substring(0, nindex) + ".ctf").Split( new Char[] { '{', '}', ',' });
 
-                    JSONFile = System.IO.File.ReadAllText(dlgReadProv.FileName);
+                    JSONFile = System.IO.File.ReadAllText(fileName);
                     string label = "";
                     string myValue = "";
                     string myObject = "";

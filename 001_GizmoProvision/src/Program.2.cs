@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 
-using ManagedWifi;
 using System.Security.Cryptography;
 using System.Runtime.Serialization.Formatters.Binary;
 

@@ -91,7 +91,7 @@ namespace MultiTankApp
             txtBatteryVolts.Text = srcData.fltLastBatteryVolts.ToString("0.0");
             txtTemperature.Text = srcData.fltLastTemperature.ToString("#0.0");
             txtRange.Text = srcData.LastRange.ToString("#0.0");
-            txtSigStrength.Text = srcData.LastSigStrength.ToString("###") + " %";
+            txtSigStrength.Text = srcData.LastSigStrength.ToString("##0") + " %";
             txtPingUsed.Text = srcData.LastPingUsed.ToString("#");
             txtSensorStatus.Text = "0x" + srcData.LastStatus.ToString("X4");
             // Mask 0xff0F ignores bits 4 to 7, so a status that only has those bits set shows no
@@ -370,15 +370,10 @@ namespace MultiTankApp
             txtMMSAID.Text = CommChan.TCPCommControl[BrokerChanIndex].Broker.RENMEZAClientID;
             txtBLUser.Text = CommChan.TCPCommControl[BrokerChanIndex].Broker.UserName;
             txtBLPassword.Text = CommChan.TCPCommControl[BrokerChanIndex].Broker.Password;
-            // An empty topic leaves the text box as it was, so a value from another channel can
-            // remain on screen. The TabIndex is copied each time from the matching
-            // mqttTopicTabIndex entry.
+            // The TabIndex is copied each time from the matching mqttTopicTabIndex entry.
             for (int i = 0; i < CommChan.TCPCommControl[BrokerChanIndex].Broker.SubScribeTopics.Length; i++)
             {
-                if (CommChan.TCPCommControl[BrokerChanIndex].Broker.SubScribeTopics[i] != string.Empty)
-                {
-                    txtSubValue[i].Text = CommChan.TCPCommControl[BrokerChanIndex].Broker.SubScribeTopics[i];
-                }
+                txtSubValue[i].Text = CommChan.TCPCommControl[BrokerChanIndex].Broker.SubScribeTopics[i];
                 txtSubValue[i].TabIndex = mqttTopicTabIndex[i].TabIndex;
             }
             txtBrokerURL.Focus();
@@ -708,7 +703,7 @@ namespace MultiTankApp
                             return;
                         }
                     }
-                    else if (float.Parse(inputText) > MapEntry.HiLimit)
+                    else if (!float.TryParse(inputText, out float fltVal) || (fltVal > MapEntry.HiLimit))
                     {
                         MessageBox.Show("Entered value is not valid, Please re-enter", "Error", MessageBoxButtons.OK);
                         e.Handled = true;
@@ -891,7 +886,7 @@ namespace MultiTankApp
             {
                 // i is still the failing row here, so the message names the map entry that could
                 // not be shown.
-                MultiTankApp.PopUps.popup_dialog(ex.Message + "   Invalid Data for " + locCntrl.fill_map_record(i).DataRef, "Data Error", 3000, true);
+                PopUps.popup_dialog(ex.Message + "   Invalid Data for " + locCntrl.fill_map_record(i).DataRef, "Data Error", 3000, true);
             }
         }
         private int set_sensor_default(byte sType, _SENSOR_SHADOW destData)

@@ -134,7 +134,7 @@ namespace MultiTankApp
                 SensorData.SData[i].SensorGroup = SensorData.SData[i + 1].SensorGroup;
                 SensorData.SData[i].SensorType = SensorData.SData[i + 1].SensorType;
                 SensorData.SData[i].SensorCommType = SensorData.SData[i + 1].SensorCommType;
-                SensorData.SData[i].SensorIndex = SensorData.SData[i + 1].SensorIndex;
+                SensorData.SData[i].SensorIndex = i;
                 SensorData.SData[i].TankLink = SensorData.SData[i + 1].TankLink;
                 SensorData.SData[i].CommChan = SensorData.SData[i + 1].CommChan;
                 SensorData.SData[i].SensorTAGID = SensorData.SData[i + 1].SensorTAGID;

@@ -637,10 +637,10 @@ namespace MultiTankApp
                 switch (ControlMap[mapIndex].DataType)
                 {
                     case 12:  // single byte
-                        Buffer.BlockCopy(BitConverter.GetBytes((Byte)workd), 0, destData, offset, 1);
+                        Buffer.BlockCopy(BitConverter.GetBytes((Byte)(Int32)workd), 0, destData, offset, 1);
                         break;
                     case 2:  // unit8 single byte
-                        Buffer.BlockCopy(BitConverter.GetBytes((Byte)workd), 0, destData, offset, 1);
+                        Buffer.BlockCopy(BitConverter.GetBytes((Byte)(Int32)workd), 0, destData, offset, 1);
                         break;
                     case 3:   // uint16
                         Buffer.BlockCopy(BitConverter.GetBytes((UInt16)workd), 0, destData, offset, 2);
@@ -1208,7 +1208,7 @@ namespace MultiTankApp
                         {
                             sData.ReadingCount++;
                             result_data.SensorIndex = sData.SensorIndex;
-                            result_data.EventType = (UInt32)sData.Data[location];
+                            result_data.EventType = (byte)sData.Data[location];
                             sData.LastEventType = result_data.EventType;
                             // Sensor seconds plus the server's MMSATZSeconds, counted from
                             // 2000-01-01 UTC.
@@ -1522,7 +1522,7 @@ namespace MultiTankApp
                 sbyte stemp = (sbyte)sData.Data[offset + 17];
                 logText += stemp.ToString() + ",";
 
-                tByte = (byte)sData.Data[offset + 20];
+                tByte = (byte)sData.Data[offset + 21];
                 logText += tByte.ToString() + ",";
                 tByte = (byte)sData.Data[offset + 19];
                 logText += tByte.ToString("X2") + ",";
@@ -1530,9 +1530,9 @@ namespace MultiTankApp
                 tByte = (byte)sData.Data[offset + 18];
                 logText += tByte.ToString() + ",";
 
-                logText += BitConverter.ToUInt16(sData.Data, offset + 21).ToString() + ",";
+                logText += BitConverter.ToUInt16(sData.Data, offset + 22).ToString() + ",";
 
-                tByte = (byte)sData.Data[offset + 23];
+                tByte = (byte)sData.Data[offset + 26];
                 logText += tByte.ToString() + ",";
 
                 return (logText);

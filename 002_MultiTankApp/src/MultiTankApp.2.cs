@@ -7,15 +7,12 @@ using System.IO;
 using System.Text.RegularExpressions;
 using System.Drawing;
 using System.Threading;
-using ManagedWifi;
 using System.Security.Cryptography;
 using GizmoPrintUtility;
 using System.Runtime.ExceptionServices;
 using System.Security;
-using ScottPlot.Plottables;
 using System.Text;
 using System.CodeDom.Compiler;
-using ScottPlot.WinForms;
 
 namespace MultiTankApp
 {
@@ -76,6 +73,7 @@ namespace MultiTankApp
         private void cboTSName_SelectionChangeCommitted(object sender, EventArgs e)
         {
             TSTankIndex = cboTSName.SelectedIndex;
+            AddFlag = false;
             MTData.SetTempTank(TSTankIndex);
             
             select_tank_type_labels(MTData.TempTank.TankType);
@@ -421,7 +419,8 @@ namespace MultiTankApp
 
         private void txtBatThreshold_Leave(object sender, EventArgs e)
         {
-            leaveAbstraction(txtBatThreshold.Text, e, 10);
+            if (!leaveAbstraction(txtBatThreshold.Text, e, 10))
+                txtBatThreshold.Text = "000";
         }
 
         private void cboTSUnits_SelectionChangeCommitted(object sender, EventArgs e)
@@ -491,7 +490,7 @@ namespace MultiTankApp
         /// </summary>
         public void complete_DeleteTank(int result)
         {
-            if (result == 1)
+            if (result == 1 && MTData.TankCount > 1)
             {
                 MTData.delete_tank(TSTankIndex);
                 MTData.TankCount--;
@@ -530,7 +529,7 @@ namespace MultiTankApp
                 txtCurrentTankCount.Text = MTData.TankCount.ToString();
 
             }
-            else
+            else if (result == 1)
             {
                 MessageBox.Show("Cannot delete the last tank", "Error", MessageBoxButtons.OK);
             }
@@ -591,9 +590,7 @@ namespace MultiTankApp
                 txtTSDepth.Visible = false;
             }
 
-            MTData.TankSetup[TSTankIndex].TankType = cboTSType.SelectedIndex;
-
-            MTData.TempTank.TankType = MTData.TankSetup[TSTankIndex].TankType;
+            MTData.TempTank.TankType = cboTSType.SelectedIndex;
 
             Update_fields(TSTankIndex);
 
@@ -1100,14 +1097,14 @@ namespace MultiTankApp
 
             // The button text tracks the current mode. Resizing runs only when switching to the
             // graphic display.
-            if (switchDisplayBut.Text.Equals("Switch to Text Display"))
+            if (switchDisplayBut.Text.Equals("Switch to Graphic Display"))
             {
                 Resize_Form();
                 Resize_Form();
-                switchDisplayBut.Text = "Switch to Graphic Display";
+                switchDisplayBut.Text = "Switch to Text Display";
             }
             else
-                switchDisplayBut.Text = "Switch to Text Display";
+                switchDisplayBut.Text = "Switch to Graphic Display";
         }
     }
 }

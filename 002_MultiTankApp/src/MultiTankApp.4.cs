@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
+using GizmoProvision;
 
 namespace MultiTankApp
 {
@@ -67,7 +68,7 @@ namespace MultiTankApp
 			int col1Field = col1Left + labelLen;
 			int col2Left2 = col1Left + col2Left;
 			int col2Field = col2Left2 + col2Len;
-			int col3Left2 = col1Left + col3Left;
+			int col3Left2 = col2Left2 + col3Left;
 			int col3Field = col3Left2 + col3Len;
 			int sensorNameField = col2Left2 + fieldLen;
 			int batThresholdField = col2Left2 + col2FieldLen;

@@ -334,6 +334,7 @@ namespace MultiTankApp
 
             sensorStatusList.View = View.Details;
             sensorStatusList.FullRowSelect = true;
+            sensorStatusList.Columns.Clear();
             sensorStatusList.Columns.Add("Tank Name", 80);
             sensorStatusList.Columns.Add("Override Start Time", 120);
             sensorStatusList.Columns.Add("Mode", 80);

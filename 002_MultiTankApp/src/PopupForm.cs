@@ -347,6 +347,8 @@ namespace MultiTankApp
                     break;
                 case "Comm Connection Error":
                     butCancel.Visible = false;
+                    butOK.Visible = true;
+                    butOK.Enabled = true;
                     lblFunction2.Left = 20;
                     Visible = true;
                     break;
@@ -496,8 +498,8 @@ namespace MultiTankApp
                         // Single pings go out as 1 to 4, and All Pings goes out as 5.
                         CServ.complete_get_waveform(iPing + 1);
                         Visible = false;
+                        CServ.PopUps.popup_dialog("Sending: Waveform Request", "Waveform Request added to message queue");
                     }
-                    CServ.PopUps.popup_dialog("Sending: Waveform Request", "Waveform Request added to message queue");
                     break;
             }
         }

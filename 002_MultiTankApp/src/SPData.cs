@@ -269,9 +269,8 @@ namespace MultiTankApp
                 }
                 catch (IOException err)
                 {
-
-
-                    throw new Exception("Catch on TCP Data " + err.Message);
+                    commLog("Request Error", "Catch on TCP Data " + err.Message);
+                    return -1;
                 }
             }
 
@@ -593,14 +592,16 @@ namespace MultiTankApp
             SensorProtocol = ChanRef.TCPCommControl[locChan].SensorProtocol;
 
             chanType = ChanRef.TCPCommControl[locChan].ChanType;
-            //check to see if port in use
-            System.Net.IPEndPoint[] tcpConnInfoArray = System.Net.NetworkInformation.IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners();
-            foreach (System.Net.IPEndPoint endpoint in tcpConnInfoArray)
+            //check to see if port in use (Mono's GetActiveTcpListeners also lists closed connections)
+            try
             {
-                if (endpoint.Port == port)
-                {
-                    return -2;
-                }
+                System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, port);
+                probe.Start();
+                probe.Stop();
+            }
+            catch (SocketException)
+            {
+                return -2;
             }
 
             if (ipAddress != null)
@@ -629,13 +630,14 @@ namespace MultiTankApp
         }
         public void stop_listener()
         {
-            if (chanType == 1)
+            if (chanType == 1 || chanType == 3)
             {
                 GizmoListener.Stop();
             }
             else if (chanType == 2)
             {
                 ListenState = false;
+                SPListener.Stop();
             }
         }
         public async void start_listener()
@@ -654,7 +656,15 @@ namespace MultiTankApp
 
                 while (ListenState)
                 {
-                    var tempClient = await SPListener.AcceptTcpClientAsync();
+                    TcpClient tempClient;
+                    try
+                    {
+                        tempClient = await SPListener.AcceptTcpClientAsync();
+                    }
+                    catch (Exception)
+                    {
+                        break;      // listener stopped
+                    }
 
                     // find available slot in SP_Data
                     int i;

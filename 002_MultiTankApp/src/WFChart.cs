@@ -21,6 +21,7 @@ namespace MultiTankApp
         /// </summary>
         private const int MAX_GRAPHS = 4;
         private Chart[] SWave = new Chart[MAX_GRAPHS];
+        private WaveChartStandIn[] SWaveStandIn = new WaveChartStandIn[MAX_GRAPHS];
         private Panel[] panPlotPanel = new Panel[MAX_GRAPHS];
         private Label[] lblPingNumber = new Label[MAX_GRAPHS];
         private Label[] lblPingInfo = new Label[MAX_GRAPHS];
@@ -191,7 +192,7 @@ namespace MultiTankApp
                                     Value = 0;
                                 }
 
-                                series1.Points.AddXY(tmpInchSmpl, Value);
+                                add_wave_point(page, 0, tmpInchSmpl, Value);
 
                                 // X advances by one sample's distance per point, so the trace ends
                                 // near SignalCount × InchesPerSample.
@@ -201,14 +202,14 @@ namespace MultiTankApp
                             // The threshold is drawn as a staircase of four levels switching at
                             // three distances. Each switch adds two points at the same X so the
                             // line steps vertically. The last level runs to the end of range.
-                            series2.Points.AddXY(0, wfData.Treshhold[page, 0]);
-                            series2.Points.AddXY(wfData.TreshholdTime[page, 0], wfData.Treshhold[page, 0]);
-                            series2.Points.AddXY(wfData.TreshholdTime[page, 0], wfData.Treshhold[page, 1]);
-                            series2.Points.AddXY(wfData.TreshholdTime[page, 1], wfData.Treshhold[page, 1]);
-                            series2.Points.AddXY(wfData.TreshholdTime[page, 1], wfData.Treshhold[page, 2]);
-                            series2.Points.AddXY(wfData.TreshholdTime[page, 2], wfData.Treshhold[page, 2]);
-                            series2.Points.AddXY(wfData.TreshholdTime[page, 2], wfData.Treshhold[page, 3]);
-                            series2.Points.AddXY(MaxXValue, wfData.Treshhold[page, 3]);
+                            add_wave_point(page, 1, 0, wfData.Treshhold[page, 0]);
+                            add_wave_point(page, 1, wfData.TreshholdTime[page, 0], wfData.Treshhold[page, 0]);
+                            add_wave_point(page, 1, wfData.TreshholdTime[page, 0], wfData.Treshhold[page, 1]);
+                            add_wave_point(page, 1, wfData.TreshholdTime[page, 1], wfData.Treshhold[page, 1]);
+                            add_wave_point(page, 1, wfData.TreshholdTime[page, 1], wfData.Treshhold[page, 2]);
+                            add_wave_point(page, 1, wfData.TreshholdTime[page, 2], wfData.Treshhold[page, 2]);
+                            add_wave_point(page, 1, wfData.TreshholdTime[page, 2], wfData.Treshhold[page, 3]);
+                            add_wave_point(page, 1, MaxXValue, wfData.Treshhold[page, 3]);
 
 
                         }
@@ -345,8 +346,27 @@ namespace MultiTankApp
             panLegend.Top = Height - 75;
         }
 
+        /// <summary>
+        /// line 0 is the signal (series1), line 1 the threshold (series2).
+        /// </summary>
+        void add_wave_point(int page, int line, double x, double y)
+        {
+            if (SWaveStandIn[page] != null)
+                SWaveStandIn[page].AddXY(line, x, y);
+            else
+                (line == 0 ? series1 : series2).Points.AddXY(x, y);
+        }
+
         private void chart_area(int locPing)
         {
+            // Mono's Chart cannot hold areas or points; WaveChartStandIn draws there.
+            if (ChartRenderStandIn.Needed)
+            {
+                SWaveStandIn[locPing] = new WaveChartStandIn() { Width = panPlotPanel[locPing].Width - 20, Height = panPlotPanel[locPing].Height - 45, Location = new Point(10, 35), XMax = MaxXValue, YMax = MaxYValue };
+                SWaveStandIn[locPing].Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+                panPlotPanel[locPing].Controls.Add(SWaveStandIn[locPing]);
+                return;
+            }
             // This replaces any earlier chart for this ping, and series1 and series2 then refer to
             // this chart's series.
             SWave[locPing] = new Chart();
@@ -447,6 +467,7 @@ namespace MultiTankApp
 
         private void butWFWrite_Click(object sender, EventArgs e)
         {
+            Directory.CreateDirectory(Application.StartupPath + "\\Waveforms");
             dlgWriteWaveform.Title = "Waveform File Write";
             dlgWriteWaveform.InitialDirectory = Application.StartupPath + "\\Waveforms";
             dlgWriteWaveform.Filter = "Help File (*.wff)|*.wff";
@@ -528,7 +549,7 @@ namespace MultiTankApp
             {
                 // The writer appends (second argument true) to any file with the same name.
                 // tempText starts as this path, so the path becomes the file's first line.
-                tempText = Application.StartupPath + "\\Waveforms\\Text_" + wfData.SensorName + " " + DateTime.Now.ToString("MM_dd_yy hh_mm_ss") + ".txt";
+                tempText = Application.StartupPath + "\\Waveforms\\Text_" + wfData.SensorName + " " + DateTime.Now.ToString("MM_dd_yy HH_mm_ss") + ".txt";
                 tw = new StreamWriter(tempText, true);
 
                 // Get waveform Base
@@ -630,7 +651,7 @@ namespace MultiTankApp
         }
 
         // Only lets waveform files bring in the application's own types and plain value types
-        private sealed class WaveformFileBinder : SerializationBinder
+        internal sealed class WaveformFileBinder : SerializationBinder
         {
             /// <summary>
             /// Array ranks are stripped and the element type is checked, so int[,] passes as Int32.

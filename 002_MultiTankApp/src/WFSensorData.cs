@@ -1,6 +1,4 @@
 using System;
-using ScottPlot;
-using static MultiTankApp.BatchEasyTankDialog;
 
 namespace MultiTankApp
 {
