@@ -16,10 +16,14 @@ namespace Gizmo.Tests
     {
         public static readonly string Folder = Path.Combine(Environment.GetEnvironmentVariable("GIZMO_SMTP_DIR") ?? "/tmp/gizmo_smtp", "mail");
 
+        // The repository's stubs folder: the first one above the test binaries (GIZMO_STUBS names it
+        // when the binaries are built elsewhere).
+        public static readonly string Stubs = Environment.GetEnvironmentVariable("GIZMO_STUBS") ??
+            Path.Combine(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..")), "stubs");
+
         public static void Start()
         {
-            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs"));
-            using (Process p = Process.Start(new ProcessStartInfo("bash", Path.Combine(stubs, "start_smtp.sh")) { UseShellExecute = false }))
+            using (Process p = Process.Start(new ProcessStartInfo("bash", Path.Combine(Stubs, "start_smtp.sh")) { UseShellExecute = false }))
                 Assert.True(p.WaitForExit(60000) && p.ExitCode == 0, "the SMTP stand-in starts");
         }
 

@@ -39,7 +39,7 @@ namespace Gizmo.Tests
     {
         const string Imei = "356938035643809";
         static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
-        static readonly string Stubs = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", "..", "stubs"));
+        static readonly string Stubs = Mailbox.Stubs;
         readonly string display;
         readonly string run = Path.Combine(Path.GetTempPath(), "gp_job_" + Guid.NewGuid().ToString("N"));
         readonly string networks;
@@ -109,6 +109,21 @@ namespace Gizmo.Tests
             Thread.Sleep(500);
         }
 
+        // Clicks until the window that the click opens is there (after a modal box closes, Mono
+        // may drop the next click).
+        void Press(string pattern, string opens)
+        {
+            for (int i = 0; i < 10 && X("search --name \"" + opens + "\"") != ""; i++)
+                Thread.Sleep(500);      // the box the last click closed may still be going
+            for (int i = 0; i < 4 && X("search --name \"" + opens + "\"") == ""; i++)
+            {
+                Click(pattern);
+                for (int j = 0; j < 10 && X("search --name \"" + opens + "\"") == ""; j++)
+                    Thread.Sleep(500);
+            }
+            Window(opens);
+        }
+
         void Type(string text)
         {
             X("type --delay 40 \"" + text + "\"");
@@ -166,13 +181,14 @@ namespace Gizmo.Tests
             psi.EnvironmentVariables["PATH"] = Stubs + ":" + Environment.GetEnvironmentVariable("PATH");
             gp = Process.Start(psi);
             Window("^Cancel$");
-            if (provFile == null)
-                Click("^Cancel$");
-            else
-            {
-                Thread.Sleep(1000);
+            Thread.Sleep(1000);
+            if (provFile != null)
                 Type(provFile);
-                X("key Return");
+            for (int i = 0; i < 4 && X("search --name \"^Cancel$\"") != ""; i++)
+            {
+                Click(provFile == null ? "^Cancel$" : "^Open$");
+                for (int j = 0; j < 10 && X("search --name \"^Cancel$\"") != ""; j++)
+                    Thread.Sleep(500);
             }
         }
 
@@ -184,8 +200,7 @@ namespace Gizmo.Tests
 
         void Send(string button, string dialogTitle = "Write Gizmo JSON Provisioning File")
         {
-            Click("^" + button + "$");
-            Window("^" + dialogTitle + "$");
+            Press("^" + button + "$", "^" + dialogTitle + "$");
             Click("^Cancel$");      // no file this time; the provisioning goes out anyway
         }
 
@@ -202,8 +217,7 @@ namespace Gizmo.Tests
             Click("^Gizmo Provision ID$", 200, 8);
             X("key End " + string.Join(" ", Enumerable.Repeat("BackSpace", 15)));
             Type(id);
-            Click("^Save Provision File$");
-            Window("^" + id + "\\.prv$");
+            Press("^Save Provision File$", "^" + id + "\\.prv$");
             Click("^Save$");
             Until(() => File.Exists(Path.Combine(run, "Provision", id + ".ctf")), "the provision file is saved");
         }
@@ -312,7 +326,7 @@ namespace Gizmo.Tests
             X("key Return");
             Thread.Sleep(1000);
             File.Delete(cert);
-            Click("^Provision Send All$");
+            Press("^Provision Send All$", "^OK$");
             Click("^OK$");          // "File error HostRootCA Error"
             Window("^Write Gizmo JSON Provisioning File$");
             Click("^Cancel$");
@@ -367,7 +381,7 @@ namespace Gizmo.Tests
             Click("^OK$");
             Click("^Security Key$", 125, 8);    // leaves "1." : not 4 values, the field turns red
             Click("^OK$");
-            Click("^Save Provision File$");
+            Press("^Save Provision File$", "^OK$");
             Click("^OK$");          // "Provision data hase errors"
             Assert.DoesNotContain("Write Gizmo JSON Provisioning File", Names());
             Assert.Single(Directory.GetFiles(Path.Combine(run, "Provision"), "*.prv"));

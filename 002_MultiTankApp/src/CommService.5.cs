@@ -128,16 +128,24 @@ namespace MultiTankApp
 
             set_sensor_default_values(locSensor);
             // The rows are refreshed in place, so the ticks set for sending stay.
+            show_param_values(locSensor.Data, locCntrl);
+        }
+
+        /// <summary>
+        /// Shows the values of a data image in the parameter rows built for this sensor class.
+        /// </summary>
+        void show_param_values(byte[] srcData, iSensorControl locCntrl)
+        {
             for (int i = 0; i < locCntrl.get_ConfigSize(); i++)
             {
                 CNTRL_MAP MapEntry = locCntrl.fill_map_record(i);
                 if ((MapEntry.ControlType == 1) || (MapEntry.ControlType == 4))
                 {
-                    SetText(txtParamValue[i], string_from_sensor_data(i, locSensor.Data, locCntrl));
+                    SetText(txtParamValue[i], string_from_sensor_data(i, srcData, locCntrl));
                 }
                 else if ((MapEntry.ControlType == 2) || (MapEntry.ControlType == 3))
                 {
-                    SetCombo(cboParamValue[i], Math.Min((int)locSensor.Data[locCntrl.get_memory_offset(i)], cboParamValue[i].Items.Count - 1));
+                    SetCombo(cboParamValue[i], Math.Min((int)srcData[locCntrl.get_memory_offset(i)], cboParamValue[i].Items.Count - 1));
                 }
             }
         }
@@ -424,7 +432,7 @@ namespace MultiTankApp
         }
 
         /// <summary>
-        /// The image goes into WorkData and is shown; Save stores it in the sensor, Cancel drops it.
+        /// The image goes into WorkData and its rows are shown; Save stores them in the sensor, Cancel drops them.
         /// </summary>
         public void load_config_file(string fileName)
         {
@@ -442,7 +450,9 @@ namespace MultiTankApp
             SensorData.WorkData.SensorOwner = locConfig.SensorOwner;
             SensorData.WorkData.SensorGroup = locConfig.SensorGroup;
             SensorData.WorkData.RENMEZARevision = locConfig.RENMEZARevision;
-            build_sensor_setup(SensorData.WorkData);
+            txtMQTTOwner.Text = locConfig.SensorOwner;
+            txtMQTTGroup.Text = locConfig.SensorGroup;
+            show_param_values(SensorData.WorkData.Data, SensorData.WorkData.SensorClass);
         }
 
         // Comm setup handlers ================================

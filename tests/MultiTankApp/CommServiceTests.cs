@@ -237,40 +237,34 @@ namespace Gizmo.Tests
             Assert.Equal("900", Get<TextBox[]>(cs, "txtParamValue")[Row("Sleep Time")].Text);
         }
 
-        [Theory]
-        [InlineData("butResetSensor_Click", "Reset Sensor")]
-        [InlineData("butClearHistory_Click", "Clear History")]
-        [InlineData("butFactDefs_Click", "Set Factory Defaults")]
-        [InlineData("butGizmoFirmwareUpdate_Click", "Gizmo Firmware Update")]
-        [InlineData("butRadioFirmwareUpdate_Click", "Radio Firmware Update")]
-        public void Command_ConfirmedInItsPopup_QueuesTheCommandRow(string button, string command)
+        [Fact]
+        public void Commands_ConfirmedInTheirPopups_QueueTheirCommandRows()
         {
-            Click(button);
-            Popup("butOK_Click");
+            foreach (string[] c in new[] { new[] { "butResetSensor_Click", "Reset Sensor" }, new[] { "butClearHistory_Click", "Clear History" },
+                new[] { "butFactDefs_Click", "Set Factory Defaults" }, new[] { "butGizmoFirmwareUpdate_Click", "Gizmo Firmware Update" },
+                new[] { "butRadioFirmwareUpdate_Click", "Radio Firmware Update" } })
+            {
+                Click(c[0]);
+                Popup("butOK_Click");
 
-            Assert.Equal("{\"Command\":\"" + command + "\"}", LastOut(Sensor(), out int key));
-            Assert.Equal(1, key);
+                Assert.Equal("{\"Command\":\"" + c[1] + "\"}", LastOut(Sensor(), out int key));
+                Assert.Equal(1, key);
+            }
         }
 
-        [Theory]
-        [InlineData("butResetSensor_Click")]
-        [InlineData("butClearHistory_Click")]
-        [InlineData("butFactDefs_Click")]
-        [InlineData("butGizmoFirmwareUpdate_Click")]
-        [InlineData("butRadioFirmwareUpdate_Click")]
-        [InlineData("butRecoverM3_Click")]
-        [InlineData("butGetWave_Click")]
-        [InlineData("butGetHistory_Click")]
-        [InlineData("butDeleteSensor_Click")]
-        [InlineData("butAddSensor_Click")]
-        public void Popup_Cancelled_ChangesNothing(string button)
+        [Fact]
+        public void Popups_Cancelled_ChangeNothing()
         {
             int queued = Sensor().COInIndex;
 
-            Click(button);
-            Popup("butCancel_Click");
+            foreach (string button in new[] { "butResetSensor_Click", "butClearHistory_Click", "butFactDefs_Click", "butGizmoFirmwareUpdate_Click",
+                "butRadioFirmwareUpdate_Click", "butRecoverM3_Click", "butGetWave_Click", "butGetHistory_Click", "butDeleteSensor_Click", "butAddSensor_Click" })
+            {
+                Click(button);
+                Popup("butCancel_Click");
 
-            Assert.False(cs.PopUps.Visible);
+                Assert.False(cs.PopUps.Visible, button);
+            }
             Assert.Equal(queued, Sensor().COInIndex);
             Assert.Equal(0, Sensor().PingRequest);
             Assert.Equal(1, cs.SensorData.SensorCount);
