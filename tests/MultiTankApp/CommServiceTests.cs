@@ -41,6 +41,7 @@ namespace Gizmo.Tests
             cs.CloseApp = true;
             cs.Dispose();
             app.Dispose();
+            File.Delete(Path.Combine(Bin, "Gizmo_Channels.dat"));
         }
 
         private static object Call(object target, string name, params object[] args)
@@ -99,7 +100,7 @@ namespace Gizmo.Tests
             {
                 while (!done)
                 {
-                    Process p = Process.Start(new ProcessStartInfo("xdotool", "search --name ^" + title + "$") { UseShellExecute = false, RedirectStandardOutput = true });
+                    Process p = Process.Start(new ProcessStartInfo("xdotool", "search --name \"^" + title + "$\"") { UseShellExecute = false, RedirectStandardOutput = true });
                     if (p.StandardOutput.ReadToEnd().Trim() != "")
                     {
                         seen = true;
@@ -271,7 +272,7 @@ namespace Gizmo.Tests
         }
 
         [Fact]
-        public void GetWaveform_QueuesAllPings_AndTheFinishedWaveOpensTheChart()
+        public void GetWaveform_QueuesAllPings_AndTheFinishedWaveOpensTheChartAndItsTextExport()
         {
             Click("butGetWave_Click");
             Popup("butAccept_Click");
@@ -283,7 +284,11 @@ namespace Gizmo.Tests
             Call(cs, "show_wave", 0);
             WFChart chart = Application.OpenForms.OfType<WFChart>().Single();
             Assert.Equal("Default Sensor", chart.wfData.SensorName);
+            Directory.CreateDirectory(Path.Combine(Bin, "Waveforms"));
+            Call(chart, "save_text_WF");
             chart.Dispose();
+            string text = Directory.GetFiles(Path.Combine(Bin, "Waveforms"), "Text_Default Sensor*.txt").Last();
+            Assert.Contains("Short Ping, Low Gain Waveform data follows:", File.ReadAllText(text));
         }
 
         [Fact]
