@@ -13,39 +13,30 @@ namespace MultiTankApp.Properties {
             }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool CommLogFlag {
             get {
                 return ((bool)(this["CommLogFlag"]));
             }
-            set {
-                this["CommLogFlag"] = value;
-            }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool DevTools {
             get {
                 return ((bool)(this["DevTools"]));
             }
-            set {
-                this["DevTools"] = value;
-            }
         }
         
-        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool WFText {
             get {
                 return ((bool)(this["WFText"]));
-            }
-            set {
-                this["WFText"] = value;
             }
         }
     }
