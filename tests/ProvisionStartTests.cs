@@ -5,6 +5,10 @@ using System.Linq;
 using System.Threading;
 using Xunit;
 
+// The tests drive Windows Forms under Mono, whose X11 driver shares one display connection among
+// the program's UI threads: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Gizmo.Tests
 {
     // Starts GizmoProvision.exe as its user does (under Mono, on an X display of its own), answers the

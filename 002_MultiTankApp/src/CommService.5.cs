@@ -244,15 +244,7 @@ namespace MultiTankApp
         // Sensor screen handlers ================================
         private void butHelpDocs_Click(object sender, EventArgs e)
         {
-            dilgHelpDocs.Title = "Select document to view";
-            dilgHelpDocs.InitialDirectory = Application.StartupPath + System.IO.Path.DirectorySeparatorChar + "RENMEZA Documents";
-            dilgHelpDocs.Filter = "Help File (*.pdf)|*.pdf";
-            dilgHelpDocs.FileName = "";
-
-            if (dilgHelpDocs.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-            {
-                System.Diagnostics.Process.Start(dilgHelpDocs.FileName);
-            }
+            MTApp.butHelpDocs_Click(sender, e);
         }
 
         private void butDeleteSensor_Click(object sender, EventArgs e)

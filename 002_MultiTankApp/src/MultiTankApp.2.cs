@@ -550,7 +550,7 @@ namespace MultiTankApp
 
         }
 
-        private void butHelpDocs_Click(object sender, EventArgs e)
+        internal void butHelpDocs_Click(object sender, EventArgs e)
         {
             dilgHelpDocs.Title = "Select document to view";
             dilgHelpDocs.InitialDirectory = Application.StartupPath + System.IO.Path.DirectorySeparatorChar + "RENMEZA Documents";
