@@ -92,37 +92,6 @@ namespace Gizmo.Tests
             return data.SData;
         }
 
-        // Runs action; a message box with this title is answered with Return. Tells if one came.
-        private static bool AnswerMessageBox(Action action, string title)
-        {
-            bool seen = false, done = false;
-            Thread answer = new Thread(() =>
-            {
-                while (!done)
-                {
-                    Process p = Process.Start(new ProcessStartInfo("xdotool", "search --name \"^" + title + "$\"") { UseShellExecute = false, RedirectStandardOutput = true });
-                    if (p.StandardOutput.ReadToEnd().Trim() != "")
-                    {
-                        seen = true;
-                        Process.Start("xdotool", "key Return").WaitForExit();
-                    }
-                    p.WaitForExit();
-                    Thread.Sleep(300);
-                }
-            });
-            answer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                done = true;
-                answer.Join();
-            }
-            return seen;
-        }
-
         [Fact]
         public void SaveSensor_WritesTheEditToTheSensorFile_CancelRestoresIt()
         {
@@ -143,7 +112,7 @@ namespace Gizmo.Tests
         {
             Get<TextBox>(cs, "txtSID").Text = "ZZ.11";
 
-            Assert.True(AnswerMessageBox(() => Click("butSaveSensor_Click"), "Error"));
+            Assert.True(MainFormTests.AnswerMessageBox(() => Click("butSaveSensor_Click"), "Error"));
             Assert.Equal(new byte[] { 0x5C, 0x02, 0x72, 0x09 }, Stored()[0].SensorID.Take(4));
         }
 
@@ -405,7 +374,7 @@ namespace Gizmo.Tests
             Get<TextBox>(cs, "textBox15").Text = pem;
             Get<TextBox>(cs, "textBox13").Text = "pw";
 
-            Assert.True(AnswerMessageBox(() => Click("button3_Click"), "Certificate could not be loaded"));
+            Assert.True(MainFormTests.AnswerMessageBox(() => Click("button3_Click"), "Certificate could not be loaded"));
             Assert.False(File.Exists(Path.Combine(Bin, "Gizmo_Channels.dat")));
 
             Get<TextBox>(cs, "textBox15").Text = pfx;

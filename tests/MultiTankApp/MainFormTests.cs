@@ -69,7 +69,7 @@ namespace Gizmo.Tests
         }
 
         // Runs action; a message box with this title is answered with Return. Tells if one came.
-        private static bool AnswerMessageBox(Action action, string title)
+        internal static bool AnswerMessageBox(Action action, string title)
         {
             bool seen = false, done = false;
             Thread answer = new Thread(() =>
