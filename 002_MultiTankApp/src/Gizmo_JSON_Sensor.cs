@@ -1094,6 +1094,9 @@ namespace MultiTankApp
                                         // queued. An alarm or low-battery e-mail goes out only
                                         // when that stored event was not already in the same
                                         // state.
+                                        // A sensor that no tank names has no stored event.
+                                        if (pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex) < 0)
+                                            break;
                                         noNeedAlarmEmail = pSensor.CServ.MTApp.MTData.SensorEvent[pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex)].EventType == 4;
                                         noNeedWarningEmail = pSensor.CServ.MTApp.MTData.SensorEvent[pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex)].BatteryVoltage < pSensor.CServ.MTApp.MTData.TankSetup[sData.TankLink].BatteryThresh;
                                         break;
