@@ -95,5 +95,20 @@ namespace Gizmo.Tests
             Assert.Empty(Mailbox.With(tag));
             email.Close();
         }
+
+        [Fact]
+        public void AnAddressMailAddressRefusesIsReportedInTheDialogAndSkippedForANotice()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            string prv = Path.Combine(Path.GetTempPath(), "gp_" + tag + ".prv");
+            File.WriteAllText(prv, "{}");
+            Form email = Dialog("ops at tankfarm", "", "", "bad address " + tag, prv);
+            Assert.True(MainFormTests.AnswerMessageBox(() => Send(email), "Error"));
+            Assert.True(email.Visible);
+            Assert.Empty(Mailbox.With(tag));
+            EmailForm.GetMethod("SendAlarm").Invoke(email, new object[] { "Sensor" + tag, "Tank1" });
+            Assert.Empty(Mailbox.With(tag));
+            email.Close();
+        }
     }
 }

@@ -388,6 +388,32 @@ namespace Gizmo.Tests
         }
 
         [Fact]
+        public void LetterInAPortFieldIsRefusedAndTheDigitsGoOn()
+        {
+            Start("Tank1,1," + PcAddress() + ",Gizmo_4F2A11");
+            Started();
+            PrimaryTab();
+            Click("^Host Port$", 125, 8);
+            X("key End");
+            Type("x4");
+            SaveAs("Port");
+            Assert.Contains("\"host_0\":{\"url\" : \"\",\"port\" : \"18834\"", File.ReadAllText(Path.Combine(run, "Provision", "Port.prv")));
+        }
+
+        [Fact]
+        public void ClearProvisionInCellModeEmptiesTheCellFields()
+        {
+            Start("Tank1,2,None,None");
+            Window("^Gizmo IMEI$");
+            Thread.Sleep(1000);
+            Click("^Gizmo Owner$", 120, 8);
+            Type("acme");
+            Click("^Clear Provision$");
+            SaveAs("CellCleared");
+            Assert.Contains("\"topic\":{\"device_owner\" : \"\",\"device_group\" : \"\"}", File.ReadAllText(Path.Combine(run, "Provision", "CellCleared.prv")));
+        }
+
+        [Fact]
         public void UnreadableProvisionFileIsReportedAndNotShown()
         {
             File.WriteAllText(Path.Combine(run, "Provision", "Broken.prv"), "{\"provision\"");

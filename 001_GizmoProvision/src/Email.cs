@@ -124,32 +124,40 @@ namespace GizmoProvision
             //send logic
             MailAddress from = new MailAddress(USERNAME);
             List<MailAddress> to = new List<MailAddress>();
-            // A whitespace-only field is skipped, but the untrimmed text is what reaches
-            // MailAddress, which throws FormatException on a malformed address.
-            if (to1.Text.Trim() != string.Empty)
-            { to.Add(new MailAddress(to1.Text)); }
-
-            if (to2.Text.Trim() != string.Empty)
-            { to.Add(new MailAddress(to2.Text)); }
-
-            if (to3.Text.Trim() != string.Empty)
-            { to.Add(new MailAddress(to3.Text)); }
-
-            // With no To address nothing is sent and the dialog stays open; this check runs before
-            // the attachment check.
-            if (to.Count == 0)
-            { return; }
-
-            //no empty
             List<MailAddress> cc = new List<MailAddress>();
-            if (cc1.Text.Trim() != string.Empty)
-            { cc.Add(new MailAddress(cc1.Text)); }
+            try
+            {
+                // A whitespace-only field is skipped; an address that MailAddress refuses is reported
+                // and the dialog stays open.
+                if (to1.Text.Trim() != string.Empty)
+                { to.Add(new MailAddress(to1.Text)); }
 
-            if (cc2.Text.Trim() != string.Empty)
-            { cc.Add(new MailAddress(cc2.Text)); }
+                if (to2.Text.Trim() != string.Empty)
+                { to.Add(new MailAddress(to2.Text)); }
 
-            if (cc3.Text.Trim() != string.Empty)
-            { cc.Add(new MailAddress(cc3.Text)); }
+                if (to3.Text.Trim() != string.Empty)
+                { to.Add(new MailAddress(to3.Text)); }
+
+                // With no To address nothing is sent and the dialog stays open; this check runs before
+                // the attachment check.
+                if (to.Count == 0)
+                { return; }
+
+                //no empty
+                if (cc1.Text.Trim() != string.Empty)
+                { cc.Add(new MailAddress(cc1.Text)); }
+
+                if (cc2.Text.Trim() != string.Empty)
+                { cc.Add(new MailAddress(cc2.Text)); }
+
+                if (cc3.Text.Trim() != string.Empty)
+                { cc.Add(new MailAddress(cc3.Text)); }
+            }
+            catch (FormatException)
+            {
+                MessageBox.Show("Email address is not valid, Please re-enter", "Error", MessageBoxButtons.OK);
+                return;
+            }
 
             string subject = "Provisioning Configuration File";
             string body = bodyTBox.Text;
@@ -181,15 +189,23 @@ namespace GizmoProvision
         private void send_notice(string subject, string body)
         {
             List<MailAddress> to = new List<MailAddress>();
-            foreach (TextBox t in new TextBox[] { to1, to2, to3 })
-                if (t.Text.Trim() != string.Empty)
-                    to.Add(new MailAddress(t.Text));
+            List<MailAddress> cc = new List<MailAddress>();
+            try
+            {
+                foreach (TextBox t in new TextBox[] { to1, to2, to3 })
+                    if (t.Text.Trim() != string.Empty)
+                        to.Add(new MailAddress(t.Text));
+                foreach (TextBox t in new TextBox[] { cc1, cc2, cc3 })
+                    if (t.Text.Trim() != string.Empty)
+                        cc.Add(new MailAddress(t.Text));
+            }
+            catch (FormatException e)
+            {
+                Console.WriteLine(e.Message);
+                return;
+            }
             if (to.Count == 0)
                 return;
-            List<MailAddress> cc = new List<MailAddress>();
-            foreach (TextBox t in new TextBox[] { cc1, cc2, cc3 })
-                if (t.Text.Trim() != string.Empty)
-                    cc.Add(new MailAddress(t.Text));
             SendEmail(Email.URL, Email.USERNAME, Email.PASSWORD, new MailAddress(USERNAME), to, cc, subject, body, null);
         }
 

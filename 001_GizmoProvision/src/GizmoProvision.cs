@@ -1588,24 +1588,27 @@ namespace GizmoProvision
         {
             for (int i = 0; i < MAX_PROVISION_PROFILES; i++)
             {
-                profiles[i].APSSID = "";
-                txtSSID[i].Text = "";
-                profiles[i].APSecurity = "0";
-                cboSecType[i].SelectedIndex = 0;
-                profiles[i].APKey = "";
-                txtSecKey[i].Text = "";
-                profiles[i].IPType = "0";
-                cboIPType[i].SelectedIndex = 0;
-                profiles[i].GizmoStaticIP = "";
-                txtStaticSensorIP[i].Text = "";
-                profiles[i].GatewayIP = "";
-                txtGateIP[i].Text = "";
-                profiles[i].SubnetMask = "";
-                txtSubnetMask[i].Text = "";
-                profiles[i].DNSPrimaryIP = "";
-                txtDNSIPPri[i].Text = "";
-                profiles[i].DNSSecondaryIP = "";
-                txtDNSIPSec[i].Text = "";
+                if (!IMEIIDType)
+                {
+                    profiles[i].APSSID = "";
+                    txtSSID[i].Text = "";
+                    profiles[i].APSecurity = "0";
+                    cboSecType[i].SelectedIndex = 0;
+                    profiles[i].APKey = "";
+                    txtSecKey[i].Text = "";
+                    profiles[i].IPType = "0";
+                    cboIPType[i].SelectedIndex = 0;
+                    profiles[i].GizmoStaticIP = "";
+                    txtStaticSensorIP[i].Text = "";
+                    profiles[i].GatewayIP = "";
+                    txtGateIP[i].Text = "";
+                    profiles[i].SubnetMask = "";
+                    txtSubnetMask[i].Text = "";
+                    profiles[i].DNSPrimaryIP = "";
+                    txtDNSIPPri[i].Text = "";
+                    profiles[i].DNSSecondaryIP = "";
+                    txtDNSIPSec[i].Text = "";
+                }
                 profiles[i].HostNameorIP = "";
                 txtHostNameorIP[i].Text = "";
                 profiles[i].HostPort = "0";
@@ -1656,12 +1659,15 @@ namespace GizmoProvision
             txtPubTopicCount.Text = "0";
             profiles[0].PublishTopics = "";
             txtPubTopic.Text = "";
-            profiles[0].ProvAPSecurity = "0";
-            cboProvAPSecType.SelectedIndex = 0;
-            profiles[0].ProvAPKey = "";
-            txtProvAPSecKey.Text = "";
-            profiles[0].ProvAPChannel = "0";
-            txtProvAPChannel.Text = "0";
+            if (!IMEIIDType)
+            {
+                profiles[0].ProvAPSecurity = "0";
+                cboProvAPSecType.SelectedIndex = 0;
+                profiles[0].ProvAPKey = "";
+                txtProvAPSecKey.Text = "";
+                profiles[0].ProvAPChannel = "0";
+                txtProvAPChannel.Text = "0";
+            }
         }
 
         //  ============  it failed during provisioning, NOT clear screen  ============
@@ -2113,6 +2119,8 @@ namespace GizmoProvision
                 System.Windows.Forms.MessageBox.Show("Entered value is not valid, Please re-enter", "Error", System.Windows.Forms.MessageBoxButtons.OK);
                 e.Handled = true;
             }
+            else
+                e.Handled = true;
         }
 
         private void butEmail_Click(object sender, EventArgs e)
