@@ -9,6 +9,10 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
+// The tests drive Windows Forms under Mono, whose X11 driver shares one display connection among
+// the program's UI threads: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Gizmo.Tests
 {
     // An X display of its own for the provisioning runs, so no other test's windows answer xdotool.
@@ -225,6 +229,16 @@ namespace Gizmo.Tests
         string Log()
         {
             return string.Concat(Directory.GetFiles(run, "*Log*.txt").Select(File.ReadAllText));
+        }
+
+        [Fact]
+        public void StartsWithoutArgumentsAndBuildsTheProfileTabsFromTheDefaultFile()
+        {
+            Start("");
+            Started();
+            string[] shown = Names();
+            Assert.Contains("Gizmo Provisioning AP Settings", shown);
+            Assert.Contains("Enter AP SSID", shown);
         }
 
         [Theory]

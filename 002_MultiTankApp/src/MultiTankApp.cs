@@ -239,6 +239,70 @@ namespace MultiTankApp
         [DllImport("user32.dll", EntryPoint = "ShowWindow")]
         private static extern int ShowWindow(IntPtr hWnd, uint Msg);
 
+        public MultiTankApp()
+        {
+            // the splash screen stays up while the tank data, sensors and channels load
+            splashScreen = new SplashScreen();
+            splashScreen.Show();
+            splashScreen.Refresh();
+
+            InitializeComponent();
+
+            CLArgs = Environment.GetCommandLineArgs();
+            AssmVersionStr = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            Text = Text + " " + AssmVersionStr;
+            FormWidth = Width;
+            FormHeight = Height;
+            currentState = WindowState;
+
+            // tank data first: the sensor service reads tank names while it starts
+            MTData = new MTTankDataDef(this);
+            CommServ = new CommService(this);
+
+            build_display_select();
+
+            monitorVisualPanel = new TableLayoutPanel();
+            monitorVisualPanel.Name = "monitorVisualPanel";
+            monitorVisualPanel.Location = new Point(4, 132);
+            monitorVisualPanel.Size = new Size(Width - 23, panFooter.Location.Y - 145);
+            monitorVisualPanel.AutoScroll = true;
+            monitorVisualPanel.Visible = visualDisplay;
+            Controls.Add(monitorVisualPanel);
+
+            // build_monitor places the rows below the previous name header
+            lblTankNameCol1 = new Label();
+            lblTankNameCol1.AutoSize = true;
+            lblTankNameCol1.Location = new Point(18, 14);
+
+            // tank setup starts on the first tank
+            cboTSName.Items.Clear();
+            for (int i = 0; i < MTData.TankCount; i++)
+            {
+                cboTSName.Items.Add(MTData.TankSetup[i].TankName);
+            }
+            TSTankIndex = 0;
+            cboTSName.SelectedIndex = 0;
+            MTData.SetTempTank(0);
+            Update_fields(0);
+            txtCurrentTankCount.Text = MTData.TankCount.ToString();
+
+            init_tank_sensor_list();
+
+            build_monitor();
+            build_visual_monitor();
+            update_on_startup();
+            update_col_header();
+
+            selectedTimeLabel.Text = "Selected Time: " + fromDate.Value.ToShortDateString() + " - " + toDate.Value.ToShortDateString();
+
+            butMonitor_Click(null, null);
+
+            splashScreen.Close();
+            splashScreen = null;
+
+            tmrAppTimeBase.Start();
+        }
+
         /// <summary>
         /// Rebuilds the visual panel from the current tanks list. Clearing it first keeps a
         /// repeated call from adding duplicate panels.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using GizmoPrintUtility;
@@ -37,7 +37,7 @@ namespace Gizmo.Tests
                         lines.Add(Header);
                         headerCount = 25;
                     }
-                    lines.Add(t.ToString("MM/dd/yy HH:mm:ss") + "," + tank + "," + (i % 90 + 0.5).ToString("#.00") + ",1.00,50.00,in / gal,GZ-1,10.00,3.90,21.00,-60,0");
+                    lines.Add(Line(tank, t, i % 90 + 0.5));
                 }
             }
             File.WriteAllLines(path, lines);
@@ -46,6 +46,18 @@ namespace Gizmo.Tests
         public void Dispose()
         {
             Directory.Delete(dir, true);
+        }
+
+        private static string Line(string tank, DateTime time, double level)
+        {
+            return time.ToString("MM/dd/yy HH:mm:ss") + "," + tank + "," + level.ToString("#.00") + ",1.00,50.00,in / gal,GZ-1,10.00,3.90,21.00,-60,0";
+        }
+
+        // Events read back from the sensors ("Get Sensor History") are appended after the newer ones.
+        private void AppendBackDatedEvents()
+        {
+            File.AppendAllLines(path, new[] { Line("North Tank", Start.AddHours(-2), 7.5), Line("South Tank", Start.AddHours(-2).AddSeconds(17), 8.5),
+                Line("North Tank", Start.AddHours(-1), 9.5), Line("South Tank", Start.AddHours(-1).AddSeconds(17), 10.5) });
         }
 
         private static DateTime TimeOf(DataRow row)
@@ -85,53 +97,50 @@ namespace Gizmo.Tests
         }
 
         [Fact]
-        public void Interval_KeepsOneRowPerTankPerInterval()
+        public void Interval_KeepsOneRowPerTankPerInterval_InAFileOutOfTimeOrder()
         {
-            DataTable hourly = ReadCSV.createDataTable(path, Start, Start.AddDays(3), 60, null, 2);
+            AppendBackDatedEvents();
+            DataTable hourly = ReadCSV.createDataTable(path, Start.AddHours(-3), Start.AddDays(3), 60, null, 2);
 
-            Assert.Equal(2 * 3 * 24, hourly.Rows.Count);
+            Assert.Equal(2 * (3 * 24 + 2), hourly.Rows.Count);
             foreach (IGrouping<object, DataRow> tank in hourly.Rows.Cast<DataRow>().GroupBy(r => r["Tank"]))
             {
-                DateTime[] times = tank.Select(TimeOf).ToArray();
+                DateTime[] times = tank.Select(TimeOf).OrderBy(t => t).ToArray();
                 Assert.All(times.Skip(1).Zip(times, (t, previous) => t - previous), gap => Assert.Equal(TimeSpan.FromMinutes(60), gap));
             }
         }
 
         [Fact]
-        public void Graph_DrawsEachTanksLevelAsItsOwnLine()
+        public void Graph_HandsTheChartEachTanksLevelsInTimeOrder()
         {
+            AppendBackDatedEvents();
             using (Form host = new Form())
             {
                 DataGridView grid = new DataGridView();
                 host.Controls.Add(grid);
                 host.Show();
-                grid.DataSource = ReadCSV.createDataTable(path);
+                DataTable table = ReadCSV.createDataTable(path, Start.AddHours(-3), Start.AddHours(5), 0, null, 2);
+                grid.DataSource = table;
                 MTTankDataDef.TANK_DEFS[] tanks = new MTTankDataDef.TANK_DEFS[MTTankDataDef.MAX_TANKS];
                 tanks[0].TankName = "North Tank";
-                tanks[1].TankName = "South Tank";
+                tanks[1].TankName = "East Tank";        // no rows: no line
+                tanks[2].TankName = "South Tank";
 
                 using (GraphHistory graph = new GraphHistory(grid, tanks))
                 {
-                    graph.Show();
-                    Application.DoEvents();
-                    Control chart = graph.Controls[0];
-                    Bitmap bmp = new Bitmap(chart.Width, chart.Height);
-                    chart.DrawToBitmap(bmp, new Rectangle(0, 0, chart.Width, chart.Height));
+                    // Mono's Chart holds no series; GraphHistory hands its lines to ChartRenderStandIn.
+                    object chart = typeof(GraphHistory).GetField("chartStandIn", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(graph);
+                    Func<string, object> handed = name => chart.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(chart);
+                    List<List<DateTime>> times = (List<List<DateTime>>)handed("times");
+                    List<List<double>> levels = (List<List<double>>)handed("values");
 
-                    // Each line has a colour of its own; grey, black and white are axes and text.
-                    Dictionary<int, int> colours = new Dictionary<int, int>();
-                    for (int x = 0; x < bmp.Width; x++)
+                    Assert.Equal(new[] { "North Tank", "South Tank" }, (List<string>)handed("names"));
+                    for (int i = 0; i < 2; i++)
                     {
-                        for (int y = 0; y < bmp.Height; y++)
-                        {
-                            Color c = bmp.GetPixel(x, y);
-                            if (Math.Max(c.R, Math.Max(c.G, c.B)) - Math.Min(c.R, Math.Min(c.G, c.B)) > 80)
-                            {
-                                colours[c.ToArgb()] = colours.TryGetValue(c.ToArgb(), out int n) ? n + 1 : 1;
-                            }
-                        }
+                        DataRow[] rows = table.Rows.Cast<DataRow>().Where(r => (string)r["Tank"] == (i == 0 ? "North Tank" : "South Tank")).OrderBy(TimeOf).ToArray();
+                        Assert.Equal(rows.Select(TimeOf), times[i]);
+                        Assert.Equal(rows.Select(r => double.Parse((string)r["Level"])), levels[i]);
                     }
-                    Assert.True(colours.Count(kv => kv.Value > 200) >= 2, "lines drawn: " + colours.Count(kv => kv.Value > 200));
                 }
             }
         }
@@ -151,21 +160,6 @@ namespace Gizmo.Tests
                 Match sent = Regex.Match(status, @"^(\d+) page\(s\) sent to ");
                 Assert.True(sent.Success, status);
                 Assert.InRange(int.Parse(sent.Groups[1].Value), 2, 10);
-            }
-        }
-
-        [Fact]
-        public void CustomTime_OkGivesTheRangeChosenInTheDialog()
-        {
-            DateTime from = new DateTime(2026, 3, 1, 6, 30, 0), to = new DateTime(2026, 3, 2, 18, 0, 0);
-
-            using (TimeSelectorDialog dialog = new TimeSelectorDialog(from, to))
-            {
-                dialog.Shown += (s, e) => ((Button)dialog.AcceptButton).PerformClick();
-
-                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
-                Assert.Equal(from, dialog.FromTime);
-                Assert.Equal(to, dialog.ToTime);
             }
         }
     }

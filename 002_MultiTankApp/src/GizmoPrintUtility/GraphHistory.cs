@@ -10,7 +10,7 @@ namespace GizmoPrintUtility
 {
     /// <summary>
     /// Plots each tank's level over time from the history grid as it is currently filtered. There
-    /// is one line per tank of the setup that has rows in the grid.
+    /// is one line per tank of the setup that has rows in the grid, its points in time order.
     /// </summary>
     public class GraphHistory : Form
     {
@@ -77,6 +77,14 @@ namespace GizmoPrintUtility
                     continue;
                 }
                 plotted.Add(tank.TankName);
+
+                // The file need not be in time order (history read back from a sensor is
+                // appended after newer rows), so each line is handed over sorted by time.
+                DateTime[] sortedTimes = times.ToArray();
+                double[] sortedLevels = levels.ToArray();
+                Array.Sort(sortedTimes, sortedLevels);
+                times = new List<DateTime>(sortedTimes);
+                levels = new List<double>(sortedLevels);
 
                 if (chartStandIn != null)
                 {

@@ -24,14 +24,15 @@ namespace GizmoPrintUtility
 
         /// <summary>
         /// Keeps the rows whose time lies in [from, to]. With intervalMinutes above 0, a tank's
-        /// row is kept only when it is at least that many minutes after the last row kept for the
-        /// same tank, so each tank keeps one row per interval. With a filter, only rows whose
+        /// row is kept only when it is at least that many minutes, before or after, from every row
+        /// kept for the same tank, so each tank keeps one row per interval even where the file is
+        /// not in time order (history read back from a sensor is appended after newer rows). With a filter, only rows whose
         /// column number filterColumn holds exactly that text are kept (null = no filter).
         /// </summary>
         public static DataTable createDataTable(string path, DateTime from, DateTime to, int intervalMinutes, string filter, int filterColumn)
         {
             DataTable table = new DataTable("RENMEZA_Events");
-            Dictionary<string, DateTime> lastKept = new Dictionary<string, DateTime>();
+            Dictionary<string, List<DateTime>> kept = new Dictionary<string, List<DateTime>>();
             string header = null;
 
             foreach (string line in read_lines(path))
@@ -72,13 +73,15 @@ namespace GizmoPrintUtility
                 if (intervalMinutes > 0)
                 {
                     string tank = fields.Length > 1 ? fields[1] : "";
-                    DateTime last;
-
-                    if (lastKept.TryGetValue(tank, out last) && time < last.AddMinutes(intervalMinutes))
+                    if (!kept.ContainsKey(tank))
+                    {
+                        kept[tank] = new List<DateTime>();
+                    }
+                    if (kept[tank].Exists(k => Math.Abs((time - k).TotalMinutes) < intervalMinutes))
                     {
                         continue;
                     }
-                    lastKept[tank] = time;
+                    kept[tank].Add(time);
                 }
 
                 DataRow row = table.NewRow();
