@@ -1095,10 +1095,11 @@ namespace MultiTankApp
                                         // when that stored event was not already in the same
                                         // state.
                                         // A sensor that no tank names has no stored event.
-                                        if (pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex) < 0)
+                                        int eventTank = pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex);
+                                        if (eventTank < 0)
                                             break;
-                                        noNeedAlarmEmail = pSensor.CServ.MTApp.MTData.SensorEvent[pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex)].EventType == 4;
-                                        noNeedWarningEmail = pSensor.CServ.MTApp.MTData.SensorEvent[pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex)].BatteryVoltage < pSensor.CServ.MTApp.MTData.TankSetup[sData.TankLink].BatteryThresh;
+                                        noNeedAlarmEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].EventType == 4;
+                                        noNeedWarningEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].BatteryVoltage < pSensor.CServ.MTApp.MTData.TankSetup[sData.TankLink].BatteryThresh;
                                         break;
                                     }
                                     break;

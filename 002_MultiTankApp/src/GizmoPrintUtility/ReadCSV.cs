@@ -26,8 +26,9 @@ namespace GizmoPrintUtility
         /// Keeps the rows whose time lies in [from, to]. With intervalMinutes above 0, a tank's
         /// row is kept only when it is at least that many minutes, before or after, from every row
         /// kept for the same tank, so each tank keeps one row per interval even where the file is
-        /// not in time order (history read back from a sensor is appended after newer rows). With a filter, only rows whose
-        /// column number filterColumn holds exactly that text are kept (null = no filter).
+        /// not in time order (history read back from a sensor is appended after newer rows). With
+        /// a filter, only rows whose column number filterColumn holds exactly that text are kept
+        /// (null = no filter).
         /// </summary>
         public static DataTable createDataTable(string path, DateTime from, DateTime to, int intervalMinutes, string filter, int filterColumn)
         {
@@ -73,15 +74,25 @@ namespace GizmoPrintUtility
                 if (intervalMinutes > 0)
                 {
                     string tank = fields.Length > 1 ? fields[1] : "";
-                    if (!kept.ContainsKey(tank))
+                    List<DateTime> times;
+
+                    if (!kept.TryGetValue(tank, out times))
                     {
-                        kept[tank] = new List<DateTime>();
+                        kept[tank] = times = new List<DateTime>();
                     }
-                    if (kept[tank].Exists(k => Math.Abs((time - k).TotalMinutes) < intervalMinutes))
+                    // times is kept sorted, so the nearest kept rows are the two beside this one.
+                    int at = times.BinarySearch(time);
+                    if (at >= 0)
                     {
                         continue;
                     }
-                    kept[tank].Add(time);
+                    at = ~at;
+                    if ((at > 0 && (time - times[at - 1]).TotalMinutes < intervalMinutes) ||
+                        (at < times.Count && (times[at] - time).TotalMinutes < intervalMinutes))
+                    {
+                        continue;
+                    }
+                    times.Insert(at, time);
                 }
 
                 DataRow row = table.NewRow();
