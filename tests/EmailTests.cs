@@ -81,6 +81,18 @@ namespace Gizmo.Tests
             Assert.Contains("name=" + Path.GetFileName(prv), mail);
             Assert.Contains(Convert.ToBase64String(File.ReadAllBytes(prv)).Substring(0, 40), mail.Replace("\r\n", ""));
             Assert.False(email.Visible);
+            using (new FileStream(prv, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }     // the attachment let go of the file
+        }
+
+        [Fact]
+        public void AnAttachmentThatCannotBeReadIsReportedAndTheDialogStaysOpen()
+        {
+            string tag = Guid.NewGuid().ToString("N");
+            Form email = Dialog("ops@example.test", "", "", "missing file " + tag, Path.Combine(Path.GetTempPath(), "gp_" + tag, "Tank1.prv"));
+            Assert.True(MainFormTests.AnswerMessageBox(() => Send(email), "Error"));
+            Assert.True(email.Visible);
+            Assert.Empty(Mailbox.With(tag));
+            email.Close();
         }
 
         [Fact]

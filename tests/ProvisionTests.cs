@@ -293,23 +293,25 @@ namespace Gizmo.Tests
             Click("^Gizmo Owner$", 120, 8);
             Type("acme");
             X("key Tab");
-            Type("north");
+            Type("north \\\"2\\\"\\\\");      // north "2"\
             SaveAs("Tank7");
-            Assert.Contains("\"topic\":{\"device_owner\" : \"acme\",\"device_group\" : \"north\"}", File.ReadAllText(Path.Combine(run, "Provision", "Tank7.prv")));
+            Assert.Contains("\"topic\":{\"device_owner\" : \"acme\",\"device_group\" : \"north \\\"2\\\"\\\\\"}", File.ReadAllText(Path.Combine(run, "Provision", "Tank7.prv")));
             gp.Kill();
             Start("Tank1,1,127.0.0.2,Gizmo_4F2A11", "Tank7.prv");
             Started();
             string[] shown = Names();
             Assert.Contains("acme", shown);
-            Assert.Contains("north", shown);
+            Assert.Contains("north \"2\"\\", shown);
         }
 
-        [Fact]
-        public void ChosenCertificateFileIsSentAsRootCA()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ChosenCertificateFileIsSentAsRootCA(bool tooLarge)
         {
             string cert = Path.Combine(run, "Gizmo Certs", "root.pem");
             Directory.CreateDirectory(Path.GetDirectoryName(cert));
-            File.WriteAllText(cert, "-----BEGIN CERTIFICATE-----\nMIIBroot\n-----END CERTIFICATE-----\n");
+            File.WriteAllText(cert, "-----BEGIN CERTIFICATE-----\nMIIBroot\n" + (tooLarge ? string.Concat(Enumerable.Repeat(new string('A', 64) + "\n", 300)) : "") + "-----END CERTIFICATE-----\n");
             StartDevice("ap --count 1");
             Start("Tank1,1," + PcAddress() + ",Gizmo_4F2A11");
             Started();
@@ -322,7 +324,10 @@ namespace Gizmo.Tests
             Thread.Sleep(1000);
             Send("Provision Send All");
             Until(() => DeviceSaid("connection closed"), "the provisioning arrives");
-            Assert.True(DeviceSaid("\"root_ca\": \"-----BEGIN CERTIFICATE-----\\nMIIBroot\\n-----END CERTIFICATE-----\\n\""));
+            if (tooLarge)       // more than the send buffer holds: the failed send closes its connection
+                Assert.False(DeviceSaid("no more data"));
+            else
+                Assert.True(DeviceSaid("\"root_ca\": \"-----BEGIN CERTIFICATE-----\\nMIIBroot\\n-----END CERTIFICATE-----\\n\""));
         }
 
         [Fact]
@@ -427,16 +432,47 @@ namespace Gizmo.Tests
             Assert.Contains("\"topic\":{\"device_owner\" : \"\",\"device_group\" : \"\"}", File.ReadAllText(Path.Combine(run, "Provision", "CellCleared.prv")));
         }
 
-        [Fact]
-        public void UnreadableProvisionFileIsReportedAndNotShown()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void UnreadableProvisionFileIsReportedAndEmptyProfilesAreShown(bool json)
         {
+            Configure("JSONProvData", json ? "True" : "False");
             File.WriteAllText(Path.Combine(run, "Provision", "Broken.prv"), "{\"provision\"");
             File.WriteAllText(Path.Combine(run, "Provision", "Broken.ctf"), "{}");
-            Start("Tank1,1,127.0.0.2,Gizmo_4F2A11", "Broken.prv");
-            Click("^OK$");          // "Provision data read error"
-            Thread.Sleep(1500);
-            Assert.DoesNotContain("Provision AP & Topics Qualifiers", Names());
-            Assert.Contains("here 8 : Catch", Log());
+            using (FileStream other = File.Create(Path.Combine(run, "Provision", "Broken.dat")))     // a file of another program
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(other, new System.Collections.ArrayList { "ssid" });
+            Start("Tank1,1,127.0.0.2,Gizmo_4F2A11", json ? "Broken.prv" : "Broken.dat");
+            if (json)
+                Click("^OK$");          // "Provision data read error"
+            Started();
+            Click("^Clear Provision$");
+            if (json)
+            {
+                SaveAs("Empty");
+                Assert.Contains("\"topic\":{\"device_owner\" : \"\",\"device_group\" : \"\"}", File.ReadAllText(Path.Combine(run, "Provision", "Empty.prv")));
+            }
+            Assert.Contains(json ? "here 8 : Catch" : "here 8 : Catch: Not a provisioning type", Log());
+        }
+
+        [Fact]
+        public void CellPortInUseIsLoggedAndNotRetried()
+        {
+            var taken = new TcpListener(IPAddress.Any, 28051);
+            taken.Start();
+            try
+            {
+                Start("Tank1,2,None,None");
+                Window("^Gizmo IMEI$");
+                Thread.Sleep(3000);
+            }
+            finally
+            {
+                taken.Stop();
+            }
+            string log = string.Concat(Directory.GetFiles(run, "GPServerLog*.txt").Select(File.ReadAllText));
+            Assert.Contains("Comm Start Error", log);
+            Assert.True(Regex.Matches(log, "Listen Error").Count <= 1, "the accept loop ends");
         }
     }
 }

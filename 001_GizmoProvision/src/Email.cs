@@ -65,7 +65,7 @@ namespace GizmoProvision
         }
 
         /// <summary>
-        /// Returns false when Send throws and true otherwise.
+        /// Returns false when the attachment or Send throws and true otherwise.
         /// </summary>
         public bool SendEmail(string smtpUrl,
                        string username,
@@ -97,19 +97,22 @@ namespace GizmoProvision
             }
             message.Subject = subject;
             message.Body = body;
-            // The Attachment is built from the file before the try below, which covers only the
-            // Send call.
-            if (configPath != null)
-                message.Attachments.Add(new Attachment(configPath));
-
             try
             {
+                if (configPath != null)
+                    message.Attachments.Add(new Attachment(configPath));
                 smtp.Send(message);
             }
             catch(Exception e)
             {
                 Console.WriteLine(e.Message);
                 return false;
+            }
+            finally
+            {
+                message.Attachments.Dispose();      // closes the attached file
+                message.Dispose();
+                smtp.Dispose();
             }
             return true;
         }
@@ -164,9 +167,12 @@ namespace GizmoProvision
             string attachPath = filePathTBox.Text;
             if (attachPath == null || attachPath.Trim() == String.Empty)
                 return;
-            // The dialog closes whatever SendEmail returns, so a failed send is visible only on
-            // the console.
-            SendEmail(Email.URL, Email.USERNAME, Email.PASSWORD, from, to, cc, subject, Email.HEADING + body, attachPath);
+            // A failed send is reported and the dialog stays open.
+            if (!SendEmail(Email.URL, Email.USERNAME, Email.PASSWORD, from, to, cc, subject, Email.HEADING + body, attachPath))
+            {
+                MessageBox.Show("Email could not be sent, Please check the addresses and the file", "Error", MessageBoxButtons.OK);
+                return;
+            }
             Close();
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Net;
 using System.Net.Sockets;
@@ -23,8 +24,8 @@ namespace GizmoProvision
         /// </summary>
         private static byte[] OutBuf = new Byte[2000];
         /// <summary>
-        /// Receive buffer is fixed at 2000 bytes and reused; a reply larger than this makes Read
-        /// throw once Available exceeds the buffer.
+        /// Receive buffer is fixed at 2000 bytes and reused; a read takes at most that much of a
+        /// reply, the rest is left for the next call.
         /// </summary>
         private static byte[] InBuf = new Byte[2000];
 
@@ -59,9 +60,11 @@ namespace GizmoProvision
                 commLog("destIP ", destIPAddr);
                 commLog("Port ", locPort.ToString());
 
-                // Binding the local endpoint can fail if that port is still held by a previous
-                // connection on this address.
-                TCPComm = new TcpClient(ep);
+                // The port may still be held by the previous connection's wait state, which the
+                // address reuse lets this connection take over.
+                TCPComm = new TcpClient(AddressFamily.InterNetwork);
+                TCPComm.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                TCPComm.Client.Bind(ep);
                 TCPComm.Connect(destIPAddr, locPort);
                 AppStream = TCPComm.GetStream();
                 // A 100 ms read timeout means Read throws quickly rather than blocking when no
@@ -73,6 +76,7 @@ namespace GizmoProvision
             catch (Exception ioEx)
             {
                 commLog("Catch on Connect", ioEx.Message);
+                TCPComm?.Close();           // releases the bound local port
                 // The original exception is wrapped, so callers see only its message and lose the
                 // inner type and stack.
                 throw new Exception("connection Catch "+ ioEx.Message);                
@@ -124,7 +128,7 @@ namespace GizmoProvision
                             // The extra half second lets the rest of the reply arrive so Available
                             // covers the whole message; anything later is left for the next call.
                             Thread.Sleep(500);
-                            Count = AppStream.Read(InBuf, 0, TCPComm.Available);
+                            Count = AppStream.Read(InBuf, 0, Math.Min(TCPComm.Available, InBuf.Length));
                             RespStr = System.Text.Encoding.UTF8.GetString(InBuf, 0, Count);
                             commLog("Response String", RespStr);
                             break;
@@ -163,7 +167,7 @@ namespace GizmoProvision
                         if (AppStream.DataAvailable)
                         {
                             Thread.Sleep(500);
-                            Count = AppStream.Read(InBuf, 0, TCPComm.Available);
+                            Count = AppStream.Read(InBuf, 0, Math.Min(TCPComm.Available, InBuf.Length));
                             commLog("Receive bytes", InBuf, Count);
                             break;
                         }
@@ -176,7 +180,7 @@ namespace GizmoProvision
                 commLog("Catch data", ioEx.ToString());
             }
 
-            return InBuf;
+            return InBuf.Take(Count).ToArray();     // only this reply's bytes, none on a failure
         }
     
         /// <summary>
@@ -202,6 +206,7 @@ namespace GizmoProvision
 
             GetConnected(netInfo);
             cmd.WaitForExit();
+            cmd.Dispose();
 
             if (MainRef.ConnState != "connected")
                 return "WiFi Adapter is Not Connected to AP";
@@ -274,7 +279,7 @@ namespace GizmoProvision
             // "SSID" also matches inside "BSSID", so SSID is read first while the cursor is still
             // before the BSSID line.
             MainRef.ConnBSSID = GetValue(rs, "BSSID");
-            MainRef.Channel = GetValue(rs, "channel");
+            MainRef.Channel = GetValue(rs, "Channel");
             MainRef.ConnRSSI = GetValue(rs, "Signal");
             MainRef.ConnSecType = GetValue(rs, "Authentication");
         }

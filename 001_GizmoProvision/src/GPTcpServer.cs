@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Net;
 using System.Net.Sockets;
@@ -24,7 +25,7 @@ namespace GizmoProvision
         public static GizmoProvision GPReference;
 
         /// <summary>
-        /// Used by check_for_input; a read larger than 2048 bytes throws and returns "Error".
+        /// Used by check_for_input; a read takes at most 2048 bytes, the rest comes with the next read.
         /// </summary>
         static readonly Byte[] InputBuf = new Byte[2048];
         static Byte[] InBuf = new Byte[2000];
@@ -70,9 +71,11 @@ namespace GizmoProvision
             {
                 try  // wait until an client tries to connect then copy connection to a new socket
                 {
-                    // A failing accept, for example after the listener stops, is logged and
-                    // retried at once while ListenState stays true.
-                    NewClient = await GPListener.AcceptTcpClientAsync();
+                    // A failing accept is logged and retried; a listener that never started or
+                    // was stopped ends the loop.
+                    TcpClient accepted = await GPListener.AcceptTcpClientAsync();
+                    NewClient?.Close();         // a reconnecting device replaces the tracked client
+                    NewClient = accepted;
                     NetStream = NewClient.GetStream();
 
                     if (NewClient.Connected)
@@ -88,6 +91,8 @@ namespace GizmoProvision
                 catch (Exception e)
                 {
                     commLog("Listen Error: Port= " + locPort.ToString() + "  - " + e.Message.ToString());
+                    if (e is InvalidOperationException || e is ObjectDisposedException)
+                        ListenState = false;
                 }
             } // end while listening
         }
@@ -112,6 +117,7 @@ namespace GizmoProvision
         {
             int count;
             string str = "Empty";
+            string received = "";
             int cnt;
 
             try
@@ -121,8 +127,9 @@ namespace GizmoProvision
                     if (NetStream.DataAvailable)
                     {
                         Thread.Sleep(100);
-                        count = NetStream.Read(InputBuf, 0, NewClient.Available);
-                        str = Encoding.Default.GetString(InputBuf, 0, count);
+                        count = NetStream.Read(InputBuf, 0, Math.Min(NewClient.Available, InputBuf.Length));
+                        received += Encoding.Default.GetString(InputBuf, 0, count);
+                        str = received;
                         commLog("Receive:" + str);
                     }
                     Thread.Sleep(200);
@@ -158,7 +165,7 @@ namespace GizmoProvision
                         if (NetStream.DataAvailable)
                         {
                             Thread.Sleep(500);
-                            Count = NetStream.Read(InBuf, 0, NewClient.Available);
+                            Count = NetStream.Read(InBuf, 0, Math.Min(NewClient.Available, InBuf.Length));
                             commLog("Receive bytes", InBuf, Count);
                             break;
                         }
@@ -171,7 +178,7 @@ namespace GizmoProvision
                 commLog("Catch data" + e.ToString());
             }
 
-            return InBuf;
+            return InBuf.Take(Count).ToArray();     // only this response's bytes, none on a failure
         }
 
 

@@ -526,9 +526,9 @@ namespace GizmoProvision
                                 }
                                 strHolder += "\"";
                             }
-                            else        // DT_string
+                            else        // DT_string, a quote or backslash escaped
                             {
-                                strHolder = strHolder + "\"" + locProvList[index].Value + "\"";
+                                strHolder = strHolder + "\"" + (locProvList[index].Value ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"";
                             }
 
                             if (((locProvList[index + 1].FuncCode == 0) || (locProvList[index + 1].FuncCode == 4))
@@ -843,9 +843,8 @@ namespace GizmoProvision
 
             if (read_provision_file() == false)        //failed
             {
-                clear_prov_array();
+                clear_prov_array();         // the panel shows the cleared profiles
                 txtStatus.Text = "Provision file read error";
-                return;
             }
 
             if (!IMEIIDType)
@@ -1685,7 +1684,12 @@ namespace GizmoProvision
                 profiles[i].GatewayIP = "";
                 profiles[i].DNSPrimaryIP = "";
                 profiles[i].DNSSecondaryIP = "";
+                profiles[i].HostMQTTACK = "0";          // the panel's lists show the first choice
+                profiles[i].HostConnectType = "0";
+                profiles[i].FleetProvEnable = "0";
+                profiles[i].HostProtocol = "0";
             }
+            profiles[0].ProvAPSecurity = "0";
         }
 
         private void update_from_screen()
@@ -1884,6 +1888,8 @@ namespace GizmoProvision
             {
                 txtStatus.Text = "Provision Failure: Socket error";
                 commLog("Catch ", e.Message);
+                if (!IMEIIDType)
+                    GPTcpClient.close();    // a failed send leaves no connection open
             }
         }
 
@@ -2313,14 +2319,18 @@ namespace GizmoProvision
                 try
                 {
                     BinaryFormatter serializer = new BinaryFormatter();
+                    serializer.Binder = new ProfilesBinder();       // the profiles and nothing else
                     profiles = (GIZMO_PROFILES[])serializer.Deserialize(fs);
-                    fs.Close();
                 }
                 catch (SerializationException e)
                 {
                     commLog("here 8 ", "Catch: " + e.Message.ToString());
                     Console.WriteLine("File read error. Reason: " + e.Message);
                     result = false;
+                }
+                finally
+                {
+                    fs.Close();
                 }
             }
             else
@@ -2375,7 +2385,7 @@ namespace GizmoProvision
 
                             case (byte)1:       // new label
                                 label = currentProvList[i].Value;
-                                myValue = get_value(parts[k]);
+                                myValue = Regex.Replace(get_value(parts[k]), @"\\([\\""])", "$1");    // unescaped
                                 if (myValue == string.Empty)
                                     GsrcNdx = k;
                                 break;
@@ -2490,7 +2500,7 @@ namespace GizmoProvision
                 {
                     labelStart++;        // skip beginning "
                     int t;
-                    if ((t = locStr.IndexOf('\"', labelStart)) > 0)
+                    if ((t = labelStart + Regex.Match(locStr.Substring(labelStart), @"^(?:[^""\\]|\\.)*").Length) < locStr.Length)     // an escaped quote is not the end
                     {
                         var result = locStr.Substring(labelStart, t - labelStart);
                         return result;

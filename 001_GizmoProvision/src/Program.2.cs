@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 
 using System.Security.Cryptography;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace GizmoProvision
@@ -87,5 +88,19 @@ namespace GizmoProvision
         public String ProvAPKey;
         public String ProvAPSecurity;
         public String ProvAPChannel;
+    }
+
+    /// <summary>
+    /// Lets a binary provisioning file bring back only the profiles (their fields are strings) and
+    /// refuses every other type a file may name.
+    /// </summary>
+    public sealed class ProfilesBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            if (typeName == typeof(GIZMO_PROFILES).FullName)
+                return typeof(GIZMO_PROFILES);
+            throw new SerializationException("Not a provisioning type: " + typeName);
+        }
     }
 }
