@@ -120,8 +120,8 @@ namespace MultiTankApp
 
         /// <summary>
         /// Shifts every later sensor down one slot over CurrentSensorSetupIndex, then shrinks SData
-        /// by one. Only the fields listed are copied; anything else in the slot keeps the old
-        /// value. When the last sensor is deleted the index drops to -1 and no setup is built.
+        /// by one. Each later sensor moves whole, with its driver, message queues and last
+        /// readings. When the last sensor is deleted the index drops to -1 and no setup is built.
         /// </summary>
         int delete_sensor()
         {
@@ -129,6 +129,7 @@ namespace MultiTankApp
 
             for (i = CurrentSensorSetupIndex; i < (SensorData.SensorCount - 1); ++i)
             {
+                SensorData.SData[i] = SensorData.SData[i + 1];
                 SensorData.SData[i].SensorName = SensorData.SData[i + 1].SensorName;
                 SensorData.SData[i].SensorOwner = SensorData.SData[i + 1].SensorOwner;
                 SensorData.SData[i].SensorGroup = SensorData.SData[i + 1].SensorGroup;

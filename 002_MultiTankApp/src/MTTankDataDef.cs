@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.IO;
 using System.Windows.Forms;
@@ -110,20 +111,20 @@ namespace MultiTankApp
 
             TankSetup[index].TankType = Int32.Parse(cB[5]);
 
-            TankSetup[index].TankDiameterWidth = Double.Parse(cB[6]);
-            TankSetup[index].TankLengthHeight = Double.Parse(cB[7]);
-            TankSetup[index].TankDepth = Double.Parse(cB[8]);
-            TankSetup[index].TankLevelMin = Double.Parse(cB[9]);
-            TankSetup[index].RangeAtLevelMin = Double.Parse(cB[10]);
-            TankSetup[index].TankLevelMax = Double.Parse(cB[11]);
-            TankSetup[index].RangeAtLevelMax = Double.Parse(cB[12]);
-            TankSetup[index].TankAlarmMin = Double.Parse(cB[13]);
-            TankSetup[index].TankAlarmMax = Double.Parse(cB[14]);
+            TankSetup[index].TankDiameterWidth = Double.Parse(cB[6], CultureInfo.InvariantCulture);
+            TankSetup[index].TankLengthHeight = Double.Parse(cB[7], CultureInfo.InvariantCulture);
+            TankSetup[index].TankDepth = Double.Parse(cB[8], CultureInfo.InvariantCulture);
+            TankSetup[index].TankLevelMin = Double.Parse(cB[9], CultureInfo.InvariantCulture);
+            TankSetup[index].RangeAtLevelMin = Double.Parse(cB[10], CultureInfo.InvariantCulture);
+            TankSetup[index].TankLevelMax = Double.Parse(cB[11], CultureInfo.InvariantCulture);
+            TankSetup[index].RangeAtLevelMax = Double.Parse(cB[12], CultureInfo.InvariantCulture);
+            TankSetup[index].TankAlarmMin = Double.Parse(cB[13], CultureInfo.InvariantCulture);
+            TankSetup[index].TankAlarmMax = Double.Parse(cB[14], CultureInfo.InvariantCulture);
             TankSetup[index].AlarmEnable = Boolean.Parse(cB[15]);
-            TankSetup[index].TankWarningMin = Double.Parse(cB[16]);
-            TankSetup[index].TankWarningMax = Double.Parse(cB[17]);
+            TankSetup[index].TankWarningMin = Double.Parse(cB[16], CultureInfo.InvariantCulture);
+            TankSetup[index].TankWarningMax = Double.Parse(cB[17], CultureInfo.InvariantCulture);
             TankSetup[index].WarningEnable = Boolean.Parse(cB[18]);
-            TankSetup[index].BatteryThresh = Double.Parse(cB[19]);
+            TankSetup[index].BatteryThresh = Double.Parse(cB[19], CultureInfo.InvariantCulture);
             TankSetup[index].AlarmOn = Int32.Parse(cB[20]);            
             // Capacity is never read from the file. It is always worked out again from the
             // dimensions, in cubic base units.
@@ -273,6 +274,8 @@ namespace MultiTankApp
             int copyPtr;
             int i;
 
+            // PollTime and the About text start from their defaults, which the file may replace.
+            set_app_defaults();
             // The count restarts at zero so each "Tank" line fills the next slot in file order. A
             // 51st tank line goes past MAX_TANKS and throws, which ends the read as a partial
             // read.
@@ -405,13 +408,13 @@ namespace MultiTankApp
                                     TankSetup[i].TankMeasrureUnits.ToString() + "," +
                                     TankSetup[i].TankVolUnits.ToString() + "," +
                                     TankSetup[i].TankType.ToString() + "," +
-                                    TankSetup[i].TankDiameterWidth.ToString() + "," + TankSetup[i].TankLengthHeight.ToString() + "," +
-                                    TankSetup[i].TankDepth.ToString() + "," + TankSetup[i].TankLevelMin.ToString() + "," +
-                                    TankSetup[i].RangeAtLevelMin.ToString() + "," + TankSetup[i].TankLevelMax.ToString() + "," +
-                                    TankSetup[i].RangeAtLevelMax.ToString() + "," + TankSetup[i].TankAlarmMin.ToString() + "," +
-                                    TankSetup[i].TankAlarmMax.ToString() + "," + TankSetup[i].AlarmEnable.ToString() + "," +
-                                    TankSetup[i].TankWarningMin.ToString() + "," + TankSetup[i].TankWarningMax.ToString() + "," +
-                                    TankSetup[i].WarningEnable.ToString() + "," + TankSetup[i].BatteryThresh.ToString() + "," +
+                                    TankSetup[i].TankDiameterWidth.ToString(CultureInfo.InvariantCulture) + "," + TankSetup[i].TankLengthHeight.ToString(CultureInfo.InvariantCulture) + "," +
+                                    TankSetup[i].TankDepth.ToString(CultureInfo.InvariantCulture) + "," + TankSetup[i].TankLevelMin.ToString(CultureInfo.InvariantCulture) + "," +
+                                    TankSetup[i].RangeAtLevelMin.ToString(CultureInfo.InvariantCulture) + "," + TankSetup[i].TankLevelMax.ToString(CultureInfo.InvariantCulture) + "," +
+                                    TankSetup[i].RangeAtLevelMax.ToString(CultureInfo.InvariantCulture) + "," + TankSetup[i].TankAlarmMin.ToString(CultureInfo.InvariantCulture) + "," +
+                                    TankSetup[i].TankAlarmMax.ToString(CultureInfo.InvariantCulture) + "," + TankSetup[i].AlarmEnable.ToString() + "," +
+                                    TankSetup[i].TankWarningMin.ToString(CultureInfo.InvariantCulture) + "," + TankSetup[i].TankWarningMax.ToString(CultureInfo.InvariantCulture) + "," +
+                                    TankSetup[i].WarningEnable.ToString() + "," + TankSetup[i].BatteryThresh.ToString(CultureInfo.InvariantCulture) + "," +
                                     TankSetup[i].AlarmOn.ToString());
                 }
                 fptr.Close();

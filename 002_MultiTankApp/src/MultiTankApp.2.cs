@@ -186,9 +186,10 @@ namespace MultiTankApp
             if (tbString.Length <= 1)
                 return;
 
-            double tbValue = double.Parse(tbString);
-            // LowBounds and HighBounds are indexed by id, so each caller's id picks its limits.
-            if (tbValue < LowBounds[id] || tbValue > HighBounds[id])
+            double tbValue;
+            // LowBounds and HighBounds are indexed by id, so each caller's id picks its limits. A
+            // minus sign that is not in front makes the text no number, which is refused too.
+            if (!double.TryParse(tbString, out tbValue) || tbValue < LowBounds[id] || tbValue > HighBounds[id])
             {
                 MessageBox.Show("Entered value is not valid, Please re-enter", "Error", MessageBoxButtons.OK);
                 e.Handled = true;

@@ -136,6 +136,8 @@ namespace Gizmo.Tests
             Get<TextBox>(cs, "txtSName").Text = "South Sensor";
             Click("butSaveSensor_Click");
             cs.CurrentSensorSetupIndex = 0;
+            Click("butResetSensor_Click");
+            Popup("butOK_Click");
 
             Click("butDeleteSensor_Click");
             Popup("butOK_Click");
@@ -143,6 +145,8 @@ namespace Gizmo.Tests
             Assert.Equal(1, cs.SensorData.SensorCount);
             Assert.Equal("South Sensor", Sensor().SensorName);
             Assert.Equal(0, Sensor().SensorIndex);
+            // the deleted sensor's queued reset stays with it
+            Assert.Contains("\"Config\":{}", LastOut(Sensor(), out _));
             Assert.Equal(new[] { "South Sensor" }, Stored().Select(s => s.SensorName));
         }
 

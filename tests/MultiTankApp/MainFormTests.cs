@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -154,6 +155,25 @@ namespace Gizmo.Tests
         }
 
         [Fact]
+        public void SaveTank_UnderACommaDecimalLocale_KeepsTheFileFields()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Start();
+                Click("butTankSetup_Click");
+                Click("butSaveTank_Click");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal("Tank:North Tank,Diesel,Default Sensor,0,0,0,48,120,0,0,120,120,0,10,110,True,20,100,True,3.8,0", TankLines()[0]);
+        }
+
+        [Fact]
         public void AddTank_AddsOneTankAndLeavesTheOthersAlone()
         {
             Start();
@@ -206,6 +226,12 @@ namespace Gizmo.Tests
             height.Text = "12";
             height.SelectionStart = 2;
             Assert.False(AnswerMessageBox(() => Call("txtTSLengthHeight_KeyPress", height, inside), "Error"));
+            // a minus typed in the middle, then a digit
+            height.Text = "1-2";
+            height.SelectionStart = 3;
+            KeyPressEventArgs afterMinus = new KeyPressEventArgs('3');
+            Assert.True(AnswerMessageBox(() => Call("txtTSLengthHeight_KeyPress", height, afterMinus), "Error"));
+            Assert.True(afterMinus.Handled);
             height.Text = "-5";
             Assert.True(AnswerMessageBox(() => Click("txtTSLengthHeight_Leave"), "Error"));
 
