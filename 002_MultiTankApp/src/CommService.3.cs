@@ -882,8 +882,8 @@ namespace MultiTankApp
             }
             
             // Other protocols group runs of checked parameters whose registers follow on without
-            // gaps and send one request per run. A run ends at an unchecked item, a gap, the item
-            // before "Event" or the last config register.
+            // gaps and send one request per run. A run ends before an unchecked item or a gap, and
+            // after the item before "Event" or at the last config register.
             i = SControl.get_reg(startindex);
             locTonebuff = i + SControl.get_data_reg_count(startindex);
             for (int locBuildindex = startindex; locBuildindex < buildMax; ++locBuildindex)
@@ -900,7 +900,7 @@ namespace MultiTankApp
                         }
                         break;
                     case 1:
-                        if (!(chkSelect[locBuildindex].Checked && (locBuildindex != (buildMax-1)) && (i <= locTonebuff) && (i < (SControl.get_last_config_reg()))))
+                        if (!(chkSelect[locBuildindex].Checked && (i <= locTonebuff)))
                         {
                             endIndex = locBuildindex;
                             consecFlag = locBuildindex;
@@ -919,6 +919,12 @@ namespace MultiTankApp
                         break;
                 }
                 locTonebuff = i + SControl.get_data_reg_count(locBuildindex);
+                // A run still open at the item before "Event" or at the last config register is
+                // sent with that item in it.
+                if ((consecFlag == 1) && ((locBuildindex == (buildMax - 1)) || (i >= SControl.get_last_config_reg())))
+                {
+                    SensorData.xmit_queue_process(CurrentSensorSetupIndex, 0, locBuildindex + 1 - startindex, lblParamName[startindex].Text);
+                }
                 // Stops once the last config register is reached, so items after it are never
                 // sent.
                 if(i >= SControl.get_last_config_reg())

@@ -378,22 +378,25 @@ namespace MultiTankApp
             // Refresh Frame
             // note: move the monitor panel the 2 times the vertical location to expose the column header
             panMonitor.Location = new Point(panMonitor.Location.X, 2 * lblTankNameCol1.Location.Y + lblTankNameCol1.Height);
-            // The previous header labels are removed before new ones are created, because
-            // build_monitor runs again on each rebuild and would otherwise stack duplicate
-            // headers.
-            panMonFrame.Controls.Remove(lblTankNameCol1);
-            panMonFrame.Controls.Remove(lblTankNameCol1_1);
-            panMonFrame.Controls.Remove(lblTankNameCol1_2);
-            panMonFrame.Controls.Remove(lblTankNameCol2);
-            panMonFrame.Controls.Remove(lblTankNameCol2_1);
-            panMonFrame.Controls.Remove(lblTankNameCol2_2);
+            // The previous header labels are disposed, which also removes them, before new ones
+            // are created, because build_monitor runs again on each rebuild and would otherwise
+            // stack duplicate headers and keep the old windows.
+            lblTankNameCol1.Dispose();
+            lblTankNameCol1_1?.Dispose();
+            lblTankNameCol1_2?.Dispose();
+            lblTankNameCol2?.Dispose();
+            lblTankNameCol2_1?.Dispose();
+            lblTankNameCol2_2?.Dispose();
             foreach (Label lbl in lblTankHeader)
             {
-                panMonFrame.Controls.Remove(lbl);
+                lbl?.Dispose();
             }
 
-            // empty the lists
-            panMonitor.Controls.Clear();
+            // empty the lists, disposing the old rows and tiles
+            while (panMonitor.Controls.Count > 0)
+                panMonitor.Controls[0].Dispose();
+            foreach (VisualDataPanel tank in tanks)
+                tank.Dispose();
             tanks.Clear();
 
             sensorStatusList.View = View.Details;

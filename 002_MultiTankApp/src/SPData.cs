@@ -678,6 +678,11 @@ namespace MultiTankApp
                             break;
                         }
                     }
+                    // With every link taken the new client is closed, not left open.
+                    if (i == MAX_SP_DATA_LINKS)
+                    {
+                        tempClient.Close();
+                    }
 
                     // delete duplicate ips
                     for (int j = 0; j < MAX_SP_DATA_LINKS && i < MAX_SP_DATA_LINKS; j++)

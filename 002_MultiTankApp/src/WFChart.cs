@@ -157,9 +157,11 @@ namespace MultiTankApp
 
                 try
                 {
-                    if (SWave[page] != null)
+                    // The old page's panel goes, with its chart and labels, before a new one
+                    // is built in its place.
+                    if (panPlotPanel[page] != null)
                     {
-                        Controls.Remove(SWave[page]);
+                        panPlotPanel[page].Dispose();
                     }
 
                     // These are set before chart_area, which copies them into the axis limits.

@@ -257,6 +257,9 @@ namespace Gizmo.Tests
             Call(cs, "show_wave", 0);
             WFChart chart = Application.OpenForms.OfType<WFChart>().Single();
             Assert.Equal("Default Sensor", chart.wfData.SensorName);
+            int controls = chart.Controls.Count;
+            Call(chart, "butRedraw_Click", null, EventArgs.Empty);
+            Assert.Equal(controls, chart.Controls.Count);
             Directory.CreateDirectory(Path.Combine(Bin, "Waveforms"));
             Call(chart, "save_text_WF");
             chart.Dispose();

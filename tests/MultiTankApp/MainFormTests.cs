@@ -266,13 +266,17 @@ namespace Gizmo.Tests
             Assert.False(boxes[MainForm.DU_Range].Checked);
             Call("chkSelDisplay_Click", boxes[MainForm.DU_Percent], EventArgs.Empty);
             Call("chkSelDisplay_Click", boxes[MainForm.DU_Range], EventArgs.Empty);
+            Label oldRow = Get<Label[]>("lblTankName")[0], oldHeader = Get<Label[]>("lblTankHeader")[0];
             Click("butMonitor_Click");
 
             Assert.Equal(new[] { "DC1:0", "DC2:1", "DC3:3" }, File.ReadAllLines(SetupFile).Take(3));
             Assert.Equal("Range", Get<Label[]>("lblTankHeader")[2].Text);
             Assert.Equal("in", Get<Label[]>("lblColUnits_3")[0].Text);
-            // the monitor was rebuilt: the override list keeps its four columns
+            // the monitor was rebuilt: the override list keeps its four columns, the old rows
+            // and headers are gone
             Assert.Equal(4, Get<ListView>("sensorStatusList").Columns.Count);
+            Assert.True(oldRow.IsDisposed);
+            Assert.True(oldHeader.IsDisposed);
         }
 
         [Fact]
