@@ -73,8 +73,9 @@ namespace MultiTankApp
                 // Every size and position is given in unscaled units and multiplied by WidthFactor
                 // or HeightFactor, so the layout follows the form's scaling.
                 txtChanName[i].Location = new Point((int)((Left + CurWidth[0]) * WidthFactor), (int)(Curheight * HeightFactor));
-                // A channel marked DisableUse is shown with its name in red.
-                if (CommChan.TCPCommControl[i].DisableUse)
+                // A TCP channel marked DisableUse is shown with its name in red; a serial channel
+                // has no such mark.
+                if (!UseSerial && CommChan.TCPCommControl[i].DisableUse)
                     txtChanName[i].ForeColor = Color.Red;
 
                 cboChanType[i] = new ComboBox();
@@ -94,7 +95,7 @@ namespace MultiTankApp
                     cboChanType[i].SelectedIndex = CommChan.TCPCommControl[j].ChanType;
                 }
                 else
-                    cboChanType[i].SelectedIndex = cboChanType[j].FindStringExact(CommChan.SerCommControl[j].ChanType);
+                    cboChanType[i].SelectedIndex = cboChanType[i].FindStringExact(CommChan.SerCommControl[j].ChanType);
 
                 panCommSetup2.Controls.Add(txtChanName[i]);
                 panCommSetup2.Controls.Add(cboChanType[i]);
@@ -208,13 +209,13 @@ namespace MultiTankApp
                     txtChanControl[i].Size = new Size((int)(ColWidth[3] * WidthFactor), (int)(15 * HeightFactor));
                     txtChanControl[i].Location = new Point((int)((Left + CurWidth[3]) * WidthFactor), (int)(Curheight * HeightFactor));
 
-                    panCommSetup1.Controls.Add(txtChanControl[i]);
+                    panCommSetup2.Controls.Add(txtChanControl[i]);
                 }
 
                 // Which controls are visible depends on the selected type index. Index 0 shows
                 // only Broker Setup, 2 shows only the port, and 3 shows only TLS Setup. Any other
                 // index, including -1 when nothing is selected, shows port, ID source and
-                // protocol.
+                // protocol; a serial row, which has no ID source or protocol combo, shows its port.
                 if (cboChanType[i].SelectedIndex == 0)
                 {
                     butBrokerSetup[i].Visible = true;
@@ -244,8 +245,8 @@ namespace MultiTankApp
                     butBrokerSetup[i].Visible = false;
                     butTLSSetup[i].Visible = false;
                     txtChanPort[i].Visible = true;
-                    cboChanIDType[i].Visible = true;
-                    cboChanProtocol[i].Visible = true;
+                    cboChanIDType[i]?.Visible = true;
+                    cboChanProtocol[i]?.Visible = true;
                 }
 
                 // Channel rows are 30 unscaled units apart, starting at 10.
