@@ -120,8 +120,8 @@ namespace MultiTankApp
 
         /// <summary>
         /// Shifts every later sensor down one slot over CurrentSensorSetupIndex, then shrinks SData
-        /// by one. Only the fields listed are copied; anything else in the slot keeps the old
-        /// value. When the last sensor is deleted the index drops to -1 and no setup is built.
+        /// by one. Each later sensor moves whole, with its driver, message queues and last
+        /// readings. When the last sensor is deleted the index drops to -1 and no setup is built.
         /// </summary>
         int delete_sensor()
         {
@@ -129,6 +129,7 @@ namespace MultiTankApp
 
             for (i = CurrentSensorSetupIndex; i < (SensorData.SensorCount - 1); ++i)
             {
+                SensorData.SData[i] = SensorData.SData[i + 1];
                 SensorData.SData[i].SensorName = SensorData.SData[i + 1].SensorName;
                 SensorData.SData[i].SensorOwner = SensorData.SData[i + 1].SensorOwner;
                 SensorData.SData[i].SensorGroup = SensorData.SData[i + 1].SensorGroup;
@@ -881,8 +882,8 @@ namespace MultiTankApp
             }
             
             // Other protocols group runs of checked parameters whose registers follow on without
-            // gaps and send one request per run. A run ends at an unchecked item, a gap, the item
-            // before "Event" or the last config register.
+            // gaps and send one request per run. A run ends before an unchecked item or a gap, and
+            // after the item before "Event" or at the last config register.
             i = SControl.get_reg(startindex);
             locTonebuff = i + SControl.get_data_reg_count(startindex);
             for (int locBuildindex = startindex; locBuildindex < buildMax; ++locBuildindex)
@@ -899,7 +900,7 @@ namespace MultiTankApp
                         }
                         break;
                     case 1:
-                        if (!(chkSelect[locBuildindex].Checked && (locBuildindex != (buildMax-1)) && (i <= locTonebuff) && (i < (SControl.get_last_config_reg()))))
+                        if (!(chkSelect[locBuildindex].Checked && (i <= locTonebuff)))
                         {
                             endIndex = locBuildindex;
                             consecFlag = locBuildindex;
@@ -918,6 +919,12 @@ namespace MultiTankApp
                         break;
                 }
                 locTonebuff = i + SControl.get_data_reg_count(locBuildindex);
+                // A run still open at the item before "Event" or at the last config register is
+                // sent with that item in it.
+                if ((consecFlag == 1) && ((locBuildindex == (buildMax - 1)) || (i >= SControl.get_last_config_reg())))
+                {
+                    SensorData.xmit_queue_process(CurrentSensorSetupIndex, 0, locBuildindex + 1 - startindex, lblParamName[startindex].Text);
+                }
                 // Stops once the last config register is reached, so items after it are never
                 // sent.
                 if(i >= SControl.get_last_config_reg())

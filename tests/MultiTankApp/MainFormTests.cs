@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -154,6 +155,25 @@ namespace Gizmo.Tests
         }
 
         [Fact]
+        public void SaveTank_UnderACommaDecimalLocale_KeepsTheFileFields()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Start();
+                Click("butTankSetup_Click");
+                Click("butSaveTank_Click");
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Assert.Equal("Tank:North Tank,Diesel,Default Sensor,0,0,0,48,120,0,0,120,120,0,10,110,True,20,100,True,3.8,0", TankLines()[0]);
+        }
+
+        [Fact]
         public void AddTank_AddsOneTankAndLeavesTheOthersAlone()
         {
             Start();
@@ -206,6 +226,12 @@ namespace Gizmo.Tests
             height.Text = "12";
             height.SelectionStart = 2;
             Assert.False(AnswerMessageBox(() => Call("txtTSLengthHeight_KeyPress", height, inside), "Error"));
+            // a minus typed in the middle, then a digit
+            height.Text = "1-2";
+            height.SelectionStart = 3;
+            KeyPressEventArgs afterMinus = new KeyPressEventArgs('3');
+            Assert.True(AnswerMessageBox(() => Call("txtTSLengthHeight_KeyPress", height, afterMinus), "Error"));
+            Assert.True(afterMinus.Handled);
             height.Text = "-5";
             Assert.True(AnswerMessageBox(() => Click("txtTSLengthHeight_Leave"), "Error"));
 
@@ -240,13 +266,17 @@ namespace Gizmo.Tests
             Assert.False(boxes[MainForm.DU_Range].Checked);
             Call("chkSelDisplay_Click", boxes[MainForm.DU_Percent], EventArgs.Empty);
             Call("chkSelDisplay_Click", boxes[MainForm.DU_Range], EventArgs.Empty);
+            Label oldRow = Get<Label[]>("lblTankName")[0], oldHeader = Get<Label[]>("lblTankHeader")[0];
             Click("butMonitor_Click");
 
             Assert.Equal(new[] { "DC1:0", "DC2:1", "DC3:3" }, File.ReadAllLines(SetupFile).Take(3));
             Assert.Equal("Range", Get<Label[]>("lblTankHeader")[2].Text);
             Assert.Equal("in", Get<Label[]>("lblColUnits_3")[0].Text);
-            // the monitor was rebuilt: the override list keeps its four columns
+            // the monitor was rebuilt: the override list keeps its four columns, the old rows
+            // and headers are gone
             Assert.Equal(4, Get<ListView>("sensorStatusList").Columns.Count);
+            Assert.True(oldRow.IsDisposed);
+            Assert.True(oldHeader.IsDisposed);
         }
 
         [Fact]
