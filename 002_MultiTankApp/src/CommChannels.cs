@@ -278,6 +278,7 @@ namespace MultiTankApp
                         if (s.SP_Data[i] != null)
                         {
                             s.SP_Data[i].locClient.Close();
+                            s.SP_Data[i].TCPWatchTimer.Dispose();
                             s.SP_Data[i] = null;
                         }
                     }

@@ -692,9 +692,9 @@ namespace MultiTankApp
                         (MapEntry.DataType == 10) &&
                         (MapEntry.DataType != 11))
                     {
-                        // The value is converted into the live sensor data while typing, and the
-                        // converted number is then checked against the limits.
-                        int status = localCont.convert_string_to_bytes(inputText, SensorData.SData[CurrentSensorSetupIndex].Data, index, out val2);
+                        // The value is converted into a scratch copy while typing, and the
+                        // converted number is then checked against the limits. Save writes it.
+                        int status = localCont.convert_string_to_bytes(inputText, new byte[SensorData.SData[CurrentSensorSetupIndex].Data.Length], index, out val2);
                         float val1 = (float)val2;
                         if ((val1 < MapEntry.LowLimit) || (val1 > MapEntry.HiLimit) || (status < 0))
                         {
@@ -762,13 +762,14 @@ namespace MultiTankApp
                         // allow 20.48 to 204.8.
                         if (MapEntry.Conversion == 11)
                         {
-                            // Only a low value is replaced with the minimum. A high value keeps
-                            // its text and focus is sent back to the box.
+                            // Only a low value is replaced, with the minimum rounded up to a
+                            // whole unit. A high value keeps its text and focus is sent back to
+                            // the box.
                             if ((val < MapEntry.LowLimit * 2.048) || (val > MapEntry.HiLimit * 2.048))
                             {
                                 if (val < MapEntry.LowLimit * 2.048)
                                 {
-                                    tb.Text = (MapEntry.LowLimit * 2.048).ToString("#");
+                                    tb.Text = Math.Ceiling(MapEntry.LowLimit * 2.048).ToString("#");
                                 }
                                 MessageBox.Show("Entered value is not valid, Please re-enter", "Error", MessageBoxButtons.OK);
                                 tb.Focus();
@@ -796,6 +797,8 @@ namespace MultiTankApp
                 }
                 catch
                 {
+                    MessageBox.Show("Entered value is not valid, Please re-enter", "Error", MessageBoxButtons.OK);
+                    tb.Focus();
                 }
             }
         }

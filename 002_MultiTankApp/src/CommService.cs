@@ -30,7 +30,14 @@ namespace MultiTankApp
             }
 
             // The panel is emptied before rebuilding so a repeated call does not stack a second
-            // set of row controls on the first.
+            // set of row controls on the first. Every control on it, and its font, was made by
+            // this builder, so they are released with it.
+            for (int k = panCommSetup2.Controls.Count - 1; k >= 0; k--)
+            {
+                Font rowFont = panCommSetup2.Controls[k].Font;
+                panCommSetup2.Controls[k].Dispose();
+                rowFont.Dispose();
+            }
             panCommSetup2.Controls.Clear();
 
             // Header labels are placed from the panel's own left edge plus the column start, then

@@ -188,7 +188,7 @@ namespace MultiTankApp
 
         new CNTRL_MAP("History Report",                     0,  30, 0,  16, null,          0,    0,           " ",       4129,  0,  true,   "HistoryDetails", 1, 0),
         new CNTRL_MAP("History Start Index",                0,  3,  0,  0,  null,          0,    0,           "0",       4129,  4,  true,   "RequestIndex", 0, 0),
-        new CNTRL_MAP("History Request Count",              0,  3,  0,  0,  null,          0,    0,           "0",       4130,  4,  true,   "RequestCponu", 0, 0),
+        new CNTRL_MAP("History Request Count",              0,  3,  0,  0,  null,          0,    0,           "0",       4130,  4,  true,   "RequestCount", 0, 0),
         new CNTRL_MAP("History Packet Count",               0,  3,  0,  0,  null,          0,    0,           "0",       4131,  4,  true,   "PacketCount", 0, 0),
         
         new CNTRL_MAP("Waveform Report",                    0,  30, 0,  16, null,          0,    0,           " ",       8193,  0,  true,   "WaveformDetails", 5, 0),
@@ -939,8 +939,9 @@ namespace MultiTankApp
 
         /// <summary>
         /// Writes one received value into the row at index di and marks the row for update. A
-        /// numeric value outside LowLimit to HiLimit returns -1 without setting the flag, but by
-        /// then convert_string_to_bytes has already written the bytes. A string is cut to the row's
+        /// numeric value that does not convert returns -1 and leaves the row as it was. One
+        /// outside LowLimit to HiLimit returns -1 without setting the flag, but by then
+        /// convert_string_to_bytes has already written the bytes. A string is cut to the row's
         /// LowLimit length.
         /// </summary>
         private int set_json_value(int di, string value, _SENSOR_SHADOW sData)
@@ -952,7 +953,8 @@ namespace MultiTankApp
 
             if (ControlMap[di].DataType != 6)
             {
-                convert_string_to_bytes(value, sData.Data, di, out workd);
+                if (convert_string_to_bytes(value, sData.Data, di, out workd) < 0)
+                    return -1;
 
                 if (workd < ControlMap[di].LowLimit || workd > ControlMap[di].HiLimit)
                     return -1;

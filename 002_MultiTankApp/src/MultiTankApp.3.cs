@@ -142,6 +142,7 @@ namespace MultiTankApp
                     {
                         fromDate.Value = selectTimeForm.FromTime;
                         toDate.Value = selectTimeForm.ToTime;
+                        selectTimeForm.Dispose();
                     }
                     else
                     {
@@ -326,6 +327,27 @@ namespace MultiTankApp
             }
         }
 
+        // The fonts the layout passes made that are not released yet.
+        private Font[] formFonts = new Font[0], historyFonts = new Font[0], tankSetupFonts = new Font[0];
+
+        /// <summary>
+        /// Releases the fonts of earlier layout passes that none of the shown controls holds any
+        /// more, and returns the ones to release later: this pass's fonts and the earlier ones
+        /// still held (a Font setter given an equal font may keep the one it has).
+        /// </summary>
+        private static Font[] release_fonts(Font[] earlier, Font[] made, params Control[] shown)
+        {
+            List<Font> kept = new List<Font>(made);
+            foreach (Font f in earlier)
+            {
+                if (Array.Exists(shown, c => c.Font == f))
+                    kept.Add(f);
+                else
+                    f.Dispose();
+            }
+            return kept.ToArray();
+        }
+
         private void Resize_Form()
         {
             double ScreenWidth = 1111f;
@@ -433,6 +455,7 @@ namespace MultiTankApp
 
             lblScreenTitle.Location = new Point((Width2 - lblScreenTitle.Width) / 2 + offset, titleTop);
             lblEditDisplay.Location = new Point(panDisplayControl.Location.X + (panDisplayControl.Width - lblEditDisplay.Width) / 2, titleTop);
+            formFonts = release_fonts(formFonts, new[] { fFooterText, fFooterValues, fTopTitle, fButtons }, lblScreenTitle, butSensorOverride, lblSysStatLabel, lblSystemStatus);
         }
 
         private void Resize_History()
@@ -536,6 +559,7 @@ namespace MultiTankApp
 			// loading panel is hidden.
 			GizmoDataGrid.Visible = true;
 			panel1.Visible = false;
+            historyFonts = release_fonts(historyFonts, new[] { history_header_font }, selectedTimeLabel);
         }
 
         private void Resize_Text_View()

@@ -305,6 +305,7 @@ namespace MultiTankApp
 			cboTSVolumeUnits.Focus();
 			cboAlarmOn.Focus();
 			ActiveControl = null;
+			tankSetupFonts = release_fonts(tankSetupFonts, new[] { font, font2 }, label15, lblVolUnits);
 		}
 
 		private void MultiTankApp_ResizeEnd(object sender, EventArgs e)

@@ -21,7 +21,7 @@ namespace MultiTankApp
 
         private TextReader AppDataStream;
 
-        System.Timers.Timer TCPWatchTimer;
+        public System.Timers.Timer TCPWatchTimer;
         int MessWaitTO;
 
         string[] Methods = new string[2] { "GetSensorList", "GetSensorData" };
@@ -297,8 +297,9 @@ namespace MultiTankApp
         {
             try
             {
-                networkStream.ReadTimeout = 10;
-                networkStream.Read(InputBuf, 0, 0);
+                // A peer that has closed reads as ready with nothing to read.
+                if (locClient.Client.Poll(0, SelectMode.SelectRead) && locClient.Client.Available == 0)
+                    return false;
             }
             catch (Exception)
             {
@@ -693,6 +694,7 @@ namespace MultiTankApp
                                         SP_Data[j].locClient.Close();
                                     }
                                     SP_Data[j].locClient.Dispose();
+                                    SP_Data[j].TCPWatchTimer.Dispose();
                                     SP_Data[j] = null;
 
                                 }

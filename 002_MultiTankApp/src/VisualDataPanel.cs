@@ -94,14 +94,14 @@ namespace MultiTankApp
             else
             {
                 using (GraphicsPath gp = new GraphicsPath())
-
+                using (SolidBrush fill = new SolidBrush(color))
                 {
                     gp.AddArc(X + width - (radius * 2), Y, radius * 2, radius * 2, 270, 90);
                     gp.AddArc(X + width - (radius * 2), Y + height - (radius * 2), radius * 2, radius * 2, 0, 90);
                     gp.AddArc(X, Y + height - (radius * 2), radius * 2, radius * 2, 90, 90);
                     gp.AddArc(X, Y, radius * 2, radius * 2, 180, 90);
                     gp.CloseFigure();
-                    g.FillPath(new SolidBrush(color), gp);
+                    g.FillPath(fill, gp);
                 }
             }
             
@@ -470,9 +470,9 @@ namespace MultiTankApp
             // the fill's top edge is at or above 40 px, so it blends with the fill behind it. With
             // an 80 px outline that happens from 50 percent upward.
             this.lblPercent.BackColor = ((panTankOut.Height - panTankOut.Height * (percent / 100)) <= 40) ? Color.Lime : Color.White;
-            // The content text starts at y = 50. It uses the same test against the fill's top
-            // edge, with a threshold of 80 px.
-            this.lblTContent.BackColor = ((panTankOut.Height - panTankOut.Height * (percent / 100)) <= 80) ? Color.Lime : Color.White;
+            // The content text sits from y = 50 to y = 70. It uses the same test against the
+            // fill's top edge, at its middle of 60 px, so from 25 percent upward.
+            this.lblTContent.BackColor = ((panTankOut.Height - panTankOut.Height * (percent / 100)) <= 60) ? Color.Lime : Color.White;
 
         }
         /// <summary>

@@ -120,8 +120,13 @@ namespace MultiTankApp
             wfData = new WFSensorData();
 
             // The live sensor is copied into a fresh snapshot, so Save writes exactly what is
-            // plotted.
-            fill_WF_file(srcSensor, wfData);
+            // plotted. A copy that fails (fill_WF_file has shown why) is not plotted, and the
+            // window is hidden so it cannot be saved.
+            if (fill_WF_file(srcSensor, wfData) < 0)
+            {
+                Visible = false;
+                return;
+            }
 
             plot_waveform();
         }
@@ -603,7 +608,11 @@ namespace MultiTankApp
                 tw.WriteLine(tempText);
 
             }
-            catch (IOException) { }
+            catch (IOException ex)
+            {
+                MessageBox.Show("Waveform text file not written: " + ex.Message, "Error", MessageBoxButtons.OK);
+                return -1;
+            }
             finally
             {
                 // Only IOException is caught. Other exceptions still pass through this close and
@@ -612,7 +621,7 @@ namespace MultiTankApp
                     tw.Close();
             }
 
-            // Returns 0 both on completion and after a caught IOException.
+            // Returns 0 on completion; a caught IOException is shown and returns -1.
             return 0;
         }
 
