@@ -163,6 +163,30 @@ namespace Gizmo.Tests
         }
 
         [Fact]
+        public void Reply_ValueThatIsNoNumber_LeavesTheRowAndItsEditAlone()
+        {
+            TextBox sleep = Get<TextBox[]>(cs, "txtParamValue")[Row("Sleep Time")];
+            sleep.Text = "900";
+
+            _SENSOR_SHADOW s = Sensor();
+            s.JsonCommIn[s.CIInIndex] = new _JSON_IN_DATA_ARRAY { DataPacks = "{\"OpsControl\":{\"SleepInterval\":abc}}", ByteCount = 36 };
+            s.CIInIndex = (s.CIInIndex + 1) % 36;
+            Click("CommWatchTimer_Tick");
+
+            Assert.Equal("900", sleep.Text);
+            Assert.Equal(3600, BitConverter.ToInt32(s.Data, s.SensorClass.get_memory_offset(Row("Sleep Time"))));
+        }
+
+        [Fact]
+        public void NumberField_LeftWithTextThatIsNoNumber_IsReported()
+        {
+            TextBox sleep = Get<TextBox[]>(cs, "txtParamValue")[Row("Sleep Time")];
+            sleep.Text = "12:";
+
+            Assert.True(MainFormTests.AnswerMessageBox(() => Call(cs, "txtParamValue_Leave", sleep, EventArgs.Empty), "Error"));
+        }
+
+        [Fact]
         public void SendSensor_WritesTheCheckedRows_SelectAndClearAllTickTheRows()
         {
             CheckBox[] select = Get<CheckBox[]>(cs, "chkSelect");
@@ -261,6 +285,26 @@ namespace Gizmo.Tests
         }
 
         [Fact]
+        public void WaveformTextExport_FileThatCannotBeWritten_IsReported()
+        {
+            Sensor().SensorName = "North/South";
+            Call(cs, "show_wave", 0);
+            WFChart chart = Application.OpenForms.OfType<WFChart>().Single();
+            Directory.CreateDirectory(Path.Combine(Bin, "Waveforms"));
+
+            object result = null;
+            try
+            {
+                Assert.True(MainFormTests.AnswerMessageBox(() => result = Call(chart, "save_text_WF"), "Error"));
+            }
+            finally
+            {
+                chart.Dispose();
+            }
+            Assert.Equal(-1, result);
+        }
+
+        [Fact]
         public void GetHistory_QueuesTheCountAndStartIndex()
         {
             Click("butGetHistory_Click");
@@ -270,6 +314,12 @@ namespace Gizmo.Tests
 
             Assert.Equal("{\"History\":{\"RequestCount\": 3,\"RequestIndex\": 1}}", LastOut(Sensor(), out int key));
             Assert.Equal(4, key);
+
+            _SENSOR_SHADOW s = Sensor();
+            s.JsonCommIn[s.CIInIndex] = new _JSON_IN_DATA_ARRAY { DataPacks = "{\"HistoryDetails\":{\"RequestIndex\":1,\"RequestCount\":3,\"PacketCount\":1}}", ByteCount = 70 };
+            s.CIInIndex = (s.CIInIndex + 1) % 36;
+            Click("CommWatchTimer_Tick");
+            Assert.Equal(3, BitConverter.ToUInt16(s.Data, s.SensorClass.get_memory_offset(Row("History Request Count"))));
         }
 
         [Fact]
@@ -311,10 +361,13 @@ namespace Gizmo.Tests
         public void AddChannel_Save_WritesTheChannelFileAndOpensIt_CancelDropsAnUnsavedAdd()
         {
             AddChannel("17150");
+            TextBox unsavedRow = Get<TextBox[]>(cs, "txtChanPort")[0];
             Click("butSaveChan_Click");
 
             Assert.Equal("17150", StoredChannels().TCPCommControl[0].ChanPort);
             Assert.True(Listening(17150));
+            // the rows were rebuilt: the replaced ones are released
+            Assert.True(unsavedRow.IsDisposed);
 
             AddChannel("17151");
             Click("butCancelChan_Click");
@@ -358,6 +411,12 @@ namespace Gizmo.Tests
             Assert.Equal("renmeza-app", broker.Broker.RENMEZAClientID);
             Assert.Equal("owner/group/+/data", broker.Broker.SubScribeTopics[0]);
             Assert.False(Get<Panel>(cs, "panMQTTSettings").Visible);
+
+            // a second broker channel without topics shows none of the first one's
+            AddChannel("0");
+            Get<ComboBox[]>(cs, "cboChanType")[1].SelectedIndex = 0;
+            Call(cs, "load_broker_settings", Get<Button[]>(cs, "butBrokerSetup")[1], EventArgs.Empty);
+            Assert.Equal("", Get<TextBox[]>(cs, "txtSubValue")[0].Text);
         }
 
         [Fact]

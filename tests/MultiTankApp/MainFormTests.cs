@@ -261,6 +261,13 @@ namespace Gizmo.Tests
             Assert.Equal(3, tiles.Controls.Count);
             Assert.True(tiles.ColumnCount > 1);
             Assert.Equal("Switch to Text Display", Get<Button>("switchDisplayBut").Text);
+
+            // North Tank at 10 percent: the fill is well below the content text.
+            app.MTData.SensorEvent[0].EventAvailable = 1;
+            app.MTData.SensorEvent[0].Percent = 10;
+            app.update_tank_display(0);
+            Control content = (Control)tiles.Controls[0].GetType().GetField("lblTContent", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tiles.Controls[0]);
+            Assert.Equal(System.Drawing.Color.White, content.BackColor);
         }
 
         private MultiTankApp._SENSOR_SHADOW SaveFillOverride()
