@@ -328,7 +328,7 @@ namespace MultiTankApp
         }
 
         // The fonts the layout passes made that are not released yet.
-        private Font[] formFonts = new Font[0], historyFonts = new Font[0], tankSetupFonts = new Font[0];
+        private Font[] formFonts = new Font[0], historyFonts = new Font[0], tankSetupFonts = new Font[0], textViewFonts = new Font[0];
 
         /// <summary>
         /// Releases the fonts of earlier layout passes that none of the shown controls holds any
@@ -745,6 +745,7 @@ namespace MultiTankApp
             panMonitor.AutoScroll = true;
 
             this.ActiveControl = null;
+            textViewFonts = release_fonts(textViewFonts, new[] { fTableHeader, fConsole, fConsoleSmall }, lblTankNameCol1, lblTankName[0], lblColUnits_1[0]);
 
             if (visible)
             {
