@@ -270,6 +270,24 @@ namespace Gizmo.Tests
             Assert.Equal(System.Drawing.Color.White, content.BackColor);
         }
 
+        [Fact]
+        public void CustomTime_ConfirmedWithOK_ReleasesTheDialog()
+        {
+            Start();
+            Form dialog = null;
+            EventHandler grab = (s, e) => dialog = dialog ?? Application.OpenForms.OfType<GizmoPrintUtility.TimeSelectorDialog>().FirstOrDefault();
+            Application.Idle += grab;
+            try
+            {
+                Assert.True(AnswerMessageBox(() => Call("processSelectedTimeComboBox", "Custom Time"), "Custom Time"));
+            }
+            finally
+            {
+                Application.Idle -= grab;
+            }
+            Assert.True(dialog.IsDisposed);
+        }
+
         private MultiTankApp._SENSOR_SHADOW SaveFillOverride()
         {
             Label north = Get<Label[]>("lblTankName")[0];
