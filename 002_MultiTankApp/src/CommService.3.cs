@@ -130,23 +130,7 @@ namespace MultiTankApp
             for (i = CurrentSensorSetupIndex; i < (SensorData.SensorCount - 1); ++i)
             {
                 SensorData.SData[i] = SensorData.SData[i + 1];
-                SensorData.SData[i].SensorName = SensorData.SData[i + 1].SensorName;
-                SensorData.SData[i].SensorOwner = SensorData.SData[i + 1].SensorOwner;
-                SensorData.SData[i].SensorGroup = SensorData.SData[i + 1].SensorGroup;
-                SensorData.SData[i].SensorType = SensorData.SData[i + 1].SensorType;
-                SensorData.SData[i].SensorCommType = SensorData.SData[i + 1].SensorCommType;
                 SensorData.SData[i].SensorIndex = i;
-                SensorData.SData[i].TankLink = SensorData.SData[i + 1].TankLink;
-                SensorData.SData[i].CommChan = SensorData.SData[i + 1].CommChan;
-                SensorData.SData[i].SensorTAGID = SensorData.SData[i + 1].SensorTAGID;
-                SensorData.SData[i].IDType = SensorData.SData[i + 1].IDType;
-                SensorData.SData[i].Protocol = SensorData.SData[i + 1].Protocol;
-                SensorData.SData[i].PacTimeout = SensorData.SData[i + 1].PacTimeout;
-                SensorData.SData[i].PacRetryCount = SensorData.SData[i + 1].PacRetryCount;
-                SensorData.SData[i].SensorIMEI = SensorData.SData[i + 1].SensorIMEI;
-
-                SensorData.SData[i+1].SensorID.CopyTo(SensorData.SData[i].SensorID, 0);
-                SensorData.SData[i+1].Data.CopyTo(SensorData.SData[i].Data, 0);
             }
 
             SensorData.SensorCount--;
