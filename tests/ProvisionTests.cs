@@ -33,6 +33,9 @@ namespace Gizmo.Tests
         public void Dispose()
         {
             xvfb.Kill();
+            xvfb.WaitForExit();
+            File.Delete("/tmp/.X" + Name.Substring(1) + "-lock");     // a killed Xvfb leaves its lock, which would take the number
+            File.Delete("/tmp/.X11-unix/X" + Name.Substring(1));
         }
     }
 
