@@ -84,12 +84,15 @@ namespace Gizmo.Tests
         {
             var psi = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             psi.EnvironmentVariables["DISPLAY"] = display;
-            using (Process p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output;
-            }
+            for (int tries = 1; ; tries++)
+                using (Process p = Process.Start(psi))
+                {
+                    string output = p.StandardOutput.ReadToEnd();
+                    bool refused = p.StandardError.ReadToEnd().Contains("Can't open display");     // Xvfb now and then refuses a connection
+                    p.WaitForExit();
+                    if (!refused || tries == 5)
+                        return output;
+                }
         }
 
         string[] Names()
@@ -187,6 +190,14 @@ namespace Gizmo.Tests
             psi.EnvironmentVariables["GIZMO_WIFI_NETWORKS"] = networks;
             psi.EnvironmentVariables["PATH"] = Stubs + ":" + Environment.GetEnvironmentVariable("PATH");
             gp = Process.Start(psi);
+            for (int i = 0; i < 60 && !gp.HasExited && X("search --name \"^Cancel$\"") == ""; i++)
+                Thread.Sleep(500);
+            if (X("search --name \"^Cancel$\"") == "")     // Mono ends when Xvfb refuses its connection: once more
+            {
+                if (!gp.HasExited)
+                    gp.Kill();
+                gp = Process.Start(psi);
+            }
             Window("^Cancel$");
             Thread.Sleep(1000);
             if (provFile != null)
@@ -300,6 +311,7 @@ namespace Gizmo.Tests
             SaveAs("Tank7");
             Assert.Contains("\"topic\":{\"device_owner\" : \"acme\",\"device_group\" : \"north \\\"2\\\"\\\\\"}", File.ReadAllText(Path.Combine(run, "Provision", "Tank7.prv")));
             gp.Kill();
+            gp.WaitForExit();
             Start("Tank1,1,127.0.0.2,Gizmo_4F2A11", "Tank7.prv");
             Started();
             string[] shown = Names();
