@@ -192,12 +192,8 @@ namespace Gizmo.Tests
             gp = Process.Start(psi);
             for (int i = 0; i < 60 && !gp.HasExited && X("search --name \"^Cancel$\"") == ""; i++)
                 Thread.Sleep(500);
-            if (X("search --name \"^Cancel$\"") == "")     // Mono ends when Xvfb refuses its connection: once more
-            {
-                if (!gp.HasExited)
-                    gp.Kill();
+            if (gp.HasExited)      // Mono ends when Xvfb refuses its connection: once more
                 gp = Process.Start(psi);
-            }
             Window("^Cancel$");
             Thread.Sleep(1000);
             if (provFile != null)
