@@ -70,7 +70,10 @@ namespace Gizmo.Tests
         {
             foreach (Process p in new[] { gp, device })
                 if (p != null && !p.HasExited)
+                {
                     p.Kill();
+                    p.WaitForExit();        // its ports are free for the next test
+                }
         }
 
         void Configure(string setting, string value)
