@@ -1,5 +1,5 @@
 #!/usr/bin/python3
-# Stand-in for a Gizmo tank sensor being provisioned by 001_GizmoProvision (the hardware device).
+# Stand-in for a Gizmo tank sensor being provisioned by GizmoProvision (the hardware device).
 # Debian's /usr/bin/python3, standard library only.
 #   ap:   the Gizmo in provisioning (access point) mode: listens on its AP port (28050) and takes
 #         each provisioning connection of GizmoProvision (GPTcpClient.connect / send_request).
