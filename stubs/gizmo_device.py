@@ -1,5 +1,5 @@
 #!/usr/bin/python3
-# Stand-in for a Gizmo tank sensor reporting to 002_MultiTankApp (the hardware device).
+# Stand-in for a Gizmo tank sensor reporting to MultiTankApp (the hardware device).
 # Debian's /usr/bin/python3 with the standard library and python3-paho-mqtt (MQTT only).
 # It reports a reading (an "Event" JSON) over TCP, TLS or MQTT and answers the app's requests
 # as shared/gaps/datacomm.md section 3 describes (conventions in shared/DESIGN.md):
