@@ -74,7 +74,7 @@ namespace GizmoProvision
         private string LastPort;
         public string GizmoIMEI = string.Empty;
 
-        public string[] SecurityTpeList = { "OPEN", "WEP", "WPA1/WPA2", "WPA2_ONLY", "WPA3" };
+        public string[] SecurityTypeList = { "OPEN", "WEP", "WPA1/WPA2", "WPA2_ONLY", "WPA3" };
         public string[] ProtocolTypeList = { "Modbus RTU", "Modbus TCP" };
         Dictionary<ComboBox, TextBox> mapping = new Dictionary<ComboBox, TextBox >();
 
@@ -500,21 +500,21 @@ namespace GizmoProvision
                 {
                     switch (locProvList[index].FuncCode)
                     {
-                        case (byte)255:     // last with nothing to do
+                        case 255:     // last with nothing to do
                             break;
 
-                        case (byte)0:       // new object
+                        case 0:       // new object
                             strHolder = strHolder + "\"" + locProvList[index].Value + "\":{";
                             
                             s = 0;
                             break;
 
-                        case (byte)1:       // new label
+                        case 1:       // new label
                             strHolder = strHolder + "\"" + locProvList[index].Value + "\"" + " : ";
                             break;
 
-                        case (byte)2:       // string
-                        case (byte)3:       // string
+                        case 2:       // string
+                        case 3:       // string
                             if (locProvList[index].DataType == DT_file)        // we have a DT_file type
                             {
                                 string[] temps = locProvList[index].Value.Split(new Char[] { '\n', '\r' });
@@ -565,7 +565,7 @@ namespace GizmoProvision
                 {
                     this.IOBuffer[s++] = locProvList[index].FuncCode;
                     y = s;
-                    Buffer.BlockCopy(BitConverter.GetBytes((int)0), 0, this.IOBuffer, s, 2);
+                    Buffer.BlockCopy(BitConverter.GetBytes(0), 0, this.IOBuffer, s, 2);
                     s += 2;
 
                     switch (locProvList[index].DataType)
@@ -580,7 +580,7 @@ namespace GizmoProvision
 
                         case DT_int:       // we have an integer
                             Buffer.BlockCopy(BitConverter.GetBytes(int.Parse(locProvList[index].Value)), 0, this.IOBuffer, s, 4);
-                            Buffer.BlockCopy(BitConverter.GetBytes((int)4), 0, this.IOBuffer, y, 2);
+                            Buffer.BlockCopy(BitConverter.GetBytes(4), 0, this.IOBuffer, y, 2);
                             s += 4;
                             break;
 
@@ -770,7 +770,7 @@ namespace GizmoProvision
             }
             else   // Cell use IMEI
             {
-                WorkingPort = (int)Settings.Default.WorkingPortCell;
+                WorkingPort = Settings.Default.WorkingPortCell;
                 lblGizmoID.Text = "Gizmo IMEI";
                 HostIPAddr = IPAddress.Parse("0.0.0.0");
                 GPTcpServer.init_GP_server(HostIPAddr, WorkingPort);
@@ -796,12 +796,12 @@ namespace GizmoProvision
                 LastPort = WorkingPort.ToString();        // save last port used for next time
 
                 if (!ScreenBuilt)
-                    build_provison_panel();
+                    build_provision_panel();
             }
             else        // using cell with IMEI number
             {        
                 if (!ScreenBuilt)           // the IMEI goes into the panel's Device ID field
-                    build_provison_panel();
+                    build_provision_panel();
                 if(GPServerConnected)      // only after we get an input
                 {
                     GPServInput = GPTcpServer.check_for_input();
@@ -828,12 +828,12 @@ namespace GizmoProvision
                     }
                 }
                 if (!ScreenBuilt)
-                    build_provison_panel();
+                    build_provision_panel();
                 tmrStartUp.Start();
             }
         }
 
-        public void build_provison_panel()
+        public void build_provision_panel()
         {
             List<string> ssids = get_all_networks().Distinct().Where(s => s != string.Empty).ToList();
             int ssidIndex;
@@ -1061,9 +1061,9 @@ namespace GizmoProvision
                     cboSecType[i].Size = new Size((int)(130 * WidthFactor), (int)(20 * HeightFactor));
                     cboSecType[i].Location = new Point((int)(140 * WidthFactor), (int)(100 * HeightFactor));
                     cboSecType[i].Items.Clear();
-                    for (int k = 0; k < SecurityTpeList.Length; k++)
+                    for (int k = 0; k < SecurityTypeList.Length; k++)
                     {
-                        cboSecType[i].Items.Add(SecurityTpeList[k]);
+                        cboSecType[i].Items.Add(SecurityTypeList[k]);
                     }
                     cboSecType[i].SelectedIndex = Int32.Parse(profiles[i].APSecurity);
                     // txtSecKey[i]
@@ -1535,9 +1535,9 @@ namespace GizmoProvision
                 cboProvAPSecType.Size = new Size((int)(145 * WidthFactor), (int)(20 * HeightFactor));
                 cboProvAPSecType.Location = new Point((int)(125 * WidthFactor), (int)(70 * HeightFactor));
                 cboProvAPSecType.Items.Clear();
-                for (int k = 0; k < SecurityTpeList.Length; k++)
+                for (int k = 0; k < SecurityTypeList.Length; k++)
                 {
-                    cboProvAPSecType.Items.Add(SecurityTpeList[k]);
+                    cboProvAPSecType.Items.Add(SecurityTypeList[k]);
                 }
                 cboProvAPSecType.SelectedIndex = Int32.Parse(profiles[0].ProvAPSecurity);
 
@@ -1770,23 +1770,22 @@ namespace GizmoProvision
             return true;
         }
 
-        private UInt32 dotted_to_unit32(string locStr)
+        private UInt32 dotted_to_uint32(string locStr)
         {
             var temp = locStr.Split(new char[] { '.' });
-            return ((uint)((UInt32.Parse(temp[0]) << 24))
-            | ((uint)((UInt32.Parse(temp[1]) << 16)))
-            | ((uint)((UInt32.Parse(temp[2]) << 8)))
-            | (uint)UInt32.Parse(temp[3]));
+            return (UInt32.Parse(temp[0]) << 24)
+            | (UInt32.Parse(temp[1]) << 16)
+            | (UInt32.Parse(temp[2]) << 8)
+            | UInt32.Parse(temp[3]);
         }
 
         private string uint32_to_dotted_string(UInt32 value)
         {
-            UInt32 v = value;
             byte[] octets = new byte[4];
-            octets[0] = (byte)(v >> 24);
-            octets[1] = (byte)(v >> 16);
-            octets[2] = (byte)(v >> 8);
-            octets[3] = (byte)(v);
+            octets[0] = (byte)(value >> 24);
+            octets[1] = (byte)(value >> 16);
+            octets[2] = (byte)(value >> 8);
+            octets[3] = (byte)value;
 
             return octets[0].ToString() + "." + octets[1].ToString() + "." + octets[2].ToString() + "." + octets[3].ToString();
         }
@@ -2372,7 +2371,7 @@ namespace GizmoProvision
                         GListNdx = i;
                         switch (currentProvList[i].FuncCode)
                         {
-                            case (byte)0:
+                            case 0:
                                 myObject = currentProvList[i].Value;
                                 pNdx = 2;
                                 if (myObject == "wifi_0" || myObject == "host_0")
@@ -2383,15 +2382,15 @@ namespace GizmoProvision
                                 while (parts[k] == "" || parts[k] == " ") k++;
                                 break;
 
-                            case (byte)1:       // new label
+                            case 1:       // new label
                                 label = currentProvList[i].Value;
                                 myValue = Regex.Replace(get_value(parts[k]), @"\\([\\""])", "$1");    // unescaped
                                 if (myValue == string.Empty)
                                     GsrcNdx = k;
                                 break;
 
-                            case (byte)2:       // string
-                            case (byte)3:       // string
+                            case 2:       // string
+                            case 3:       // string
                                 if (currentProvList[i].DataType == DT_file)        // we have a string file
                                 {
                                     save_in_ref(pNdx, label, myValue, myObject);
@@ -2407,7 +2406,7 @@ namespace GizmoProvision
                                     (parts[k] == "" || parts[k] == " ")) k++;
                                 
                                 break;
-                            case (byte)4:
+                            case 4:
                                 get_cert_file_names(certfileNames, 0);
                                 return result;
                         }
@@ -2755,8 +2754,7 @@ namespace GizmoProvision
                 Wlan.WlanAvailableNetwork[] networks = wlanInterface.GetAvailableNetworkList(0);
                 foreach (Wlan.WlanAvailableNetwork network in networks)
                 {
-                    var Ssid = network;
-                    ssids.Add(Encoding.ASCII.GetString(Ssid.dot11Ssid.SSID, 0, (int)Ssid.dot11Ssid.SSIDLength));
+                    ssids.Add(Encoding.ASCII.GetString(network.dot11Ssid.SSID, 0, (int)network.dot11Ssid.SSIDLength));
                 }
             }
             return ssids;
