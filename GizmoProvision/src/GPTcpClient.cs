@@ -46,7 +46,7 @@ namespace GizmoProvision
         }
 
         // -------------------------------------------------------------------------
-        // Gizmo_connect - open communications to host. 
+        // connect - open communications to host. 
         // -------------------------------------------------------------------------
         public static bool connect(string locIPAddr, string destIPAddr, int locPort)
         {
@@ -83,7 +83,7 @@ namespace GizmoProvision
             }
         }
         // -------------------------------------------------------------------------
-        // Gizmo_close - close communications to host
+        // close - close communications to host
         // -------------------------------------------------------------------------
         public static void close()
         {
@@ -99,7 +99,7 @@ namespace GizmoProvision
        // -------------------------------------------------------------------------
         // send_text_request - write text request and read response over TCP/IP
         // -------------------------------------------------------------------------
-        public static string send_text_request(string locRequest, int locLen, bool WFReaponse)
+        public static string send_text_request(string locRequest, int locLen, bool WFResponse)
         {
             int sendCount;
             int Count = 0;
@@ -117,7 +117,7 @@ namespace GizmoProvision
                 // locRequest, or Write throws.
                 AppStream.Write(OutBuf, 0, locLen);                                 // stream length is count of bytes
 
-                if (WFReaponse)
+                if (WFResponse)
                 {
                     // Polls up to 10 times one second apart, so a missing reply costs about 10
                     // seconds.
@@ -148,7 +148,7 @@ namespace GizmoProvision
         // -------------------------------------------------------------------------
         // send_request - write request bytes and read response over TCP/IP
         // -------------------------------------------------------------------------
-        public static byte[] send_request(byte[] ioBuf, int locLen, bool WFReaponse)
+        public static byte[] send_request(byte[] ioBuf, int locLen, bool WFResponse)
         {
             int sendCount;
             int Count=0;
@@ -160,7 +160,7 @@ namespace GizmoProvision
             {
                 AppStream.Write(ioBuf, 0, locLen);                                 // stream length is count of bytes
 
-                if (WFReaponse)
+                if (WFResponse)
                 {
                     for (sendCount = 0; sendCount < 10; sendCount++)
                     {
@@ -301,7 +301,7 @@ namespace GizmoProvision
         }
 
         // -------------------------------------------------------------------------
-        // comlog - saves in and out communications as text
+        // commLog - saves in and out communications as text
         // -------------------------------------------------------------------------
          public static void commLog(string locAddr, string locText)
         {
@@ -326,7 +326,7 @@ namespace GizmoProvision
             }
         }
         // -------------------------------------------------------------------------
-        // comlog - saves in and out communications as text
+        // commLog - saves in and out communications as text
         // -------------------------------------------------------------------------
         public static void commLog(string locText, byte[] locData, int count)
         {
@@ -351,12 +351,12 @@ namespace GizmoProvision
         }
 
         // -------------------------------------------------------------------------
-        // comlog - saves in and out communications as text
+        // commLog - saves in and out communications as text
         // -------------------------------------------------------------------------
         public static void commLog(string locText, byte[] mbapData, byte[] locData, int count)
         {
             TextWriter txtFile = null;
-            string txtfile = AppPath + "\\ProvisionLog " + DateTime.Now.ToString("MMddyy") + ".txt";
+            string fileAppPath = AppPath + "\\ProvisionLog " + DateTime.Now.ToString("MMddyy") + ".txt";
 
             // Always logs the first six bytes of mbapData, so it must hold at least six.
             string mstr = BitConverter.ToString(mbapData, 0, 6);
@@ -364,7 +364,7 @@ namespace GizmoProvision
 
             try
             {
-                txtFile = new StreamWriter(txtfile, true);
+                txtFile = new StreamWriter(fileAppPath, true);
                 txtFile.WriteLine(DateTime.Now.ToString("MM/dd/yy HH:mm:ss") + " - " + locText + ": " + mstr + " - " + str);
             }
             catch (IOException)

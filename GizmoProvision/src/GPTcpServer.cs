@@ -97,7 +97,7 @@ namespace GizmoProvision
             } // end while listening
         }
         // -------------------------------------------------------------------------
-        // CloseGPConnection - close communications to GP - close NewClient socket
+        // close - close communications to GP - close NewClient socket
         // -------------------------------------------------------------------------
         public static void close()
         {
@@ -111,7 +111,7 @@ namespace GizmoProvision
                 }
             }
         // -------------------------------------------------------------------------
-        // CheckGPConnection - Check for GPTCPCommand - read network stream
+        // check_for_input - Check for GPTCPCommand - read network stream
         // -------------------------------------------------------------------------
         public static string check_for_input()
         {
@@ -146,7 +146,7 @@ namespace GizmoProvision
         // -------------------------------------------------------------------------
         // send_request - write request bytes and read response over TCP/IP
         // -------------------------------------------------------------------------
-        public static byte[] send_request(byte[] ioBuf, int locLen, bool WFReaponse)
+        public static byte[] send_request(byte[] ioBuf, int locLen, bool WFResponse)
         {
             int sendCount;
             int Count = 0;
@@ -157,7 +157,7 @@ namespace GizmoProvision
             {
                 NetStream.Write(ioBuf, 0, locLen);                                 // stream length is count of bytes
 
-                if (WFReaponse)
+                if (WFResponse)
                 {
                     // Waits up to five one-second polls, half the client's wait.
                     for (sendCount = 0; sendCount < 5; sendCount++)
@@ -183,7 +183,7 @@ namespace GizmoProvision
 
 
         // -------------------------------------------------------------------------
-        // comlog - saves in and out communications as text
+        // commLog - saves in and out communications as text
         // -------------------------------------------------------------------------
         public static void commLog(string locStr)
         {
@@ -206,7 +206,7 @@ namespace GizmoProvision
             }
         }
         // -------------------------------------------------------------------------
-        // comlog - saves in and out communications as text
+        // commLog - saves in and out communications as text
         // -------------------------------------------------------------------------
         public static void commLog(string locText, byte[] locData, int count)
         {
