@@ -19,19 +19,19 @@ namespace MultiTankApp
         public DateTimePicker[] dtpATStart = new DateTimePicker[3], dtpATStop = new DateTimePicker[3], dtpATSleepTime = new DateTimePicker[3];
         public Label[] lblSubName = new Label[5];
         public TextBox[] txtSubValue = new TextBox[5];
-        public Button[] butBrokerSetup = new Button[16],butTLSSetup = new Button[16];
+        public Button[] butBrokerSetup = new Button[CommChannels.MAX_CHANNELS],butTLSSetup = new Button[CommChannels.MAX_CHANNELS];
 
-        public TextBox[] txtChanName = new TextBox[16];
-        public ComboBox[] cboChanType = new ComboBox[16];
-        public TextBox[] txtChanPort = new TextBox[16];
-        public ComboBox[] cboChanIDType = new ComboBox[16];
-        public ComboBox[] cboChanProtocol = new ComboBox[16];
-        public ComboBox[] cboChanNetwork = new ComboBox[16];
-        public TextBox[] txtChanControl = new TextBox[16];
-        public TextBox[] txtChanURL = new TextBox[16];
+        public TextBox[] txtChanName = new TextBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanType = new ComboBox[CommChannels.MAX_CHANNELS];
+        public TextBox[] txtChanPort = new TextBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanIDType = new ComboBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanProtocol = new ComboBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanNetwork = new ComboBox[CommChannels.MAX_CHANNELS];
+        public TextBox[] txtChanControl = new TextBox[CommChannels.MAX_CHANNELS];
+        public TextBox[] txtChanURL = new TextBox[CommChannels.MAX_CHANNELS];
 
-        public TextBox[] txtANName = new TextBox[6], txtANType = new TextBox[6], txtANNetType = new TextBox[6], txtANAdapterName = new TextBox[6],
-            txtANAdapterIP = new TextBox[6], txtANRSSI = new TextBox[6];
+        public TextBox[] txtANName = new TextBox[CommChannels.MAX_NETWORKS], txtANType = new TextBox[CommChannels.MAX_NETWORKS], txtANNetType = new TextBox[CommChannels.MAX_NETWORKS], txtANAdapterName = new TextBox[CommChannels.MAX_NETWORKS],
+            txtANAdapterIP = new TextBox[CommChannels.MAX_NETWORKS], txtANRSSI = new TextBox[CommChannels.MAX_NETWORKS];
 
         public Label[] lblParamName = new Label[MAX_PARAMS];
         public TextBox[] txtParamValue = new TextBox[MAX_PARAMS];
@@ -172,7 +172,7 @@ namespace MultiTankApp
             destData.TankLink = 0;
             destData.SensorTAGID = 0;
             destData.SensorID = Enumerable.Repeat((byte)0, 8).ToArray();
-            destData.Data = Enumerable.Repeat((byte)0, 384).ToArray();
+            destData.Data = Enumerable.Repeat((byte)0, _SENSOR_SHADOW.MAX_SENSOR_DATA).ToArray();
 
             destData.IDType = 0;
             destData.Protocol = 0;

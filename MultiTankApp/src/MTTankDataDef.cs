@@ -61,7 +61,7 @@ namespace MultiTankApp
 
         }
 
-        public int MaxTanks { get { return 50; } }
+        public int MaxTanks { get { return MAX_TANKS; } }
         public const int MAX_TANKS = 50;
 
         public TANK_DEFS[] TankSetup = new TANK_DEFS[MAX_TANKS];

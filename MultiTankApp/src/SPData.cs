@@ -548,7 +548,7 @@ namespace MultiTankApp
         public int SPDataSockIndex;
 
         public GizmoMQTTClient GizmoMQTTComm;
-        public SPDataComm[] SP_Data = new SPDataComm[10];
+        public SPDataComm[] SP_Data = new SPDataComm[MAX_SP_DATA_LINKS];
         public CommChannels ChanRef;
         public CommService CommServ;
 

@@ -11,7 +11,7 @@ namespace MultiTankApp
         /// Sized to match _SENSOR_SHADOW.MAX_PACK_LENGTH (270); a received frame longer than that
         /// does not fit.
         /// </summary>
-        public byte[] DataPacks = new byte[270]; // Modbus frame pieces
+        public byte[] DataPacks = new byte[_SENSOR_SHADOW.MAX_PACK_LENGTH]; // Modbus frame pieces
         public int ByteCount;    // Index of last byte received
         public int CommError;    // Return error code from iSensorData
         public int RequestReg;   // which request (if any) for current data packet
@@ -34,7 +34,7 @@ namespace MultiTankApp
         /// Same 270-byte size as the incoming buffer, so one frame can move between the two without
         /// resizing.
         /// </summary>
-        public byte[] DataPacks = new byte[270]; // Modbus frame
+        public byte[] DataPacks = new byte[_SENSOR_SHADOW.MAX_PACK_LENGTH]; // Modbus frame
     }
 }
 
@@ -94,10 +94,6 @@ namespace MultiTankApp
         public const int MAX_SP_DATA_LINKS = 10;
         public const int MAX_SENSORS = 100;
 
-        /// <summary>
-        /// These sizes are repeated as literals in the array fields below, so changing a constant
-        /// here does not resize those arrays.
-        /// </summary>
         public const int MAX_SENSOR_DATA = 384;
         public const int MAX_WAVEFORM_SIZE = 2048;
         public const int MAX_HISTORY_RECORDS = 250;
@@ -135,18 +131,18 @@ namespace MultiTankApp
         public int[] WaveformCount = new int[4];  // number of waveforms stored
 
         //*********************** SP  Data Links
-        public byte[] SPDataLink = new byte[10];
+        public byte[] SPDataLink = new byte[MAX_SP_DATA_LINKS];
 
         
         // **************memory area*******************
-        public byte[] Data = new byte[384];
+        public byte[] Data = new byte[MAX_SENSOR_DATA];
         /// <summary>
         /// Four waveform buffers side by side: the second index picks the waveform (0 to 3,
         /// matching WaveformCount and WFBaseLine), the first is the sample position up to
         /// MAX_WAVEFORM_SIZE.
         /// </summary>
-        public byte[,] Waveform = new byte[2048, 4];
-        public byte[] History = new byte[6000];
+        public byte[,] Waveform = new byte[MAX_WAVEFORM_SIZE, 4];
+        public byte[] History = new byte[MAX_HISTORY_SIZE];
         public int ReadingCount;
         public byte LastEventType;
 
