@@ -551,12 +551,12 @@ namespace MultiTankApp
             save_chan_file();
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void butCancelBrokerSettings_Click(object sender, EventArgs e)
         {
             panMQTTSettings.Visible = false;
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void butSaveTLSSettings_Click(object sender, EventArgs e)
         {
             var locTLS = CommChan.TCPCommControl[BrokerChanIndex].TLS;
             string oldPath = locTLS.CertificatePath, oldPassword = locTLS.CertificatePassword;
@@ -588,7 +588,7 @@ namespace MultiTankApp
             save_chan_file();
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void butCancelTLSSettings_Click(object sender, EventArgs e)
         {
             panTLSSettings.Visible = false;
         }

@@ -405,10 +405,10 @@ namespace MultiTankApp
             textBox13.Size = new Size(303, 22);
 
             label24.Location = new Point(173, 14);
-            button3.Location = new Point(32, 242);
-            button4.Location = new Point(351, 242);
-            button3.Size = new Size(108, 25);
-            button4.Size = new Size(61, 25);
+            butSaveTLSSettings.Location = new Point(32, 242);
+            butCancelTLSSettings.Location = new Point(351, 242);
+            butSaveTLSSettings.Size = new Size(108, 25);
+            butCancelTLSSettings.Size = new Size(61, 25);
 
             panTLSSettings.Visible = true;
             panTLSSettings.BringToFront();

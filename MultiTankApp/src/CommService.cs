@@ -351,7 +351,7 @@ namespace MultiTankApp
             panCommSetup1.Visible = false;
             panSensorSetup.Visible = true;
 
-            var controlSetup = new List<Control> { this.butSensorSetup, this.butCommSetup, this.butHelpDocs, this.button1,
+            var controlSetup = new List<Control> { this.butSensorSetup, this.butCommSetup, this.butHelpDocs, this.butMainScreen,
                                                     this.cboSelSensorName,this.butSaveSensor,this.butSensorCancel,this.butAddSensor,
                 this.butDeleteSensor,this.panSensorSetup,this.txtSName,
                 this.cboProtocol,this.cboSensorCommType,this.cboIDType,this.txtSID,this.txtMQTTOwner,this.txtMQTTGroup,this.butReadSensor,this.butSendSensor,
@@ -364,8 +364,8 @@ namespace MultiTankApp
                     this.txtBrokerURL,this.txtBrokerPort,this.txtBrokerCert,this.txtRENMEZACert,this.txtRENMEZACertPW,this.txtMMSAID,this.txtBLUser,
                     this.txtBLPassword,this.mqttTopicTabIndex[0],this.mqttTopicTabIndex[1],this.mqttTopicTabIndex[2],
                             this.mqttTopicTabIndex[3],this.mqttTopicTabIndex[4],
-                this.butSaveBrokerSettings,this.button6,this.panMQTTSettings,
-                this.textBox20,this.comboBox1,this.comboBox2,this.textBox15,this.textBox13,this.button3,this.button4 };
+                this.butSaveBrokerSettings,this.butCancelBrokerSettings,this.panMQTTSettings,
+                this.textBox20,this.comboBox1,this.comboBox2,this.textBox15,this.textBox13,this.butSaveTLSSettings,this.butCancelTLSSettings };
             // Tab order follows the list order, so adding or moving a control in the list changes
             // keyboard navigation.
             for(int i = 0; i < controlSetup.Count; ++i)
@@ -728,7 +728,7 @@ namespace MultiTankApp
             fill_sensor_name();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void butMainScreen_Click(object sender, EventArgs e)
         {
             Enabled = false;
             Visible = false;

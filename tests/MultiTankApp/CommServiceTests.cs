@@ -440,11 +440,11 @@ namespace Gizmo.Tests
             Get<TextBox>(cs, "textBox15").Text = pem;
             Get<TextBox>(cs, "textBox13").Text = "pw";
 
-            Assert.True(MainFormTests.AnswerMessageBox(() => Click("button3_Click"), "Certificate could not be loaded"));
+            Assert.True(MainFormTests.AnswerMessageBox(() => Click("butSaveTLSSettings_Click"), "Certificate could not be loaded"));
             Assert.False(File.Exists(Path.Combine(Bin, "Gizmo_Channels.dat")));
 
             Get<TextBox>(cs, "textBox15").Text = pfx;
-            Click("button3_Click");
+            Click("butSaveTLSSettings_Click");
 
             Assert.Equal(pfx, StoredChannels().TCPCommControl[0].TLS.CertificatePath);
             Assert.True(Listening(17152));
