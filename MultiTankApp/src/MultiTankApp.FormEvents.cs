@@ -348,7 +348,7 @@ namespace MultiTankApp
 			CommServ.CloseApp = true;
 		}
 
-		private void button1_Click(object sender, EventArgs e)
+		private void butSensorSetup_Click(object sender, EventArgs e)
 		{
 			if (CommServ.Visible)
 			{
@@ -412,7 +412,7 @@ namespace MultiTankApp
 			}
 		}
 
-		private void button4_Click(object sender, EventArgs e)
+		private void butEmailSetup_Click(object sender, EventArgs e)
 		{
 			// One Email form is created and reused. A form shown with ShowDialog is hidden, not
 			// disposed, when it closes.
@@ -464,7 +464,7 @@ namespace MultiTankApp
 			panTankSetup.Visible = true;
 			switchDisplayBut.Visible = false;
 			butSensorOverride.Visible = false;
-			button4.Visible = false;
+			butEmailSetup.Visible = false;
 			panDisplayControl.Visible = true;
 			panMonFrame.Visible = false;
 			monitorVisualPanel.Visible = false;

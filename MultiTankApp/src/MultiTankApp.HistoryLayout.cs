@@ -202,7 +202,7 @@ namespace MultiTankApp
             panSelectSensor.BringToFront();
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void butRemoveSensor_Click(object sender, EventArgs e)
         {
             foreach (ListViewItem item in sensorStatusList.SelectedItems)
             {
@@ -386,7 +386,7 @@ namespace MultiTankApp
 
             lblEditDisplay.Font = fTopTitle;
             butSensorOverride.Font = fButtons;
-            button4.Font = fButtons;
+            butEmailSetup.Font = fButtons;
             switchDisplayBut.Font = fButtons;
 
             lblSysStatLabel.Font = fFooterText;
@@ -405,9 +405,9 @@ namespace MultiTankApp
             panelTop = titleTop + lblScreenTitle.Height + (int)emSize2 - 16;
 
             butSensorOverride.Size = new Size((int)buttonWidth, (int)buttonHeight);
-            button4.Size = new Size((int)buttonWidth, (int)buttonHeight);
+            butEmailSetup.Size = new Size((int)buttonWidth, (int)buttonHeight);
             butSensorOverride.Location = new System.Drawing.Point(12, panBanner.Height + (panelTop - panBanner.Height - butSensorOverride.Height) / 2 + 4);
-            button4.Location = new System.Drawing.Point(butSensorOverride.Right + 8, butSensorOverride.Top);
+            butEmailSetup.Location = new System.Drawing.Point(butSensorOverride.Right + 8, butSensorOverride.Top);
 
             switchDisplayBut.Size = new Size((int)buttonWidth, (int)buttonHeight);
             switchDisplayBut.Location = new System.Drawing.Point(Width - switchDisplayBut.Width - 30, panBanner.Height + (panelTop - panBanner.Height - switchDisplayBut.Height) / 2 + 4);

@@ -42,7 +42,7 @@ namespace MultiTankApp
 
             switchDisplayBut.Visible = true;
             butSensorOverride.Visible = true;
-            button4.Visible = true;
+            butEmailSetup.Visible = true;
             lblEditDisplay.Visible = false;
 
             // update tab
@@ -910,7 +910,7 @@ namespace MultiTankApp
             {
                 switchDisplayBut.Visible = false;
                 butSensorOverride.Visible = false;
-                button4.Visible = false;
+                butEmailSetup.Visible = false;
                 monitorVisualPanel.Visible = false;
                 panTankSetup.Visible = false;
                 panDisplayControl.Visible = false;
@@ -969,7 +969,7 @@ namespace MultiTankApp
         }
 
         // close button for sensor panel
-        private void button2_Click(object sender, EventArgs e)
+        private void butCloseSensorStatus_Click(object sender, EventArgs e)
         {
 
             // Closing runs both cancel handlers first, so the selection and fill-mode panels close

@@ -122,7 +122,7 @@ namespace MultiTankApp
         private CheckBox chkTSAlarmEnable;
         private Panel panLine1;
         private Button butCloseApp;
-        private Button button1;
+        private Button butSensorSetup;
         private ComboBox cboTSName;
         private Label label2;
         private TextBox txtCurrentTankCount;
@@ -204,7 +204,7 @@ namespace MultiTankApp
         private Label label28;
         private NoneNumericUpDown intervalSet;
         private Panel panSensorStatus;
-        private Button button2;
+        private Button butCloseSensorStatus;
         private Label label35;
         private System.Windows.Forms.Timer WindowResizeTimer;
         private ListView sensorStatusList;
@@ -229,12 +229,12 @@ namespace MultiTankApp
         private Label lblLoading;
         private Button butSensorOverride;
         private Button butAddOverride;
-        private Button button3;
+        private Button butRemoveSensor;
         private Panel panSelectSensor;
         private Button butCancelSelSensor;
         private Button butConfirmSelSensor;
         private ComboBox cbSelectSensor;
-        private Button button4;
+        private Button butEmailSetup;
 
         [DllImport("user32.dll", EntryPoint = "ShowWindow")]
         private static extern int ShowWindow(IntPtr hWnd, uint Msg);

@@ -346,7 +346,7 @@ namespace Gizmo.Tests
             Assert.False(Get<Panel>("panFillModeSet").Visible);
 
             list.Items[0].Selected = true;
-            Click("button3_Click");
+            Click("butRemoveSensor_Click");
             Assert.Empty(list.Items);
             Call("ExpandATEntry", Get<Label[]>("lblTankName")[0], EventArgs.Empty);
             Click("butATCancel_Click");
