@@ -112,7 +112,7 @@ namespace MultiTankApp
 
 		public void Restore_From_Minimized()
 		{
-			ShowWindow(this.Handle, (uint)9);
+			ShowWindow(this.Handle, 9);
 		}
 
 		protected override void Dispose( bool disposing )

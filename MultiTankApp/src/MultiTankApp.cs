@@ -81,9 +81,6 @@ namespace MultiTankApp
         // temperature & length conversion factors
         public double MFactor, VFactor;
 
-        // Win32 api
-        private const uint UN_MINIMIZE = 9;
-
         // form controls
         private System.ComponentModel.IContainer components;
         private Panel panMonFrame;
