@@ -27,43 +27,43 @@ namespace MultiTankApp
 			double displayHeight = 344.0;
 			double fontHeight = 9.75;
 			panTankSetup.Location = new Point(panTankSetup.Location.X, panelTop);
-			panTankSetup.Size = new Size((int)((double)Width * scale), panFooter.Location.Y - panTankSetup.Location.Y - 17);
+			panTankSetup.Size = new Size((int)(Width * scale), panFooter.Location.Y - panTankSetup.Location.Y - 17);
 			panDisplayControl.Location = new Point(panTankSetup.Location.X + panTankSetup.Width + 27, panelTop);
 			panDisplayControl.Size = new Size(Width - panDisplayControl.Location.X - panTankSetup.Location.X, panFooter.Location.Y - panDisplayControl.Location.Y - 17);
-			int col4Offset = (int)(49.0 / displayHeight * (double)panTankSetup.Height);
+			int col4Offset = (int)(49.0 / displayHeight * panTankSetup.Height);
 			panLine1.Size = new Size(panTankSetup.Width - 2 * panLine1.Location.X, panLine1.Height);
 			panLine1.Location = new Point(panLine1.Location.X, col4Offset);
-			double heightOffset = (double)panTankSetup.Width * 0.0029000000000000002 - 2.3580000000000001;
-			double widthOffset = (double)panTankSetup.Height * 0.0084999999999999995 - 2.95;
-			double widthOffsetM = (double)panTankSetup.Width * 0.0028 - 1.0640000000000001;
+			double heightOffset = panTankSetup.Width * 0.0029000000000000002 - 2.358;
+			double widthOffset = panTankSetup.Height * 0.0084999999999999995 - 2.95;
+			double widthOffsetM = panTankSetup.Width * 0.0028 - 1.064;
 			// At the design size of 811 x 344, this gives 9.75 - 0.006 + min(-0.026, 1.207), which
 			// is about 9.72 pt. A much smaller panel lowers the size further, and the Font
 			// constructor throws if it reaches zero or below.
 			double fontSize = fontHeight + heightOffset + Math.Min(widthOffset, widthOffsetM);
-			double fontSize2 = fontSize * 0.80000000000000004;
+			double fontSize2 = fontSize * 0.8;
 			Font font = new Font("Microsoft Sans Serif", (float)fontSize, FontStyle.Regular, GraphicsUnit.Point, 0);
 			Font font2 = new Font("Microsoft Sans Serif", (float)fontSize2, FontStyle.Regular, GraphicsUnit.Point, 0);
-			int left = (int)(20.0 / displayWidth * (double)panTankSetup.Width);
+			int left = (int)(20.0 / displayWidth * panTankSetup.Width);
 			int labelLen = (int)(102.0 / fontHeight * fontSize);
-			int col2Left = (int)(280.0 / displayWidth * (double)panTankSetup.Width);
+			int col2Left = (int)(280.0 / displayWidth * panTankSetup.Width);
 			int col2Len = (int)(130.0 / fontHeight * fontSize);
-			int col3Left = (int)(240.0 / displayWidth * (double)panTankSetup.Width);
+			int col3Left = (int)(240.0 / displayWidth * panTankSetup.Width);
 			int col3Len = (int)(140.0 / fontHeight * fontSize);
 			int fieldLen = (int)(114.0 / fontHeight * fontSize);
 			int col2FieldLen = (int)(169.0 / fontHeight * fontSize);
 			int col3FieldLen = (int)(206.0 / fontHeight * fontSize);
-			int check1Width = (int)(39.0 / displayWidth * (double)panTankSetup.Width);
-			int txtWidth1 = (int)(62.0 / displayWidth * (double)panTankSetup.Width);
-			int txtWidth2 = (int)(78.0 / displayWidth * (double)panTankSetup.Width);
-			int txtWidth3 = (int)(90.0 / displayWidth * (double)panTankSetup.Width);
-			int txtWidth4 = (int)(135.0 / displayWidth * (double)panTankSetup.Width);
-			int txtWidth5 = (int)(147.0 / displayWidth * (double)panTankSetup.Width);
-			int vertOffset = (int)(32.0 / displayHeight * (double)panTankSetup.Height);
-			int height1 = (int)(22.0 / displayHeight * (double)panTankSetup.Height);
-			int check1Height = (int)(24.0 / displayHeight * (double)panTankSetup.Height);
-			int cbHeight = (int)(14.0 / displayHeight * (double)panTankSetup.Height);
+			int check1Width = (int)(39.0 / displayWidth * panTankSetup.Width);
+			int txtWidth1 = (int)(62.0 / displayWidth * panTankSetup.Width);
+			int txtWidth2 = (int)(78.0 / displayWidth * panTankSetup.Width);
+			int txtWidth3 = (int)(90.0 / displayWidth * panTankSetup.Width);
+			int txtWidth4 = (int)(135.0 / displayWidth * panTankSetup.Width);
+			int txtWidth5 = (int)(147.0 / displayWidth * panTankSetup.Width);
+			int vertOffset = (int)(32.0 / displayHeight * panTankSetup.Height);
+			int height1 = (int)(22.0 / displayHeight * panTankSetup.Height);
+			int check1Height = (int)(24.0 / displayHeight * panTankSetup.Height);
+			int cbHeight = (int)(14.0 / displayHeight * panTankSetup.Height);
 			int cbTopOffset = cbHeight - 4;
-			int lineOffset = (int)(5.0 / displayHeight * (double)panTankSetup.Height) + (int)heightOffset;
+			int lineOffset = (int)(5.0 / displayHeight * panTankSetup.Height) + (int)heightOffset;
 			int col1Left = left;
 			int col1Field = col1Left + labelLen;
 			int col2Left2 = col1Left + col2Left;
@@ -272,8 +272,8 @@ namespace MultiTankApp
 			label19.Font = font2;
 			label17.Location = new Point((panDisplayControl.Width - label17.Width) / 2, label17.Location.Y);
 			label19.Location = new Point((panDisplayControl.Width - label19.Width) / 2, label17.Location.Y + label17.Height);
-			int chkOffset = (int)(70.0 / displayHeight * (double)panDisplayControl.Height);
-			int chkSpacing = (int)(30.0 / displayHeight * (double)panDisplayControl.Height);
+			int chkOffset = (int)(70.0 / displayHeight * panDisplayControl.Height);
+			int chkSpacing = (int)(30.0 / displayHeight * panDisplayControl.Height);
 			int longestChk = 0;
 			// Fonts are applied before measuring, so longestChk reflects the new size. All
 			// checkboxes share one left edge, which centres the widest one. Null entries are
