@@ -145,7 +145,7 @@ namespace MultiTankApp
                 }
                 else if ((MapEntry.ControlType == 2) || (MapEntry.ControlType == 3))
                 {
-                    SetCombo(cboParamValue[i], Math.Min((int)srcData[locCntrl.get_memory_offset(i)], cboParamValue[i].Items.Count - 1));
+                    SetCombo(cboParamValue[i], Math.Min(srcData[locCntrl.get_memory_offset(i)], cboParamValue[i].Items.Count - 1));
                 }
             }
         }

@@ -65,7 +65,7 @@ namespace MultiTankApp
 
             // IDType also indexes SensorIDLength, which gives how many leading bytes of SensorID
             // are shown. For example, a length of 4 shows the bytes as "5C.02.72.09".
-            int length = SensorData.SensorIDLength[(int)srcData.IDType];
+            int length = SensorData.SensorIDLength[srcData.IDType];
             // IDType 1 is shown as the IMEI text, not as bytes. The key handler below uses the
             // same split.
             if (srcData.IDType == 1)

@@ -376,7 +376,7 @@ namespace MultiTankApp
 
         public float get_threshold_value(int locIndex)
         {
-            return (float)0.0;
+            return 0.0f;
         }
 
 
@@ -1156,7 +1156,7 @@ namespace MultiTankApp
                                         // transfer in progress until every sample has arrived.
                                         if (wordMinusSection == "WFPingUsed")
                                         {
-                                            WavePing = (int)sData.Data[get_memory_offset(get_map_index("Waveform Ping Used"))];
+                                            WavePing = sData.Data[get_memory_offset(get_map_index("Waveform Ping Used"))];
                                             sData.PingReturnStatus = 128;
                                         }
                                         if (wordMinusSection == "WFBase")
@@ -1169,8 +1169,8 @@ namespace MultiTankApp
                                         if (wordMinusSection == "WFSampleIndex")
                                         {
                                             gotWaveform = true;
-                                            WaveIndex = (int)BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Index")));
-                                            WaveTotalCount = (int)BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Count")));
+                                            WaveIndex = BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Index")));
+                                            WaveTotalCount = BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Count")));
                                         }
                                     }
                                     break;
@@ -1214,11 +1214,11 @@ namespace MultiTankApp
                         {
                             sData.ReadingCount++;
                             result_data.SensorIndex = sData.SensorIndex;
-                            result_data.EventType = (byte)sData.Data[location];
+                            result_data.EventType = sData.Data[location];
                             sData.LastEventType = result_data.EventType;
                             // Sensor seconds plus the server's MMSATZSeconds, counted from
                             // 2000-01-01 UTC.
-                            result_data.EventTime = (int)BitConverter.ToInt32(sData.Data, location + 1) + (int)pSensor.CServ.MMSATZSeconds;
+                            result_data.EventTime = BitConverter.ToInt32(sData.Data, location + 1) + (int)pSensor.CServ.MMSATZSeconds;
                             UInt16 statusWord;
                             DateTime polltime = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                             polltime = polltime.AddSeconds(result_data.EventTime);
@@ -1228,10 +1228,10 @@ namespace MultiTankApp
                             sData.LastRange = result_data.Range;
                             result_data.Temperature = BitConverter.ToSingle(sData.Data, location + 9);
                             sData.fltLastTemperature = result_data.Temperature;
-                            result_data.BatteryVoltage = (float)(BitConverter.ToSingle(sData.Data, location + 13));
+                            result_data.BatteryVoltage = BitConverter.ToSingle(sData.Data, location + 13);
                             sData.fltLastBatteryVolts = result_data.BatteryVoltage;
                             sbyte stemp = (sbyte)sData.Data[location + 17];
-                            sData.LastRSSI = (int)stemp;
+                            sData.LastRSSI = stemp;
                             result_data.RSSI = sData.LastRSSI;
                             sData.LastPingUsed = sData.Data[location + 18];
                             statusWord = BitConverter.ToUInt16(sData.Data, location + 19);
@@ -1243,8 +1243,8 @@ namespace MultiTankApp
                             result_data.EventStatus = sData.LastStatus;
                             sData.LastSigStrength = sData.Data[location + 21];
 
-                            sData.HistoryIndex = (int)BitConverter.ToUInt16(sData.Data, location + HIST_EVENT_SIZE);
-                            sData.HistoryCount = (int)BitConverter.ToUInt16(sData.Data, location + 24);
+                            sData.HistoryIndex = BitConverter.ToUInt16(sData.Data, location + HIST_EVENT_SIZE);
+                            sData.HistoryCount = BitConverter.ToUInt16(sData.Data, location + 24);
 
                             result_data.TankLink = sData.TankLink;
                             // The result queue has 65 slots and wraps to 0.
@@ -1371,7 +1371,7 @@ namespace MultiTankApp
             sData.JsonCommOut[sData.COInIndex].ByteCount = locStr.Length;
             sData.JsonCommOut[sData.COInIndex].topicKey = topicKey;
 
-            int intertime = WaveIndex = (int)BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Inter-Message Timeout (sec)")));
+            int intertime = WaveIndex = BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Inter-Message Timeout (sec)")));
             intertime *= 1000;
 
             sData.JsonCommOut[sData.COInIndex].RetryCountDown = 1;
@@ -1412,10 +1412,10 @@ namespace MultiTankApp
             int send_count = 0;
 
             sbyte stemp = (sbyte)sData.Data[locIndex];
-            offset = (int)stemp;
-            req_count = (int)sData.Data[locIndex + 2];
-            req_start = (int)sData.Data[locIndex + 3];
-            history_size = (int)sData.Data[locIndex + 4];
+            offset = stemp;
+            req_count = sData.Data[locIndex + 2];
+            req_start = sData.Data[locIndex + 3];
+            history_size = sData.Data[locIndex + 4];
             packet_chunk = req_count;
             while (req_count > 0)
             {
@@ -1513,11 +1513,11 @@ namespace MultiTankApp
 
                 logText = DateTime.Now.ToString("HH\\:mm\\:ss") + ",";
                 logText += sData.SensorName + ",";
-                tByte = (byte)sData.Data[offset];
+                tByte = sData.Data[offset];
                 logText += tByte.ToString() + ",";
 
                 DateTime polltime = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                int x32 = (int)BitConverter.ToInt32(sData.Data, offset + 1) + (int)pSensor.CServ.MMSATZSeconds;
+                int x32 = BitConverter.ToInt32(sData.Data, offset + 1) + (int)pSensor.CServ.MMSATZSeconds;
                 polltime = polltime.AddSeconds(x32);
                 logText += (polltime.ToString("HH\\:mm\\:ss") + ",");
 
@@ -1528,17 +1528,17 @@ namespace MultiTankApp
                 sbyte stemp = (sbyte)sData.Data[offset + 17];
                 logText += stemp.ToString() + ",";
 
-                tByte = (byte)sData.Data[offset + 21];
+                tByte = sData.Data[offset + 21];
                 logText += tByte.ToString() + ",";
-                tByte = (byte)sData.Data[offset + 19];
+                tByte = sData.Data[offset + 19];
                 logText += tByte.ToString("X2") + ",";
 
-                tByte = (byte)sData.Data[offset + 18];
+                tByte = sData.Data[offset + 18];
                 logText += tByte.ToString() + ",";
 
                 logText += BitConverter.ToUInt16(sData.Data, offset + 22).ToString() + ",";
 
-                tByte = (byte)sData.Data[offset + 26];
+                tByte = sData.Data[offset + 26];
                 logText += tByte.ToString() + ",";
 
                 return (logText);

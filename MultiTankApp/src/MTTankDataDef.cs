@@ -255,8 +255,8 @@ namespace MultiTankApp
 
             else
             {
-                cap = dia_width / (double)2;
-                cap = Math.Pow(cap, (double)2) * Math.PI * len_height;                 
+                cap = dia_width / 2;
+                cap = Math.Pow(cap, 2) * Math.PI * len_height;                 
             }
 
             return cap;
@@ -563,7 +563,7 @@ namespace MultiTankApp
             SensorEvent[tIndex].EventAvailable = 1;
             SensorEvent[tIndex].Range = copySrc.Range;
             SensorEvent[tIndex].LastTime = copySrc.LastTime;
-            SensorEvent[tIndex].EventTime = (int)copySrc.EventTime;
+            SensorEvent[tIndex].EventTime = copySrc.EventTime;
       
             SensorEvent[tIndex].BatteryVoltage = copySrc.BatteryVoltage;
             SensorEvent[tIndex].Temperature = copySrc.Temperature;

@@ -442,8 +442,8 @@ namespace MultiTankApp
                 // switched on again so the new range takes effect.
                 monitorVisualPanel.AutoScroll = false;
                 monitorVisualPanel.HorizontalScroll.Minimum = 0;
-                monitorVisualPanel.HorizontalScroll.SmallChange = (int)monitorVisualPanel.Width / 20;
-                monitorVisualPanel.HorizontalScroll.LargeChange = (int)monitorVisualPanel.Width / 20;
+                monitorVisualPanel.HorizontalScroll.SmallChange = monitorVisualPanel.Width / 20;
+                monitorVisualPanel.HorizontalScroll.LargeChange = monitorVisualPanel.Width / 20;
                 monitorVisualPanel.HorizontalScroll.Maximum = monitorVisualPanel.ColumnCount * 362;
                 monitorVisualPanel.AutoScroll = true;
             }

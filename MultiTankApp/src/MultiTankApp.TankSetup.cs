@@ -861,7 +861,7 @@ namespace MultiTankApp
             {
                 tbString = tbString.Insert(pos, locChar.ToString());
                 // if new value in bounds, allow new value
-                if ((uint)uint.Parse(tbString) <= maxValue)
+                if (uint.Parse(tbString) <= maxValue)
                 {
                     isHandled = false;
                 }
