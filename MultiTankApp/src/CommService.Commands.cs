@@ -562,28 +562,28 @@ namespace MultiTankApp
             string oldPath = locTLS.CertificatePath, oldPassword = locTLS.CertificatePassword;
             int locPort;
 
-            if (!int.TryParse(textBox20.Text, out locPort))
+            if (!int.TryParse(txtTLSPort.Text, out locPort))
             {
                 MessageBox.Show("Entered value is not valid, Please re-enter", "Error", MessageBoxButtons.OK);
-                textBox20.Focus();
+                txtTLSPort.Focus();
                 return;
             }
-            locTLS.CertificatePath = textBox15.Text;
+            locTLS.CertificatePath = txtTLSCert.Text;
             // The placeholder stands for the stored password.
-            if (textBox13.Text != "{OwO}")
-                locTLS.CertificatePassword = textBox13.Text;
+            if (txtTLSCertPW.Text != "{OwO}")
+                locTLS.CertificatePassword = txtTLSCertPW.Text;
             if (CommChan.load_tls_certificate(BrokerChanIndex) < 0)
             {
                 locTLS.CertificatePath = oldPath;
                 locTLS.CertificatePassword = oldPassword;
                 MessageBox.Show(CommChan.LastError, "Certificate could not be loaded", MessageBoxButtons.OK);
-                textBox15.Focus();
+                txtTLSCert.Focus();
                 return;
             }
             save_chan_rows();
             CommChan.TCPCommControl[BrokerChanIndex].ChanPort = locPort.ToString();
-            CommChan.TCPCommControl[BrokerChanIndex].ChanControl = comboBox1.SelectedIndex;
-            CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol = comboBox2.SelectedIndex;
+            CommChan.TCPCommControl[BrokerChanIndex].ChanControl = cboTLSIDType.SelectedIndex;
+            CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol = cboTLSProtocol.SelectedIndex;
             panTLSSettings.Visible = false;
             save_chan_file();
         }

@@ -392,17 +392,17 @@ namespace MultiTankApp
             label23.Location = new Point(29, 114);
             label20.Location = new Point(29, 144);
             label17.Location = new Point(29, 174);
-            textBox20.Location = new Point(111, 55);
-            comboBox1.Location = new Point(111, 85);
-            comboBox2.Location = new Point(111, 115);
-            textBox15.Location = new Point(111, 145);
-            textBox13.Location = new Point(111, 175);
+            txtTLSPort.Location = new Point(111, 55);
+            cboTLSIDType.Location = new Point(111, 85);
+            cboTLSProtocol.Location = new Point(111, 115);
+            txtTLSCert.Location = new Point(111, 145);
+            txtTLSCertPW.Location = new Point(111, 175);
             label17.Size = new Size(65, 33);
-            textBox20.Size = new Size(55, 22);
-            comboBox1.Size = new Size(121, 24);
-            comboBox2.Size = new Size(121, 24);
-            textBox15.Size = new Size(303, 22);
-            textBox13.Size = new Size(303, 22);
+            txtTLSPort.Size = new Size(55, 22);
+            cboTLSIDType.Size = new Size(121, 24);
+            cboTLSProtocol.Size = new Size(121, 24);
+            txtTLSCert.Size = new Size(303, 22);
+            txtTLSCertPW.Size = new Size(303, 22);
 
             label24.Location = new Point(173, 14);
             butSaveTLSSettings.Location = new Point(32, 242);
@@ -412,33 +412,33 @@ namespace MultiTankApp
 
             panTLSSettings.Visible = true;
             panTLSSettings.BringToFront();
-            comboBox1.Items.Clear();
+            cboTLSIDType.Items.Clear();
             for (int i = 0; i < SensorData.SensorIDList.Length; i++)
             {
-                comboBox1.Items.Add(SensorData.SensorIDList[i]);                    // populate the sensor type list 
+                cboTLSIDType.Items.Add(SensorData.SensorIDList[i]);                    // populate the sensor type list 
             }
             // ChanControl is shown against the sensor ID list, and SensorProtocol against the
             // protocol list. Both must be valid indexes into those lists.
-            comboBox1.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].ChanControl;
+            cboTLSIDType.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].ChanControl;
 
-            comboBox2.Items.Clear();                                              // get the list of protocols
+            cboTLSProtocol.Items.Clear();                                              // get the list of protocols
             for (int i = 0; i < SensorData.ProtocolTypeList.Length; i++)
             {
-                comboBox2.Items.Add(SensorData.ProtocolTypeList[i]);
+                cboTLSProtocol.Items.Add(SensorData.ProtocolTypeList[i]);
             }
-            comboBox2.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol;
+            cboTLSProtocol.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol;
 
 
 
-            textBox20.Text = CommChan.TCPCommControl[BrokerChanIndex].ChanPort.ToString();
-            comboBox1.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].ChanControl;
-            comboBox2.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol;
+            txtTLSPort.Text = CommChan.TCPCommControl[BrokerChanIndex].ChanPort.ToString();
+            cboTLSIDType.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].ChanControl;
+            cboTLSProtocol.SelectedIndex = CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol;
 
-            textBox15.Text = CommChan.TCPCommControl[BrokerChanIndex].TLS.CertificatePath;
+            txtTLSCert.Text = CommChan.TCPCommControl[BrokerChanIndex].TLS.CertificatePath;
             // The password box gets fixed placeholder text whenever a certificate path exists,
             // never the stored password itself.
-            textBox13.Text = textBox15.Text == "" ? "" : "{OwO}";
-            textBox20.Focus();
+            txtTLSCertPW.Text = txtTLSCert.Text == "" ? "" : "{OwO}";
+            txtTLSPort.Focus();
         }
         private void cboChanTypeChanged(object sender, EventArgs e)
         {

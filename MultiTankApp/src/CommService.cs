@@ -365,7 +365,7 @@ namespace MultiTankApp
                     this.txtBLPassword,this.mqttTopicTabIndex[0],this.mqttTopicTabIndex[1],this.mqttTopicTabIndex[2],
                             this.mqttTopicTabIndex[3],this.mqttTopicTabIndex[4],
                 this.butSaveBrokerSettings,this.butCancelBrokerSettings,this.panMQTTSettings,
-                this.textBox20,this.comboBox1,this.comboBox2,this.textBox15,this.textBox13,this.butSaveTLSSettings,this.butCancelTLSSettings };
+                this.txtTLSPort,this.cboTLSIDType,this.cboTLSProtocol,this.txtTLSCert,this.txtTLSCertPW,this.butSaveTLSSettings,this.butCancelTLSSettings };
             // Tab order follows the list order, so adding or moving a control in the list changes
             // keyboard navigation.
             for(int i = 0; i < controlSetup.Count; ++i)

@@ -436,14 +436,14 @@ namespace Gizmo.Tests
             AddChannel("0");
             Get<ComboBox[]>(cs, "cboChanType")[0].SelectedIndex = 3;
             Call(cs, "load_tls_settings", Get<Button[]>(cs, "butTLSSetup")[0], EventArgs.Empty);
-            Get<TextBox>(cs, "textBox20").Text = "17152";
-            Get<TextBox>(cs, "textBox15").Text = pem;
-            Get<TextBox>(cs, "textBox13").Text = "pw";
+            Get<TextBox>(cs, "txtTLSPort").Text = "17152";
+            Get<TextBox>(cs, "txtTLSCert").Text = pem;
+            Get<TextBox>(cs, "txtTLSCertPW").Text = "pw";
 
             Assert.True(MainFormTests.AnswerMessageBox(() => Click("butSaveTLSSettings_Click"), "Certificate could not be loaded"));
             Assert.False(File.Exists(Path.Combine(Bin, "Gizmo_Channels.dat")));
 
-            Get<TextBox>(cs, "textBox15").Text = pfx;
+            Get<TextBox>(cs, "txtTLSCert").Text = pfx;
             Click("butSaveTLSSettings_Click");
 
             Assert.Equal(pfx, StoredChannels().TCPCommControl[0].TLS.CertificatePath);
