@@ -235,10 +235,10 @@ namespace MultiTankApp
                     break;
                 case "Get History":
                     _SENSOR_SHADOW LocSensor = CServ.SensorData.SData[CServ.CurrentSensorSetupIndex];
-                    iSensorControl CloneInterp = LocSensor.SensorClass;
+                    iSensorControl locCntrl = LocSensor.SensorClass;
                     // The operating mode byte is located through the sensor's map. Mode 1 hides
                     // the start index field below.
-                    OpsMode = LocSensor.Data[CloneInterp.get_memory_offset(CloneInterp.get_map_index("Operating Mode"))];
+                    OpsMode = LocSensor.Data[locCntrl.get_memory_offset(locCntrl.get_map_index("Operating Mode"))];
                     butCancel.Text = "Cancel";
                     butCancel.Visible = true;
                     butAccept.Visible = true;
