@@ -716,10 +716,7 @@ namespace MultiTankApp
                     case 13:
                         {
                             TimeSpan ts_diff = DateTime.UtcNow.Subtract(new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc));
-                            double tt1 = ts_diff.TotalSeconds;
-                            TimeSpan ts = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
-                            double tt2 = ts.TotalSeconds;
-                            locStr = ((int)(tt1)).ToString();
+                            locStr = ((int)ts_diff.TotalSeconds).ToString();
                         }
                         break;
                     case 10:
@@ -1285,13 +1282,13 @@ namespace MultiTankApp
             return string.Empty;
         }
         
-        private string get_json_value(_SENSOR_SHADOW sData, int mcI)
+        private string get_json_value(_SENSOR_SHADOW sData, int mapIndex)
         {
             string locStr = "";
             int os;
 
-            os = get_memory_offset(mcI);
-            convert_bytes_to_string(sData.Data, os, mcI, out locStr);
+            os = get_memory_offset(mapIndex);
+            convert_bytes_to_string(sData.Data, os, mapIndex, out locStr);
 
             return locStr;
         }
