@@ -1097,7 +1097,7 @@ namespace MultiTankApp
                                         int eventTank = pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex);
                                         if (eventTank < 0)
                                             break;
-                                        noNeedAlarmEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].EventType == 4;
+                                        noNeedAlarmEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].EventType == MultiTankApp.EVENT_TYPE_ALARM;
                                         noNeedWarningEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].BatteryVoltage < pSensor.CServ.MTApp.MTData.TankSetup[sData.TankLink].BatteryThresh;
                                         break;
                                     }
@@ -1265,7 +1265,7 @@ namespace MultiTankApp
             // last event's type and voltage.
             if (gotEvent)
             {
-                if (sData.LastEventType == 4 && pSensor.CServ.MTApp.email != null && !noNeedAlarmEmail)
+                if (sData.LastEventType == MultiTankApp.EVENT_TYPE_ALARM && pSensor.CServ.MTApp.email != null && !noNeedAlarmEmail)
                 {
                     string locTankName;
                     pSensor.get_tank_name_by_sensorname(sData.SensorName, out locTankName);

@@ -1025,13 +1025,13 @@ namespace MultiTankApp
                         switch (CommServ.SensorData.SData[index].LastEventType)
                         {
                             // stable
-                            case 5:
+                            case EVENT_TYPE_OVERRIDE_TARGET_REACHED:
                                 temporary[3].Text = "COMPLETED";
                                 sensorStatusList.Items[i].BackColor = Color.LightGreen;
                                 break;
                             
                             // in progress
-                            case 7:
+                            case EVENT_TYPE_OVERRIDE_SAMPLE:
                                 // Text and colour are assigned only when they differ, so an
                                 // unchanged row is not rewritten every tick.
                                 if (temporary[3].Text != "IN PROGRESS")
@@ -1043,12 +1043,12 @@ namespace MultiTankApp
                                 break;
 
                             // timeout
-                            case 6:
+                            case EVENT_TYPE_OVERRIDE_TIMEOUT:
                                 temporary[3].Text = "TIMEOUT";
                                 sensorStatusList.Items[i].BackColor = Color.Moccasin;
                                 break;
                             // limited
-                            case 4:
+                            case EVENT_TYPE_ALARM:
                                 temporary[3].Text = "ALARM";
                                 sensorStatusList.Items[i].BackColor = Color.LightPink;
                                 break;
