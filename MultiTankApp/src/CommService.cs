@@ -542,7 +542,7 @@ namespace MultiTankApp
                 {
                     // Services up to ten SP data clients on the auto-data channel, skipping empty
                     // slots, disconnected clients and those with no bytes available.
-                    for (i = 0; i < 10; ++i)
+                    for (i = 0; i < RENMEZASockets.MAX_SP_DATA_LINKS; ++i)
                     {
                         if ((CommChan.RENMEZASocketArray[CommChan.SPAutoDataChanIndex].SP_Data[i] != null) &&
                             (CommChan.RENMEZASocketArray[CommChan.SPAutoDataChanIndex].SP_Data[i].locClient.Connected) &&
@@ -578,7 +578,7 @@ namespace MultiTankApp
 
             var locSensor = SensorData.SData[sensorIndex];
             locStrx = locSensor.SensorName + "," + locStrD;
-            for (i = 0; i < 10; ++i)
+            for (i = 0; i < _SENSOR_SHADOW.MAX_SP_DATA_LINKS; ++i)
             {
                 try
                 {

@@ -117,7 +117,7 @@ namespace MultiTankApp
                                         if (SensorRef.SData[strIndex].SensorName == strArray[1])
                                         {
                                             SPLinkFound = false;
-                                            for (i = 0; i < 10; i++)
+                                            for (i = 0; i < _SENSOR_SHADOW.MAX_SP_DATA_LINKS; i++)
                                             {
                                                 if ((SensorRef.SData[strIndex].SPDataLink[i] == 0) && !SPLinkFound)
                                                 {

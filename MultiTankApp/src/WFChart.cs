@@ -319,7 +319,7 @@ namespace MultiTankApp
             zoomBar.Location = new Point(zoomBar.Location.X, zoomLabel.Location.Y - 6);
             lblWaveTitle.Location = new Point(lblWaveTitle.Location.X, panel1.Height + (VOffset - panel1.Height - lblWaveTitle.Height) / 2);
 
-            for (int locPing = 0; locPing < 4; locPing++)
+            for (int locPing = 0; locPing < MAX_GRAPHS; locPing++)
             {
                 if (panPlotPanel[locPing] != null)
                 {
