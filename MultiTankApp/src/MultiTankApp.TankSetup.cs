@@ -1004,12 +1004,12 @@ namespace MultiTankApp
                 int index; 
                 for (int i = 0; i < sensorStatusList.Items.Count; i++)
                 {
-                    System.Windows.Forms.ListViewItem.ListViewSubItemCollection temporary = 
+                    System.Windows.Forms.ListViewItem.ListViewSubItemCollection subItems = 
                                     sensorStatusList.Items[i].SubItems;
-                    DateTime dtVal = DateTime.Parse(temporary[1].Text);
+                    DateTime dtVal = DateTime.Parse(subItems[1].Text);
                     // The row is matched to its sensor by tank name, so two tanks with the same
                     // name resolve to one sensor.
-                    CommServ.SensorData.get_sensor_index_by_tankname(temporary[0].Text, out index);
+                    CommServ.SensorData.get_sensor_index_by_tankname(subItems[0].Text, out index);
 
                     // The sensor has reported at or after the override's start time, so its last
                     // event type decides the outcome.
@@ -1017,7 +1017,7 @@ namespace MultiTankApp
                     {
                         // COMPLETED, ALARM, TIMEOUT and UNKNOWN are final. Once a row reaches one,
                         // later events never change it.
-                        if (temporary[3].Text == "COMPLETED" || temporary[3].Text == "ALARM" || temporary[3].Text == "TIMEOUT" || temporary[3].Text == "UNKNOWN")
+                        if (subItems[3].Text == "COMPLETED" || subItems[3].Text == "ALARM" || subItems[3].Text == "TIMEOUT" || subItems[3].Text == "UNKNOWN")
                         {
                             continue;
                         }
@@ -1026,7 +1026,7 @@ namespace MultiTankApp
                         {
                             // stable
                             case EVENT_TYPE_OVERRIDE_TARGET_REACHED:
-                                temporary[3].Text = "COMPLETED";
+                                subItems[3].Text = "COMPLETED";
                                 sensorStatusList.Items[i].BackColor = Color.LightGreen;
                                 break;
                             
@@ -1034,8 +1034,8 @@ namespace MultiTankApp
                             case EVENT_TYPE_OVERRIDE_SAMPLE:
                                 // Text and colour are assigned only when they differ, so an
                                 // unchanged row is not rewritten every tick.
-                                if (temporary[3].Text != "IN PROGRESS")
-                                    temporary[3].Text = "IN PROGRESS";
+                                if (subItems[3].Text != "IN PROGRESS")
+                                    subItems[3].Text = "IN PROGRESS";
 
                                 if (sensorStatusList.Items[i].BackColor != Color.LightGoldenrodYellow)
                                     sensorStatusList.Items[i].BackColor = Color.LightGoldenrodYellow;
@@ -1044,16 +1044,16 @@ namespace MultiTankApp
 
                             // timeout
                             case EVENT_TYPE_OVERRIDE_TIMEOUT:
-                                temporary[3].Text = "TIMEOUT";
+                                subItems[3].Text = "TIMEOUT";
                                 sensorStatusList.Items[i].BackColor = Color.Moccasin;
                                 break;
                             // limited
                             case EVENT_TYPE_ALARM:
-                                temporary[3].Text = "ALARM";
+                                subItems[3].Text = "ALARM";
                                 sensorStatusList.Items[i].BackColor = Color.LightPink;
                                 break;
                             default:
-                                temporary[3].Text = "UNKNOWN";
+                                subItems[3].Text = "UNKNOWN";
                                 sensorStatusList.Items[i].BackColor = Color.PaleVioletRed;
                                 break;
                         }
@@ -1064,8 +1064,8 @@ namespace MultiTankApp
                         // time has passed, and PENDING before that.
                         if (dtVal.CompareTo(dt) <= 0)
                         {
-                            if (temporary[3].Text != "IN PROGRESS")
-                                temporary[3].Text = "IN PROGRESS";
+                            if (subItems[3].Text != "IN PROGRESS")
+                                subItems[3].Text = "IN PROGRESS";
 
                             if (sensorStatusList.Items[i].BackColor != Color.LightGoldenrodYellow)
                                 sensorStatusList.Items[i].BackColor = Color.LightGoldenrodYellow;
@@ -1073,8 +1073,8 @@ namespace MultiTankApp
                         }
                         else
                         {
-                            if (temporary[3].Text != "PENDING")
-                                temporary[3].Text = "PENDING";
+                            if (subItems[3].Text != "PENDING")
+                                subItems[3].Text = "PENDING";
 
                             if (sensorStatusList.Items[i].BackColor != Color.LightSteelBlue)
                                 sensorStatusList.Items[i].BackColor = Color.LightSteelBlue;
