@@ -26,7 +26,7 @@ namespace MultiTankApp
 
         private void butMonitor_Click(object sender, EventArgs e)
         {
-            WindowResizeTimer.Start();
+            SensorStatusTimer.Start();
             panTankSetup.Visible = false;
             panDisplayControl.Visible = false;
             if (visualDisplay)
@@ -823,7 +823,7 @@ namespace MultiTankApp
                 // The status panel is placed at 400,400, scaled by the current form size factors.
                 panSensorStatus.Location = new Point((int)(400.0 * WidthFactor), (int)(400.0 * HeightFactor));
 
-                // Column order is tank name, start time, mode, status. WindowResizeTimer_Tick
+                // Column order is tank name, start time, mode, status. SensorStatusTimer_Tick
                 // reads these columns by index 0, 1 and 3 and parses column 1 back with
                 // DateTime.Parse.
                 string[] itemToAdd = new string[] { MTData.TankSetup[FMTankIndex].TankName, dtpORStartTime.Value.ToString(), cboORMode.SelectedItem.ToString(), "PENDING" };
@@ -995,7 +995,7 @@ namespace MultiTankApp
         }
 
         // update status screen with based on mqtt message
-        private void WindowResizeTimer_Tick(object sender, EventArgs e)
+        private void SensorStatusTimer_Tick(object sender, EventArgs e)
         {
             DateTime dt = DateTime.Now;
 

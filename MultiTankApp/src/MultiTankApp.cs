@@ -203,7 +203,7 @@ namespace MultiTankApp
         private Panel panSensorStatus;
         private Button butCloseSensorStatus;
         private Label label35;
-        private System.Windows.Forms.Timer WindowResizeTimer;
+        private System.Windows.Forms.Timer SensorStatusTimer;
         private ListView sensorStatusList;
         private ContextMenuStrip sensorOverrideMenu;
         private ToolStripMenuItem removeSensorItem;

@@ -366,7 +366,7 @@ namespace Gizmo.Tests
 
             sensor.LastTime = DateTime.Parse(list.Items[0].SubItems[1].Text).AddMinutes(1);
             sensor.LastEventType = (byte)eventType;
-            Click("WindowResizeTimer_Tick");
+            Click("SensorStatusTimer_Tick");
 
             Assert.Equal(status, list.Items[0].SubItems[3].Text);
         }
