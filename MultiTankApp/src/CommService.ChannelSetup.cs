@@ -321,9 +321,9 @@ namespace MultiTankApp
 
             lblANName.Left = (int)((LabelLeft + CurWidth[0]) * WidthFactor);
             lblANType.Left = (int)((LabelLeft + CurWidth[1]) * WidthFactor);
-            lblANSecurity.Left = (int)((LabelLeft + CurWidth[2]) * WidthFactor);
+            lblANNetType.Left = (int)((LabelLeft + CurWidth[2]) * WidthFactor);
             lblANAdapter.Left = (int)((LabelLeft + CurWidth[3]) * WidthFactor);
-            lblANAdapterMAC.Left = (int)((LabelLeft + CurWidth[4]) * WidthFactor);
+            lblANAdapterIP.Left = (int)((LabelLeft + CurWidth[4]) * WidthFactor);
             lblANRSSI.Left = (int)((LabelLeft + CurWidth[5]) * WidthFactor);
 
             // Cleared for the same reason as the channel panel, so a rebuild shows only the
