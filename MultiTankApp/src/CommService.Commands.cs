@@ -145,7 +145,7 @@ namespace MultiTankApp
                 }
                 else if ((MapEntry.ControlType == 2) || (MapEntry.ControlType == 3))
                 {
-                    SetCombo(cboParamValue[i], Math.Min((int)srcData[locCntrl.get_memory_offset(i)], cboParamValue[i].Items.Count - 1));
+                    SetCombo(cboParamValue[i], Math.Min(srcData[locCntrl.get_memory_offset(i)], cboParamValue[i].Items.Count - 1));
                 }
             }
         }
@@ -551,44 +551,44 @@ namespace MultiTankApp
             save_chan_file();
         }
 
-        private void button6_Click(object sender, EventArgs e)
+        private void butCancelBrokerSettings_Click(object sender, EventArgs e)
         {
             panMQTTSettings.Visible = false;
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void butSaveTLSSettings_Click(object sender, EventArgs e)
         {
             var locTLS = CommChan.TCPCommControl[BrokerChanIndex].TLS;
             string oldPath = locTLS.CertificatePath, oldPassword = locTLS.CertificatePassword;
             int locPort;
 
-            if (!int.TryParse(textBox20.Text, out locPort))
+            if (!int.TryParse(txtTLSPort.Text, out locPort))
             {
                 MessageBox.Show("Entered value is not valid, Please re-enter", "Error", MessageBoxButtons.OK);
-                textBox20.Focus();
+                txtTLSPort.Focus();
                 return;
             }
-            locTLS.CertificatePath = textBox15.Text;
+            locTLS.CertificatePath = txtTLSCert.Text;
             // The placeholder stands for the stored password.
-            if (textBox13.Text != "{OwO}")
-                locTLS.CertificatePassword = textBox13.Text;
+            if (txtTLSCertPW.Text != "{OwO}")
+                locTLS.CertificatePassword = txtTLSCertPW.Text;
             if (CommChan.load_tls_certificate(BrokerChanIndex) < 0)
             {
                 locTLS.CertificatePath = oldPath;
                 locTLS.CertificatePassword = oldPassword;
                 MessageBox.Show(CommChan.LastError, "Certificate could not be loaded", MessageBoxButtons.OK);
-                textBox15.Focus();
+                txtTLSCert.Focus();
                 return;
             }
             save_chan_rows();
             CommChan.TCPCommControl[BrokerChanIndex].ChanPort = locPort.ToString();
-            CommChan.TCPCommControl[BrokerChanIndex].ChanControl = comboBox1.SelectedIndex;
-            CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol = comboBox2.SelectedIndex;
+            CommChan.TCPCommControl[BrokerChanIndex].ChanControl = cboTLSIDType.SelectedIndex;
+            CommChan.TCPCommControl[BrokerChanIndex].SensorProtocol = cboTLSProtocol.SelectedIndex;
             panTLSSettings.Visible = false;
             save_chan_file();
         }
 
-        private void button4_Click(object sender, EventArgs e)
+        private void butCancelTLSSettings_Click(object sender, EventArgs e)
         {
             panTLSSettings.Visible = false;
         }

@@ -19,19 +19,19 @@ namespace MultiTankApp
         public DateTimePicker[] dtpATStart = new DateTimePicker[3], dtpATStop = new DateTimePicker[3], dtpATSleepTime = new DateTimePicker[3];
         public Label[] lblSubName = new Label[5];
         public TextBox[] txtSubValue = new TextBox[5];
-        public Button[] butBrokerSetup = new Button[16],butTLSSetup = new Button[16];
+        public Button[] butBrokerSetup = new Button[CommChannels.MAX_CHANNELS],butTLSSetup = new Button[CommChannels.MAX_CHANNELS];
 
-        public TextBox[] txtChanName = new TextBox[16];
-        public ComboBox[] cboChanType = new ComboBox[16];
-        public TextBox[] txtChanPort = new TextBox[16];
-        public ComboBox[] cboChanIDType = new ComboBox[16];
-        public ComboBox[] cboChanProtocol = new ComboBox[16];
-        public ComboBox[] cboChanNetwork = new ComboBox[16];
-        public TextBox[] txtChanControl = new TextBox[16];
-        public TextBox[] txtChanURL = new TextBox[16];
+        public TextBox[] txtChanName = new TextBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanType = new ComboBox[CommChannels.MAX_CHANNELS];
+        public TextBox[] txtChanPort = new TextBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanIDType = new ComboBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanProtocol = new ComboBox[CommChannels.MAX_CHANNELS];
+        public ComboBox[] cboChanNetwork = new ComboBox[CommChannels.MAX_CHANNELS];
+        public TextBox[] txtChanControl = new TextBox[CommChannels.MAX_CHANNELS];
+        public TextBox[] txtChanURL = new TextBox[CommChannels.MAX_CHANNELS];
 
-        public TextBox[] txtANName = new TextBox[6], txtANType = new TextBox[6], txtANNetType = new TextBox[6], txtANAdapterName = new TextBox[6],
-            txtANAdapterIP = new TextBox[6], txtANRSSI = new TextBox[6];
+        public TextBox[] txtANName = new TextBox[CommChannels.MAX_NETWORKS], txtANType = new TextBox[CommChannels.MAX_NETWORKS], txtANNetType = new TextBox[CommChannels.MAX_NETWORKS], txtANAdapterName = new TextBox[CommChannels.MAX_NETWORKS],
+            txtANAdapterIP = new TextBox[CommChannels.MAX_NETWORKS], txtANRSSI = new TextBox[CommChannels.MAX_NETWORKS];
 
         public Label[] lblParamName = new Label[MAX_PARAMS];
         public TextBox[] txtParamValue = new TextBox[MAX_PARAMS];
@@ -172,7 +172,7 @@ namespace MultiTankApp
             destData.TankLink = 0;
             destData.SensorTAGID = 0;
             destData.SensorID = Enumerable.Repeat((byte)0, 8).ToArray();
-            destData.Data = Enumerable.Repeat((byte)0, 384).ToArray();
+            destData.Data = Enumerable.Repeat((byte)0, _SENSOR_SHADOW.MAX_SENSOR_DATA).ToArray();
 
             destData.IDType = 0;
             destData.Protocol = 0;
@@ -351,7 +351,7 @@ namespace MultiTankApp
             panCommSetup1.Visible = false;
             panSensorSetup.Visible = true;
 
-            var controlSetup = new List<Control> { this.butSensorSetup, this.butCommSetup, this.butHelpDocs, this.button1,
+            var controlSetup = new List<Control> { this.butSensorSetup, this.butCommSetup, this.butHelpDocs, this.butMainScreen,
                                                     this.cboSelSensorName,this.butSaveSensor,this.butSensorCancel,this.butAddSensor,
                 this.butDeleteSensor,this.panSensorSetup,this.txtSName,
                 this.cboProtocol,this.cboSensorCommType,this.cboIDType,this.txtSID,this.txtMQTTOwner,this.txtMQTTGroup,this.butReadSensor,this.butSendSensor,
@@ -364,8 +364,8 @@ namespace MultiTankApp
                     this.txtBrokerURL,this.txtBrokerPort,this.txtBrokerCert,this.txtRENMEZACert,this.txtRENMEZACertPW,this.txtMMSAID,this.txtBLUser,
                     this.txtBLPassword,this.mqttTopicTabIndex[0],this.mqttTopicTabIndex[1],this.mqttTopicTabIndex[2],
                             this.mqttTopicTabIndex[3],this.mqttTopicTabIndex[4],
-                this.butSaveBrokerSettings,this.button6,this.panMQTTSettings,
-                this.textBox20,this.comboBox1,this.comboBox2,this.textBox15,this.textBox13,this.button3,this.button4 };
+                this.butSaveBrokerSettings,this.butCancelBrokerSettings,this.panMQTTSettings,
+                this.txtTLSPort,this.cboTLSIDType,this.cboTLSProtocol,this.txtTLSCert,this.txtTLSCertPW,this.butSaveTLSSettings,this.butCancelTLSSettings };
             // Tab order follows the list order, so adding or moving a control in the list changes
             // keyboard navigation.
             for(int i = 0; i < controlSetup.Count; ++i)
@@ -542,7 +542,7 @@ namespace MultiTankApp
                 {
                     // Services up to ten SP data clients on the auto-data channel, skipping empty
                     // slots, disconnected clients and those with no bytes available.
-                    for (i = 0; i < 10; ++i)
+                    for (i = 0; i < RENMEZASockets.MAX_SP_DATA_LINKS; ++i)
                     {
                         if ((CommChan.RENMEZASocketArray[CommChan.SPAutoDataChanIndex].SP_Data[i] != null) &&
                             (CommChan.RENMEZASocketArray[CommChan.SPAutoDataChanIndex].SP_Data[i].locClient.Connected) &&
@@ -578,7 +578,7 @@ namespace MultiTankApp
 
             var locSensor = SensorData.SData[sensorIndex];
             locStrx = locSensor.SensorName + "," + locStrD;
-            for (i = 0; i < 10; ++i)
+            for (i = 0; i < _SENSOR_SHADOW.MAX_SP_DATA_LINKS; ++i)
             {
                 try
                 {
@@ -728,7 +728,7 @@ namespace MultiTankApp
             fill_sensor_name();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void butMainScreen_Click(object sender, EventArgs e)
         {
             Enabled = false;
             Visible = false;

@@ -376,7 +376,7 @@ namespace MultiTankApp
 
         public float get_threshold_value(int locIndex)
         {
-            return (float)0.0;
+            return 0.0f;
         }
 
 
@@ -716,10 +716,7 @@ namespace MultiTankApp
                     case 13:
                         {
                             TimeSpan ts_diff = DateTime.UtcNow.Subtract(new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc));
-                            double tt1 = ts_diff.TotalSeconds;
-                            TimeSpan ts = TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now);
-                            double tt2 = ts.TotalSeconds;
-                            locStr = ((int)(tt1)).ToString();
+                            locStr = ((int)ts_diff.TotalSeconds).ToString();
                         }
                         break;
                     case 10:
@@ -1100,7 +1097,7 @@ namespace MultiTankApp
                                         int eventTank = pSensor.get_tankIndex_by_sensorIndex(sData.SensorIndex);
                                         if (eventTank < 0)
                                             break;
-                                        noNeedAlarmEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].EventType == 4;
+                                        noNeedAlarmEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].EventType == MultiTankApp.EVENT_TYPE_ALARM;
                                         noNeedWarningEmail = pSensor.CServ.MTApp.MTData.SensorEvent[eventTank].BatteryVoltage < pSensor.CServ.MTApp.MTData.TankSetup[sData.TankLink].BatteryThresh;
                                         break;
                                     }
@@ -1156,7 +1153,7 @@ namespace MultiTankApp
                                         // transfer in progress until every sample has arrived.
                                         if (wordMinusSection == "WFPingUsed")
                                         {
-                                            WavePing = (int)sData.Data[get_memory_offset(get_map_index("Waveform Ping Used"))];
+                                            WavePing = sData.Data[get_memory_offset(get_map_index("Waveform Ping Used"))];
                                             sData.PingReturnStatus = 128;
                                         }
                                         if (wordMinusSection == "WFBase")
@@ -1169,8 +1166,8 @@ namespace MultiTankApp
                                         if (wordMinusSection == "WFSampleIndex")
                                         {
                                             gotWaveform = true;
-                                            WaveIndex = (int)BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Index")));
-                                            WaveTotalCount = (int)BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Count")));
+                                            WaveIndex = BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Index")));
+                                            WaveTotalCount = BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Sample Count")));
                                         }
                                     }
                                     break;
@@ -1214,11 +1211,11 @@ namespace MultiTankApp
                         {
                             sData.ReadingCount++;
                             result_data.SensorIndex = sData.SensorIndex;
-                            result_data.EventType = (byte)sData.Data[location];
+                            result_data.EventType = sData.Data[location];
                             sData.LastEventType = result_data.EventType;
                             // Sensor seconds plus the server's MMSATZSeconds, counted from
                             // 2000-01-01 UTC.
-                            result_data.EventTime = (int)BitConverter.ToInt32(sData.Data, location + 1) + (int)pSensor.CServ.MMSATZSeconds;
+                            result_data.EventTime = BitConverter.ToInt32(sData.Data, location + 1) + (int)pSensor.CServ.MMSATZSeconds;
                             UInt16 statusWord;
                             DateTime polltime = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
                             polltime = polltime.AddSeconds(result_data.EventTime);
@@ -1228,10 +1225,10 @@ namespace MultiTankApp
                             sData.LastRange = result_data.Range;
                             result_data.Temperature = BitConverter.ToSingle(sData.Data, location + 9);
                             sData.fltLastTemperature = result_data.Temperature;
-                            result_data.BatteryVoltage = (float)(BitConverter.ToSingle(sData.Data, location + 13));
+                            result_data.BatteryVoltage = BitConverter.ToSingle(sData.Data, location + 13);
                             sData.fltLastBatteryVolts = result_data.BatteryVoltage;
                             sbyte stemp = (sbyte)sData.Data[location + 17];
-                            sData.LastRSSI = (int)stemp;
+                            sData.LastRSSI = stemp;
                             result_data.RSSI = sData.LastRSSI;
                             sData.LastPingUsed = sData.Data[location + 18];
                             statusWord = BitConverter.ToUInt16(sData.Data, location + 19);
@@ -1243,8 +1240,8 @@ namespace MultiTankApp
                             result_data.EventStatus = sData.LastStatus;
                             sData.LastSigStrength = sData.Data[location + 21];
 
-                            sData.HistoryIndex = (int)BitConverter.ToUInt16(sData.Data, location + HIST_EVENT_SIZE);
-                            sData.HistoryCount = (int)BitConverter.ToUInt16(sData.Data, location + 24);
+                            sData.HistoryIndex = BitConverter.ToUInt16(sData.Data, location + HIST_EVENT_SIZE);
+                            sData.HistoryCount = BitConverter.ToUInt16(sData.Data, location + 24);
 
                             result_data.TankLink = sData.TankLink;
                             // The result queue has 65 slots and wraps to 0.
@@ -1268,7 +1265,7 @@ namespace MultiTankApp
             // last event's type and voltage.
             if (gotEvent)
             {
-                if (sData.LastEventType == 4 && pSensor.CServ.MTApp.email != null && !noNeedAlarmEmail)
+                if (sData.LastEventType == MultiTankApp.EVENT_TYPE_ALARM && pSensor.CServ.MTApp.email != null && !noNeedAlarmEmail)
                 {
                     string locTankName;
                     pSensor.get_tank_name_by_sensorname(sData.SensorName, out locTankName);
@@ -1285,13 +1282,13 @@ namespace MultiTankApp
             return string.Empty;
         }
         
-        private string get_json_value(_SENSOR_SHADOW sData, int mcI)
+        private string get_json_value(_SENSOR_SHADOW sData, int mapIndex)
         {
             string locStr = "";
             int os;
 
-            os = get_memory_offset(mcI);
-            convert_bytes_to_string(sData.Data, os, mcI, out locStr);
+            os = get_memory_offset(mapIndex);
+            convert_bytes_to_string(sData.Data, os, mapIndex, out locStr);
 
             return locStr;
         }
@@ -1371,7 +1368,7 @@ namespace MultiTankApp
             sData.JsonCommOut[sData.COInIndex].ByteCount = locStr.Length;
             sData.JsonCommOut[sData.COInIndex].topicKey = topicKey;
 
-            int intertime = WaveIndex = (int)BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Inter-Message Timeout (sec)")));
+            int intertime = WaveIndex = BitConverter.ToUInt16(sData.Data, get_memory_offset(get_map_index("Inter-Message Timeout (sec)")));
             intertime *= 1000;
 
             sData.JsonCommOut[sData.COInIndex].RetryCountDown = 1;
@@ -1412,10 +1409,10 @@ namespace MultiTankApp
             int send_count = 0;
 
             sbyte stemp = (sbyte)sData.Data[locIndex];
-            offset = (int)stemp;
-            req_count = (int)sData.Data[locIndex + 2];
-            req_start = (int)sData.Data[locIndex + 3];
-            history_size = (int)sData.Data[locIndex + 4];
+            offset = stemp;
+            req_count = sData.Data[locIndex + 2];
+            req_start = sData.Data[locIndex + 3];
+            history_size = sData.Data[locIndex + 4];
             packet_chunk = req_count;
             while (req_count > 0)
             {
@@ -1513,11 +1510,11 @@ namespace MultiTankApp
 
                 logText = DateTime.Now.ToString("HH\\:mm\\:ss") + ",";
                 logText += sData.SensorName + ",";
-                tByte = (byte)sData.Data[offset];
+                tByte = sData.Data[offset];
                 logText += tByte.ToString() + ",";
 
                 DateTime polltime = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                int x32 = (int)BitConverter.ToInt32(sData.Data, offset + 1) + (int)pSensor.CServ.MMSATZSeconds;
+                int x32 = BitConverter.ToInt32(sData.Data, offset + 1) + (int)pSensor.CServ.MMSATZSeconds;
                 polltime = polltime.AddSeconds(x32);
                 logText += (polltime.ToString("HH\\:mm\\:ss") + ",");
 
@@ -1528,17 +1525,17 @@ namespace MultiTankApp
                 sbyte stemp = (sbyte)sData.Data[offset + 17];
                 logText += stemp.ToString() + ",";
 
-                tByte = (byte)sData.Data[offset + 21];
+                tByte = sData.Data[offset + 21];
                 logText += tByte.ToString() + ",";
-                tByte = (byte)sData.Data[offset + 19];
+                tByte = sData.Data[offset + 19];
                 logText += tByte.ToString("X2") + ",";
 
-                tByte = (byte)sData.Data[offset + 18];
+                tByte = sData.Data[offset + 18];
                 logText += tByte.ToString() + ",";
 
                 logText += BitConverter.ToUInt16(sData.Data, offset + 22).ToString() + ",";
 
-                tByte = (byte)sData.Data[offset + 26];
+                tByte = sData.Data[offset + 26];
                 logText += tByte.ToString() + ",";
 
                 return (logText);

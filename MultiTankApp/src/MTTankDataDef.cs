@@ -61,7 +61,7 @@ namespace MultiTankApp
 
         }
 
-        public int MaxTanks { get { return 50; } }
+        public int MaxTanks { get { return MAX_TANKS; } }
         public const int MAX_TANKS = 50;
 
         public TANK_DEFS[] TankSetup = new TANK_DEFS[MAX_TANKS];
@@ -255,8 +255,8 @@ namespace MultiTankApp
 
             else
             {
-                cap = dia_width / (double)2;
-                cap = Math.Pow(cap, (double)2) * Math.PI * len_height;                 
+                cap = dia_width / 2;
+                cap = Math.Pow(cap, 2) * Math.PI * len_height;                 
             }
 
             return cap;
@@ -563,7 +563,7 @@ namespace MultiTankApp
             SensorEvent[tIndex].EventAvailable = 1;
             SensorEvent[tIndex].Range = copySrc.Range;
             SensorEvent[tIndex].LastTime = copySrc.LastTime;
-            SensorEvent[tIndex].EventTime = (int)copySrc.EventTime;
+            SensorEvent[tIndex].EventTime = copySrc.EventTime;
       
             SensorEvent[tIndex].BatteryVoltage = copySrc.BatteryVoltage;
             SensorEvent[tIndex].Temperature = copySrc.Temperature;

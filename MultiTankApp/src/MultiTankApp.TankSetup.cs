@@ -26,7 +26,7 @@ namespace MultiTankApp
 
         private void butMonitor_Click(object sender, EventArgs e)
         {
-            WindowResizeTimer.Start();
+            SensorStatusTimer.Start();
             panTankSetup.Visible = false;
             panDisplayControl.Visible = false;
             if (visualDisplay)
@@ -42,7 +42,7 @@ namespace MultiTankApp
 
             switchDisplayBut.Visible = true;
             butSensorOverride.Visible = true;
-            button4.Visible = true;
+            butEmailSetup.Visible = true;
             lblEditDisplay.Visible = false;
 
             // update tab
@@ -823,7 +823,7 @@ namespace MultiTankApp
                 // The status panel is placed at 400,400, scaled by the current form size factors.
                 panSensorStatus.Location = new Point((int)(400.0 * WidthFactor), (int)(400.0 * HeightFactor));
 
-                // Column order is tank name, start time, mode, status. WindowResizeTimer_Tick
+                // Column order is tank name, start time, mode, status. SensorStatusTimer_Tick
                 // reads these columns by index 0, 1 and 3 and parses column 1 back with
                 // DateTime.Parse.
                 string[] itemToAdd = new string[] { MTData.TankSetup[FMTankIndex].TankName, dtpORStartTime.Value.ToString(), cboORMode.SelectedItem.ToString(), "PENDING" };
@@ -861,7 +861,7 @@ namespace MultiTankApp
             {
                 tbString = tbString.Insert(pos, locChar.ToString());
                 // if new value in bounds, allow new value
-                if ((uint)uint.Parse(tbString) <= maxValue)
+                if (uint.Parse(tbString) <= maxValue)
                 {
                     isHandled = false;
                 }
@@ -910,7 +910,7 @@ namespace MultiTankApp
             {
                 switchDisplayBut.Visible = false;
                 butSensorOverride.Visible = false;
-                button4.Visible = false;
+                butEmailSetup.Visible = false;
                 monitorVisualPanel.Visible = false;
                 panTankSetup.Visible = false;
                 panDisplayControl.Visible = false;
@@ -969,7 +969,7 @@ namespace MultiTankApp
         }
 
         // close button for sensor panel
-        private void button2_Click(object sender, EventArgs e)
+        private void butCloseSensorStatus_Click(object sender, EventArgs e)
         {
 
             // Closing runs both cancel handlers first, so the selection and fill-mode panels close
@@ -995,7 +995,7 @@ namespace MultiTankApp
         }
 
         // update status screen with based on mqtt message
-        private void WindowResizeTimer_Tick(object sender, EventArgs e)
+        private void SensorStatusTimer_Tick(object sender, EventArgs e)
         {
             DateTime dt = DateTime.Now;
 
@@ -1004,12 +1004,12 @@ namespace MultiTankApp
                 int index; 
                 for (int i = 0; i < sensorStatusList.Items.Count; i++)
                 {
-                    System.Windows.Forms.ListViewItem.ListViewSubItemCollection temporary = 
+                    System.Windows.Forms.ListViewItem.ListViewSubItemCollection subItems = 
                                     sensorStatusList.Items[i].SubItems;
-                    DateTime dtVal = DateTime.Parse(temporary[1].Text);
+                    DateTime dtVal = DateTime.Parse(subItems[1].Text);
                     // The row is matched to its sensor by tank name, so two tanks with the same
                     // name resolve to one sensor.
-                    CommServ.SensorData.get_sensor_index_by_tankname(temporary[0].Text, out index);
+                    CommServ.SensorData.get_sensor_index_by_tankname(subItems[0].Text, out index);
 
                     // The sensor has reported at or after the override's start time, so its last
                     // event type decides the outcome.
@@ -1017,7 +1017,7 @@ namespace MultiTankApp
                     {
                         // COMPLETED, ALARM, TIMEOUT and UNKNOWN are final. Once a row reaches one,
                         // later events never change it.
-                        if (temporary[3].Text == "COMPLETED" || temporary[3].Text == "ALARM" || temporary[3].Text == "TIMEOUT" || temporary[3].Text == "UNKNOWN")
+                        if (subItems[3].Text == "COMPLETED" || subItems[3].Text == "ALARM" || subItems[3].Text == "TIMEOUT" || subItems[3].Text == "UNKNOWN")
                         {
                             continue;
                         }
@@ -1025,17 +1025,17 @@ namespace MultiTankApp
                         switch (CommServ.SensorData.SData[index].LastEventType)
                         {
                             // stable
-                            case 5:
-                                temporary[3].Text = "COMPLETED";
+                            case EVENT_TYPE_OVERRIDE_TARGET_REACHED:
+                                subItems[3].Text = "COMPLETED";
                                 sensorStatusList.Items[i].BackColor = Color.LightGreen;
                                 break;
                             
                             // in progress
-                            case 7:
+                            case EVENT_TYPE_OVERRIDE_SAMPLE:
                                 // Text and colour are assigned only when they differ, so an
                                 // unchanged row is not rewritten every tick.
-                                if (temporary[3].Text != "IN PROGRESS")
-                                    temporary[3].Text = "IN PROGRESS";
+                                if (subItems[3].Text != "IN PROGRESS")
+                                    subItems[3].Text = "IN PROGRESS";
 
                                 if (sensorStatusList.Items[i].BackColor != Color.LightGoldenrodYellow)
                                     sensorStatusList.Items[i].BackColor = Color.LightGoldenrodYellow;
@@ -1043,17 +1043,17 @@ namespace MultiTankApp
                                 break;
 
                             // timeout
-                            case 6:
-                                temporary[3].Text = "TIMEOUT";
+                            case EVENT_TYPE_OVERRIDE_TIMEOUT:
+                                subItems[3].Text = "TIMEOUT";
                                 sensorStatusList.Items[i].BackColor = Color.Moccasin;
                                 break;
                             // limited
-                            case 4:
-                                temporary[3].Text = "ALARM";
+                            case EVENT_TYPE_ALARM:
+                                subItems[3].Text = "ALARM";
                                 sensorStatusList.Items[i].BackColor = Color.LightPink;
                                 break;
                             default:
-                                temporary[3].Text = "UNKNOWN";
+                                subItems[3].Text = "UNKNOWN";
                                 sensorStatusList.Items[i].BackColor = Color.PaleVioletRed;
                                 break;
                         }
@@ -1064,8 +1064,8 @@ namespace MultiTankApp
                         // time has passed, and PENDING before that.
                         if (dtVal.CompareTo(dt) <= 0)
                         {
-                            if (temporary[3].Text != "IN PROGRESS")
-                                temporary[3].Text = "IN PROGRESS";
+                            if (subItems[3].Text != "IN PROGRESS")
+                                subItems[3].Text = "IN PROGRESS";
 
                             if (sensorStatusList.Items[i].BackColor != Color.LightGoldenrodYellow)
                                 sensorStatusList.Items[i].BackColor = Color.LightGoldenrodYellow;
@@ -1073,8 +1073,8 @@ namespace MultiTankApp
                         }
                         else
                         {
-                            if (temporary[3].Text != "PENDING")
-                                temporary[3].Text = "PENDING";
+                            if (subItems[3].Text != "PENDING")
+                                subItems[3].Text = "PENDING";
 
                             if (sensorStatusList.Items[i].BackColor != Color.LightSteelBlue)
                                 sensorStatusList.Items[i].BackColor = Color.LightSteelBlue;

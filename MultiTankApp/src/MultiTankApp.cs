@@ -81,9 +81,6 @@ namespace MultiTankApp
         // temperature & length conversion factors
         public double MFactor, VFactor;
 
-        // Win32 api
-        private const uint UN_MINIMIZE = 9;
-
         // form controls
         private System.ComponentModel.IContainer components;
         private Panel panMonFrame;
@@ -122,7 +119,7 @@ namespace MultiTankApp
         private CheckBox chkTSAlarmEnable;
         private Panel panLine1;
         private Button butCloseApp;
-        private Button button1;
+        private Button butSensorSetup;
         private ComboBox cboTSName;
         private Label label2;
         private TextBox txtCurrentTankCount;
@@ -204,9 +201,9 @@ namespace MultiTankApp
         private Label label28;
         private NoneNumericUpDown intervalSet;
         private Panel panSensorStatus;
-        private Button button2;
+        private Button butCloseSensorStatus;
         private Label label35;
-        private System.Windows.Forms.Timer WindowResizeTimer;
+        private System.Windows.Forms.Timer SensorStatusTimer;
         private ListView sensorStatusList;
         private ContextMenuStrip sensorOverrideMenu;
         private ToolStripMenuItem removeSensorItem;
@@ -229,12 +226,12 @@ namespace MultiTankApp
         private Label lblLoading;
         private Button butSensorOverride;
         private Button butAddOverride;
-        private Button button3;
+        private Button butRemoveSensor;
         private Panel panSelectSensor;
         private Button butCancelSelSensor;
         private Button butConfirmSelSensor;
         private ComboBox cbSelectSensor;
-        private Button button4;
+        private Button butEmailSetup;
 
         [DllImport("user32.dll", EntryPoint = "ShowWindow")]
         private static extern int ShowWindow(IntPtr hWnd, uint Msg);

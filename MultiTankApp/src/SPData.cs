@@ -117,7 +117,7 @@ namespace MultiTankApp
                                         if (SensorRef.SData[strIndex].SensorName == strArray[1])
                                         {
                                             SPLinkFound = false;
-                                            for (i = 0; i < 10; i++)
+                                            for (i = 0; i < _SENSOR_SHADOW.MAX_SP_DATA_LINKS; i++)
                                             {
                                                 if ((SensorRef.SData[strIndex].SPDataLink[i] == 0) && !SPLinkFound)
                                                 {
@@ -548,7 +548,7 @@ namespace MultiTankApp
         public int SPDataSockIndex;
 
         public GizmoMQTTClient GizmoMQTTComm;
-        public SPDataComm[] SP_Data = new SPDataComm[10];
+        public SPDataComm[] SP_Data = new SPDataComm[MAX_SP_DATA_LINKS];
         public CommChannels ChanRef;
         public CommService CommServ;
 

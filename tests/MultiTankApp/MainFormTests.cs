@@ -346,7 +346,7 @@ namespace Gizmo.Tests
             Assert.False(Get<Panel>("panFillModeSet").Visible);
 
             list.Items[0].Selected = true;
-            Click("button3_Click");
+            Click("butRemoveSensor_Click");
             Assert.Empty(list.Items);
             Call("ExpandATEntry", Get<Label[]>("lblTankName")[0], EventArgs.Empty);
             Click("butATCancel_Click");
@@ -366,7 +366,7 @@ namespace Gizmo.Tests
 
             sensor.LastTime = DateTime.Parse(list.Items[0].SubItems[1].Text).AddMinutes(1);
             sensor.LastEventType = (byte)eventType;
-            Click("WindowResizeTimer_Tick");
+            Click("SensorStatusTimer_Tick");
 
             Assert.Equal(status, list.Items[0].SubItems[3].Text);
         }
